@@ -1,0 +1,298 @@
+using UnityEngine;
+using VELMENEX.DevKit;
+
+namespace VELMENEX.SDK.TJBaiduDuoku
+{
+    public class Manager : TJAds.Api
+    {
+        [Header("BannerPosId (android band key)[接口唯一标识符]")]
+        public string BannerKey;
+
+        [Header("CodeIdIdCode (android band key)[接口唯一标识符]")]
+        public string VideoKey;
+
+        [Header("BannerTicketID (android band key)[接口唯一标识符]")]
+        public string CUSTOM_SEAT_ID;
+
+        AndroidJavaObject jo;
+
+        CallbackInfo bannerCallback;
+        CallbackInfo insertCallback;
+        CallbackInfo videoCallback;
+
+        #region 调试
+        void Start()
+        {
+            if (Application.platform == RuntimePlatform.Android)
+            {
+                jo = new AndroidJavaObject("com.duoku.ads.Main");
+                jo.Call("init");
+                jo.Call("initBanner", BannerKey, 0, 0);
+                jo.Call("initInsert", CUSTOM_SEAT_ID);
+                jo.Call("initIncent", VideoKey);
+            }
+        }
+        #endregion
+
+        #region 回调
+        public void TJBaiduDuoku_OnCallback(string str)
+        {
+            UnityEngine.Debug.Log("TJBaiduDuoku_OnCallback = " + str);
+            int index = str.IndexOf("=") + 1;
+            if (index > 0 && index < str.Length)
+            {
+                str = str.Substring(index);
+            }
+            string[] keys = str.Split('|');
+
+            switch (keys[0])
+            {
+                case "Banner":
+                    {
+                        switch (keys[1])
+                        {
+                            case "onADReceive":
+                                {
+                                    break;
+                                }
+                            case "onNoAD":
+                                {
+                                    if (bannerCallback != null)
+                                    {
+                                        bannerCallback.Run(global::VELMENEX.DevKit.EventType.没有广告);
+                                    }
+
+                                    break;
+                                }
+                            case "onADExposure"://曝光
+                                {
+                                    if (bannerCallback != null)
+                                    {
+                                        bannerCallback.Run(global::VELMENEX.DevKit.EventType.曝光);
+                                    }
+
+                                    break;
+                                }
+                        }
+
+                        break;
+                    }
+                case "Insert":
+                    {
+                        switch (keys[1])
+                        {
+                            case "onADReceive":
+                                {
+                                    break;
+                                }
+                            case "onNoAD":
+                                {
+                                    if (insertCallback != null)
+                                    {
+                                        insertCallback.Run(global::VELMENEX.DevKit.EventType.没有广告);
+                                    }
+
+                                    break;
+                                }
+                            case "onADExposure":
+                                {
+                                    break;
+                                }
+                            case "onADClosed":
+                                {
+                                    if (insertCallback != null)
+                                    {
+                                        insertCallback.Run(global::VELMENEX.DevKit.EventType.关闭);
+                                    }
+
+                                    break;
+                                }
+                        }
+
+                        break;
+                    }
+                case "Incent":
+                    {
+                        switch (keys[1])
+                        {
+                            case "onADExposure":
+                                {
+                                    break;
+                                }
+                            case "onADClicked":
+                                {
+                                    break;
+                                }
+                            case "onADClosed":
+                                {
+                                    if (videoCallback != null)
+                                    {
+                                        videoCallback.Run(global::VELMENEX.DevKit.EventType.关闭);
+                                    }
+                                    break;
+                                }
+                            case "onADComplete":
+                                {
+                                    if (videoCallback != null)
+                                    {
+                                        videoCallback.Run(global::VELMENEX.DevKit.EventType.结束);
+                                    }
+                                    break;
+                                }
+                            case "onNoAD":
+                                {
+                                    break;
+                                }
+                        }
+
+                        break;
+                    }
+            }
+        }
+        #endregion
+
+
+        #region 接口
+        public override bool ADReady(TJAds.Param param, TJAds.Type type)
+        {
+            switch (type)
+            {
+                case TJAds.Type.banner:
+                    {
+                        return BannerReady();
+                    }
+                case TJAds.Type.normal:
+                    {
+                        return true;
+                    }
+                case TJAds.Type.reward1:
+                    {
+                        return VideoReady();
+                    }
+                case TJAds.Type.reward2:
+                    {
+                        return false;
+                    }
+                case TJAds.Type.reward3:
+                    {
+                        return false;
+                    }
+            }
+
+            return false;
+        }
+
+        public override void ShowAD(TJAds.Param param, TJAds.Type type)
+        {
+            var callback = param.cbi.Clone();
+
+            switch (type)
+            {
+                case TJAds.Type.banner:
+                    {
+                        ShowBanner(callback);
+
+                        break;
+                    }
+
+                case TJAds.Type.normal:
+                    {
+                        ShowInsert(callback);
+
+                        break;
+                    }
+
+                case TJAds.Type.reward1:
+                    {
+                        callback.Add(global::VELMENEX.DevKit.EventType.结束, delegate
+                        {
+                            callback.Run(global::VELMENEX.DevKit.EventType.发放奖励);
+                        });
+
+                        ShowVideo(callback);
+
+                        break;
+                    }
+            }
+        }
+
+        public override void RemoveAD(TJAds.Param param, TJAds.Type type)
+        {
+            switch (type)
+            {
+                case TJAds.Type.banner:
+                    {
+                        RemoveBanner();
+
+                        break;
+                    }
+            }
+        }
+        #endregion
+
+        #region 广告私有
+
+        private bool BannerReady()
+        {
+            return true;
+        }
+
+        private bool InsertReady()
+        {
+            return jo.Call<bool>("isInsertReady");
+        }
+
+        private void RemoveBanner()
+        {
+            jo.Call("closeBanner");
+        }
+
+        private void ShowBanner(CallbackInfo cbi)
+        {
+            jo.Call("showBanner");
+
+            if (cbi != null)
+            {
+                cbi.Run(global::VELMENEX.DevKit.EventType.曝光);
+            }
+        }
+
+        private void ShowInsert(CallbackInfo cbi)
+        {
+            insertCallback = cbi;
+            jo.Call("showInsert");
+
+            if (insertCallback != null)
+            {
+                insertCallback.Run(global::VELMENEX.DevKit.EventType.曝光);
+            }
+        }
+
+        private void ShowVideo(CallbackInfo cbi)
+        {
+            videoCallback = cbi;
+            jo.Call("showIncent");
+
+            if (videoCallback != null)
+            {
+                videoCallback.Run(global::VELMENEX.DevKit.EventType.曝光);
+            }
+        }
+
+        private void ShowSplash(CallbackInfo cbi)
+        {
+            
+        }
+
+        private bool SplashReady()
+        {
+            return false;
+        }
+
+        private bool VideoReady()
+        {
+            return jo.Call<bool>("isIncentReady");
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,266 @@
+using g = TJAds;
+using t = System.Threading;
+using h = VELMENEX.DevKit;
+using s = VELMENEX.DevKit.Fun;
+using l = UnityEngine;
+using a = UnityEngine.AndroidJavaClass;
+using j = UnityEngine.AndroidJavaObject;
+using sce = XLua.CSharpCallLuaAttribute;
+
+namespace VELMENEX.SDK.TJGdt {
+	
+	public class Manager : g.Api {
+		public string AppId = "";
+		public string BannerKey = "";
+		public string SplashKey = "";
+		public string InsertKey = "";
+		private j jo;
+
+		private CallbackInfo insertCallback;
+		private CallbackInfo splashCallback;
+
+		public override void OnInit() {
+			TJCfg.WaitForData(()=>{
+				if(TJCfg.adOpen) {
+					var platform = l.Application.platform;
+					if(platform == l.RuntimePlatform.Android){
+						jo = new j("com.gdt.Main");
+						jo.Call("setCallBack", "TJDK", "TJGdt_OnCallback");
+						jo.Call("init", AppId);
+						jo.Call("initBanner", AppId, BannerKey, 0, 0);
+						jo.Call("initInsert", AppId, InsertKey);
+						jo.Call("initSplash", AppId, SplashKey);
+					}
+				}
+			});
+		}
+		
+		void Start() {
+			DoInit();
+		}
+		
+		public void TJGdt_OnCallback(string str) {
+			l.Debug.Log("TJGdt_OnCallback = " + str);
+			var idx = str.IndexOf('=') + 1;
+			if(idx > 0 && idx<str.Length) {
+				str = str.Substring(idx);
+			}
+			var arr = str.Split('|');
+			var type = arr[0];
+			switch(type) {
+				case "Banner":{
+					type = arr[1];
+					switch(type) {
+						case "onADReceive": { // 成功
+							break;
+						}
+						case "onNoAD": { // 没有
+							break;
+						}
+						case "onADExposure": { // 曝光
+							break;
+						}
+						case "onADClicked": { // 点击
+							break;
+						}
+						case "onADClosed": { // 关闭
+							break;
+						}
+					}
+					break;
+				}
+				case "Insert":{
+					type = arr[1];
+					switch(type) {
+						case "onADReceive":
+						case "onNoAD":
+						case "onADOpened":
+						case "onADExposure":
+						case "onADClicked":
+						{
+							if(type == "onNoAD") {
+								if(insertCallback != null) {
+									insertCallback.Run(h.EventType.没有广告);
+								}
+							} else if(type == "onADExposure") {
+								if(insertCallback != null) {
+									insertCallback.Run(h.EventType.曝光);
+									insertCallback.Set(h.EventType.曝光, null);
+								}
+							}
+							break;
+						}
+						case "onADClosed": { // 关闭
+							if(insertCallback != null) {
+								insertCallback.Run(h.EventType.关闭);
+							}
+							break;
+						}
+					}
+					break;
+				}
+				case "IncentInsert":{
+					type = arr[1];
+					switch(type) {
+						case "onADReceive":
+						case "onNoAD":
+						case "onADOpened":
+						case "onADExposure":
+						case "onADClicked":
+						{ // 成功 没有 打开 曝光 点击
+							break;
+						}
+						case "onADClosed": { // 关闭
+							break;
+						}
+					}
+					break;
+				}
+				case "Splash":{
+					type = arr[1];
+					switch(type) {
+						case "onADExposure": { // 曝光
+							if(splashCallback != null) {
+								splashCallback.Run(h.EventType.曝光);
+							}
+							break;
+						}
+						case "onADClicked": { // 点击
+							break;
+						}
+						case "onADClosed": { // 关闭
+							if(splashCallback != null) {
+								splashCallback.Run(h.EventType.关闭);
+							}
+							break;
+						}
+						case "onNoAD": { // 没有
+							if(splashCallback != null) {
+								splashCallback.Run(h.EventType.没有广告);
+							}
+							break;
+						}
+					}
+					break;
+				}
+				case "Native":{
+					type = arr[1];
+					switch(type) {
+						case "onADReceive": { // 成功
+							break;
+						}
+						case "onNoAD": { // 没有
+							break;
+						}
+						case "onADOpened":
+						case "onADExposure":
+						case "onADClicked":
+						case "onADClosed": { // 关闭
+							break;
+						}
+						case "onADError": { // 错误
+							break;
+						}
+					}
+					break;
+				}
+			}
+		}
+
+		public override float AdsCounter(g.Type type) {
+			return g.CfgRatio2Counter(type);
+		}
+		public override bool ADReady(g.Param param, g.Type type) {
+			if(jo == null) {
+				return false;
+			}
+			switch(type) {
+				case g.Type.banner: { // 横幅广告  广告位：1102
+				    return BannerReady();
+				}
+				case g.Type.normal: { // 插页广告  广告位：9025
+				    return InsertReady();
+				}
+				case g.Type.reward1: { // 激励视频  广告位：30291
+				    return SplashReady();
+				}
+				case g.Type.reward2: { // 复活视频  广告位：8252
+				    return false;
+				}
+				case g.Type.reward3: { // 得宝箱视频  广告位：1665
+				    return InsertReady();
+				}
+			}
+			return false;
+		}
+
+		public override void ShowAD(g.Param param, g.Type type) {
+			CallbackInfo callback = param.cbi.Clone();
+			switch(type) {
+				case g.Type.banner: { // 横幅广告  广告位：1102
+				    ShowBanner(callback);
+					break;
+				}
+				case g.Type.normal: { // 插页广告  广告位：9025
+				    ShowInsert(callback);
+					break;
+				}
+				case g.Type.reward1: { // 激励视频  广告位：30291
+				    callback.Add(h.EventType.关闭, ()=>{
+						callback.Run(h.EventType.发放奖励);
+					});
+				    ShowSplash(callback);
+				    break;
+				}
+				case g.Type.reward3: { // 得宝箱视频  广告位：1665
+				    callback.Add(h.EventType.关闭, ()=>{
+						callback.Run(h.EventType.发放奖励);
+					});
+				    ShowInsert(callback);
+				    break;
+				}
+				case g.Type.reward2: { // 复活视频  广告位：8252
+				    break;
+				}
+			}
+		}
+
+		public override void RemoveAD(g.Param param, g.Type type) {
+			switch(type) {
+				case g.Type.banner: { // 横幅广告  广告位：1102
+				    RemoveBanner();
+					break;
+				}
+			}
+		}
+
+		private bool BannerReady(){
+			return true;
+		}
+		private bool InsertReady(){
+			return jo.Call<bool>("isInsertReady");
+		}
+        
+		private void RemoveBanner(){
+			jo.Call("closeBanner");
+		}
+		
+		private void ShowBanner(CallbackInfo cbi){
+			jo.Call("showBanner");
+			if(cbi != null) {
+				cbi.Run(h.EventType.曝光); // 在横幅显示时自动触发
+			}
+		}
+		private void ShowInsert(CallbackInfo cbi){
+			insertCallback = cbi;
+			jo.Call("showInsert");
+		}
+		private void ShowSplash(CallbackInfo cbi){
+			splashCallback = cbi;
+			jo.Call("showSplash");
+		}
+		private bool SplashReady(){
+			return true;
+		}
+	}
+}

@@ -1,0 +1,156 @@
+using System;
+using VELMENEX.DevKit;
+using TJAds;
+using UnityEngine;
+
+namespace VELMENEX.SDK.TJVivoAd {
+    public class Manager : Api {
+        public string AppId;
+        public string BannerKey;
+        public string InsertKey;
+        public string SplashKey;
+        private AndroidJavaObject jo;
+
+        public override void OnInit() {
+            var platform = Application.platform;
+            if (platform == RuntimePlatform.Android) {
+                jo = new AndroidJavaObject("com.vivo.ads.Main");
+                jo.Call("setCallBack", "TJDK", "TJVivoAd_OnCallback");
+                jo.Call("init", AppId);
+                jo.Call("initBanner", BannerKey, 0, 0);
+                jo.Call("initInsert", InsertKey);
+                jo.Call("initSplash", SplashKey);
+            }
+        }
+
+        private void Start() {
+            this.DoInit();
+        }
+
+        private CallbackInfo insertCallback;
+        private CallbackInfo splashCallback;
+
+        public void TJVivoAd_OnCallback(string str) {
+            Debug.Log("TJVivoAd_OnCallback = " + str);
+            int index = str.IndexOf('=') + 1;
+            if (index > 0 && index < str.Length)
+                str = str.Substring(index);
+            string[] arr = str.Split('|');
+            switch (arr[0]) {
+                case "Banner":
+                    switch (arr[1]) {
+                        case "onADReceive":
+                        case "onNoAD":
+                            break;
+                        case "onADExposure":
+                            break;
+                    }
+                    break;
+                case "Insert":
+                    switch (arr[1]) {
+                        case "onADReceive":
+                            break;
+                        case "onNoAD":
+                            if (insertCallback != null) insertCallback.Run(EventType.没有广告);
+                            break;
+                        case "onADExposure":
+                            if (insertCallback != null) {
+                                insertCallback.Run(EventType.曝光);
+                                insertCallback.Set(EventType.曝光, null);
+                            }
+
+                            break;
+                        case "onADClosed":
+                            if (insertCallback != null) insertCallback.Run(EventType.关闭);
+                            break;
+                    }
+                    break;
+                case "Splash":
+                    switch (arr[1]) {
+                        case "onADExposure":
+                            if (splashCallback != null) splashCallback.Run(EventType.曝光);
+                            break;
+                        case "onADClicked":
+                            break;
+                        case "onADClosed":
+                            if (splashCallback != null) splashCallback.Run(EventType.关闭);
+                            break;
+                        case "onNoAD":
+                            if (splashCallback != null) splashCallback.Run(EventType.没有广告);
+                            break;
+                    }
+                    break;
+            }
+        }
+
+        public override bool ADReady(Param param, Type type) {
+            switch (type) {
+                case Type.banner: //横幅
+                    return true;
+                case Type.normal: //插屏
+                    return InsertReady();
+                case Type.reward1: //视频
+                    return true;
+                case Type.reward2: // 积分
+                    return false;
+                case Type.reward3: // 弹窗插屏
+                    return InsertReady();
+            }
+
+            return false;
+        }
+
+        public override void ShowAD(Param param, Type type) {
+            var callback = param.cbi.Clone();
+            switch (type) {
+                case Type.banner: //横幅
+                    ShowBanner(callback);
+                    break;
+                case Type.normal: //插屏
+                    ShowInsert(callback);
+                    break;
+                case Type.reward1: //视频
+                    callback.Add(EventType.关闭, () => { callback.Run(EventType.发放奖励); });
+                    ShowSplash(callback);
+                    break;
+                case Type.reward3: // 弹窗+插屏
+                    callback.Add(EventType.关闭, () => { callback.Run(EventType.发放奖励); });
+                    ShowInsert(callback);
+                    break;
+                case Type.reward2: // 积分
+                    break;
+            }
+        }
+
+        public override void RemoveAD(Param param, Type type) {
+            switch (type) {
+                case Type.banner:
+                    RemoveBanner();
+                    break;
+            }
+        }
+
+        private bool InsertReady() {
+            return jo.Call<bool>("isInsertReady");
+        }
+
+        private void RemoveBanner() {
+            jo.Call("closeBanner");
+        }
+
+        private void ShowBanner(CallbackInfo cbi) {
+            jo.Call("showBanner");
+            if (cbi != null) cbi.Run(EventType.曝光);
+        }
+
+        private void ShowInsert(CallbackInfo cbi) {
+            insertCallback = cbi;
+            jo.Call("showInsert");
+        }
+
+        private void ShowSplash(CallbackInfo cbi) {
+            splashCallback = cbi;
+            jo.Call("showSplash");
+        }
+    }
+}

@@ -8,7 +8,7 @@ public static class TJIap
 	{
 		public CallbackInfo cbi = new CallbackInfo();
 
-		public IAP.Data product = new IAP.Data();
+		public VELMENEX.DevKit.Game.IAP.Data product = new VELMENEX.DevKit.Game.IAP.Data();
 
 		public Order order = new Order();
 	}

@@ -59,7 +59,7 @@ public class GameController : MonoBehaviour
         while (true)
         {
             TJAds.RemoveBanner();
-            TJAds.ShowBanner(new TJAds.Param(){place = TJAds.Place.s_menu});
+            TJAds.ShowBanner(new TJAds.Param(){place = (TJAds.Place)((int)TJAds.Place.BOTTOM | 1)});
             yield return new WaitForSecondsRealtime(60);
         }
     }

@@ -62,7 +62,7 @@ namespace VELMENEX.DevKit.Game.AD
         /// <summary>
         /// The ad adapters pass place to the Java banner call as its int value.
         /// </summary>
-        public Place place;
+        public TJAds.Place place;
         public CallbackInfo cbi = new CallbackInfo();
         /// <summary>
         /// extraAd defaults to true and cbi to an empty CallbackInfo.

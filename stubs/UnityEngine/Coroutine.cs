@@ -66,7 +66,7 @@ namespace UnityEngine
                 case WaitForSecondsRealtime _:
                     return resumeAt - Time.realtimeSinceStartup <= 2;
                 case CustomYieldInstruction y:
-                    return !y.keepWaiting || y.Pending;
+                    return !y.keepWaiting;
                 case Coroutine _:
                     return false;
                 default:
@@ -92,9 +92,6 @@ namespace UnityEngine
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
-
-        /// <summary>Whether the wait is on work in progress (a download), which keeps the scene busy.</summary>
-        internal virtual bool Pending => false;
 
         public object Current => null;
 

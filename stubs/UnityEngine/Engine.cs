@@ -130,6 +130,7 @@ namespace UnityEngine
             int n = 0;
             do
             {
+                WWW.Settle();
                 Step();
                 n++;
             } while (Busy && n < 3600 && !QuitRequested);

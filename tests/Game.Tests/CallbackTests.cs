@@ -8,7 +8,7 @@ public class CallbackTests
     [Fact]
     public void SetReplacesAddAppendsAndRunRunsAllEvenWhenOneThrows()
     {
-        Engine.Reset();
+        TestHost.Fresh();
         List<string> ran = new List<string>();
         CallbackInfo cbi = new CallbackInfo();
         cbi.Set("k", () => ran.Add("old"));

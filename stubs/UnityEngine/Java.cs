@@ -45,6 +45,13 @@ namespace UnityEngine
         public static List<JavaCall> Calls { get; private set; } = new List<JavaCall>();
 
         internal readonly string className;
+        private object boxed;
+
+        /// <summary>A C# value handed to Java, as Unity boxes it (a String for a string); toString gives it back.</summary>
+        internal static AndroidJavaObject Box(object value)
+        {
+            return new AndroidJavaObject(value is string ? "java.lang.String" : "java.lang.Object", true) { boxed = value };
+        }
 
         /// <summary>Host or test: what Call/CallStatic/Get/GetStatic of that class and member answer from now on.</summary>
         public static void Answer(string className, string method, object value)
@@ -83,6 +90,7 @@ namespace UnityEngine
 
         private T Reply<T>(string member)
         {
+            if (boxed != null && member == "toString") return (T)(object)Convert.ToString(boxed, CultureInfo.InvariantCulture);
             if (answers.TryGetValue((className, member), out object v))
             {
                 if (v is T t) return t;
@@ -171,7 +179,8 @@ namespace UnityEngine
         {
             var m = GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
                 .FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == (args?.Length ?? 0));
-            return m?.Invoke(this, args) as AndroidJavaObject;
+            object result = m?.Invoke(this, args);
+            return result == null || result is AndroidJavaObject ? result as AndroidJavaObject : AndroidJavaObject.Box(result);
         }
     }
 }

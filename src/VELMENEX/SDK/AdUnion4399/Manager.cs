@@ -4,7 +4,7 @@ using UnityEngine;
 using VELMENEX.DevKit;
 using Game = VELMENEX.DevKit.Game;
 using EventType = VELMENEX.DevKit.EventType;
-using TJAds;
+using static TJAds;
 
 namespace VELMENEX.SDK.AdUnion4399
 {

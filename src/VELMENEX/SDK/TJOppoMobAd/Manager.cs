@@ -1,6 +1,7 @@
 using System;
 using VELMENEX.DevKit;
-using TJAds;
+using static TJAds;
+using Type = TJAds.Type;
 using UnityEngine;
 
 namespace VELMENEX.SDK.TJOppoMobAd {

@@ -11,14 +11,13 @@ public class Function
 {
     public static void DeleteFolder(string dir)
     {
-        // An entry whose path contains "svn" returns from the whole walk, leaving later entries in
-        // place.
+        // An entry whose path contains "svn" is skipped.
         foreach (string d in Directory.GetFileSystemEntries(dir))
         {
             if (File.Exists(d))
             {
                 if (d.Contains("svn"))
-                    return;
+                    continue;
                 FileInfo fi = new FileInfo(d);
                 // File.Delete refuses read-only files, so the flag is cleared first. Setting
                 // Normal also drops every other attribute.
@@ -29,11 +28,10 @@ public class Function
             else
             {
                 if (d.Contains("svn"))
-                    return;
+                    continue;
                 DirectoryInfo d1 = new DirectoryInfo(d);
-                // Recursion happens only when the folder holds files directly. The non-recursive
-                // Delete below needs the folder empty.
-                if (d1.GetFiles().Length != 0)
+                // The non-recursive Delete below needs the folder empty.
+                if (d1.GetFileSystemInfos().Length != 0)
                 {
                     DeleteFolder(d1.FullName);
                 }

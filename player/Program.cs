@@ -12,6 +12,7 @@ public static class Program
     public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
     {
         ["Game"] = GameScene.Build,
+        ["TJAPDemo"] = TJAPDemoScene.Build,
     };
 
     /// <summary>What `screen` prints for the scene beyond its canvases and OnGUI labels.</summary>

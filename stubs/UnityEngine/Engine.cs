@@ -108,9 +108,11 @@ namespace UnityEngine
                 foreach (Coroutine c in b.coroutines.ToArray())
                     if (!c.done && c.Ready(false)) Advance(c);
             foreach (MonoBehaviour b in Live()) if (b.started) Invoke(b, "LateUpdate", null);
-            GUILayout.BeginPass();
-            foreach (MonoBehaviour b in Live()) if (b.started) Invoke(b, "OnGUI", null);
-            GUILayout.EndPass();
+            do
+            {
+                GUILayout.BeginPass();
+                foreach (MonoBehaviour b in Live()) if (b.started) Invoke(b, "OnGUI", null);
+            } while (GUILayout.EndPass());
             foreach (MonoBehaviour b in Live())
                 foreach (Coroutine c in b.coroutines.ToArray())
                     if (!c.done && c.Ready(true)) Advance(c);

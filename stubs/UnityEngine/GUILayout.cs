@@ -9,6 +9,7 @@ namespace UnityEngine
     {
         private static readonly HashSet<string> clicks = new HashSet<string>();
         private static List<string> drawing = new List<string>();
+        private static int queued;
 
         /// <summary>What the last OnGUI pass laid out: buttons as [label], labels as their text.</summary>
         public static List<string> Drawn { get; private set; } = new List<string>();
@@ -21,13 +22,17 @@ namespace UnityEngine
 
         internal static void BeginPass()
         {
+            queued = clicks.Count;
             drawing = new List<string>();
         }
 
-        internal static void EndPass()
+        /// <summary>True when the pass took a click: as in Unity, the click's event pass is followed by a repaint pass.</summary>
+        internal static bool EndPass()
         {
             Drawn = drawing;
+            bool taken = clicks.Count < queued;
             clicks.Clear();
+            return taken;
         }
 
         internal static void Reset()

@@ -54,6 +54,7 @@ namespace UnityEngine
         /// <summary>Clears the scene, time, input and the recorded calls, as a new start of the program.</summary>
         public static void Reset()
         {
+            foreach (Component c in objects.SelectMany(g => g.components)) c.destroyed = true;
             foreach (GameObject go in objects) go.destroyed = true;
             objects = new List<GameObject>();
             destroyQueue.Clear();

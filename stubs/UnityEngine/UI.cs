@@ -49,6 +49,8 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color { get; set; } = Color.white;
+
+        public bool raycastTarget { get; set; } = true;
     }
 
     public class Text : Graphic
@@ -59,6 +61,8 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite { get; set; }
+
+        public bool preserveAspect { get; set; }
     }
 
     public class Button : Behaviour

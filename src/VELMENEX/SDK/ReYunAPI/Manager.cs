@@ -1,4 +1,4 @@
-using TJApp;
+using static TJApp;
 using UnityEngine;
 
 namespace VELMENEX.SDK.ReYunAPI {

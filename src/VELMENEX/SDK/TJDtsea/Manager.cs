@@ -1,6 +1,6 @@
 using t = System.Threading;
 using h = VELMENEX.DevKit;
-using s = VELMENEX.DevKit.Fun;
+using s = Function;
 using l = UnityEngine;
 using a = UnityEngine.AndroidJavaClass;
 using j = UnityEngine.AndroidJavaObject;

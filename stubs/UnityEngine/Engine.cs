@@ -72,6 +72,7 @@ namespace UnityEngine
         /// <summary>Runs the RuntimeInitializeOnLoadMethod methods of the assembly, then builds the scene.</summary>
         public static void Start(Assembly assembly, string scene)
         {
+            System.IO.Directory.CreateDirectory(Application.persistentDataPath);
             var init = assembly.GetTypes()
                 .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 .Select(m => (m, a: m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>()))

@@ -1,5 +1,5 @@
 using VELMENEX.DevKit;
-using TJIap;
+using static TJIap;
 using Game = VELMENEX.DevKit.Game;
 using UnityEngine;
 

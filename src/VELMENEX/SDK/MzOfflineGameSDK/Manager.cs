@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using TJIap;
+using static TJIap;
 
 namespace VELMENEX.SDK.MzOfflineGameSDK
 {	

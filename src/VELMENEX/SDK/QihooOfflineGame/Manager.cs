@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
-using TJIap;
-using TJApp;
+using static TJIap;
+using static TJApp;
 
 namespace VELMENEX.SDK.QihooOfflineGame
 {	

@@ -65,7 +65,7 @@ namespace VELMENEX.SDK.TJ360Pay
         public override void Purchase(TJIap.Param param)
         {
             purchaseCallback = param.cbi;
-            jo.Call("pay", (param.product.price * 100) + "", param.product.name, param.product.description);
+            jo.Call("pay", Mathf.RoundToInt(param.product.price * 100) + "", param.product.name, param.product.description);
         }
 
         public void Quit()

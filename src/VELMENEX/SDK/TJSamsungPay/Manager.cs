@@ -1,8 +1,8 @@
 using System;
 using DG.Tweening;
 using VELMENEX.DevKit;
-using TJApp;
-using TJIap;
+using static TJApp;
+using static TJIap;
 using UnityEngine;
 
 namespace VELMENEX.SDK.TJSamsungPay {
@@ -53,7 +53,7 @@ namespace VELMENEX.SDK.TJSamsungPay {
 
         public override void Purchase(Param param) {
             purchaseCallback = param.cbi;
-            jo.Call("pay", param.product.price * 100 + "", param.product.name);
+            jo.Call("pay", Mathf.RoundToInt(param.product.price * 100) + "", param.product.name);
         }
 
         public void Quit()

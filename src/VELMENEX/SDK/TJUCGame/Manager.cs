@@ -1,8 +1,8 @@
 using System;
 using DG.Tweening;
 using VELMENEX.DevKit;
-using TJApp;
-using TJIap;
+using static TJApp;
+using static TJIap;
 using UnityEngine;
 
 namespace VELMENEX.SDK.TJUCGame {

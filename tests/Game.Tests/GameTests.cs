@@ -171,6 +171,23 @@ public class GameTests
     }
 
     [Fact]
+    public void TheLevelIsCompleteOnlyWhenEveryFloorTileHasTheBallsColourWallsAside()
+    {
+        Start();
+        Run("click Play");
+        LevelManager manager = Object.FindObjectOfType<LevelManager>();
+        Color paint = Ball.playerMeshRenderer.material.color;
+        List<MeshRenderer> floor = Object.FindObjectsOfType<BoxCollider>().Where(b => b.gameObject.layer == GameScene.GroundLayer
+            && b.transform.position.y < 0.5f).Select(b => b.GetComponent<MeshRenderer>()).ToList();
+        MeshRenderer left = floor.First(r => r.material.color != paint);
+        foreach (MeshRenderer r in floor.Where(r => r != left)) r.material.color = paint;
+        Assert.False(manager.CheckIfLevelCompleted());
+        left.material.color = paint;
+        Assert.True(manager.CheckIfLevelCompleted());
+        Assert.Equal(1, GameController.LEVEL);
+    }
+
+    [Fact]
     public void PastTheLastLevelOneFromIndexTwentyOnIsReplayed()
     {
         Start(30);

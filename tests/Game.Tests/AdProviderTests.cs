@@ -35,15 +35,15 @@ public class AdProviderTests
     }
 
     [Fact]
-    public void ShowNormalGoesToTheLeastShownReadyProviderAndAnExposureCounts()
+    public void TheGamesNormalAdGoesToTheLeastShownReadyProviderAndAnExposureCounts()
     {
         Start(Vivo, TT);
         Program.Command("answer com.vivo.ads.Main isInsertReady true");
         Program.Command("answer com.toutiao.ads.Main isInsertReady true");
-        TJAds.ShowNormal();
+        Program.Command("click Sound");
         Assert.Equal(new[] { "com.vivo.ads.Main.showInsert()" }, Shows());
         Program.Command("send TJDK TJVivoAd_OnCallback Insert|onADExposure");
-        TJAds.ShowNormal();
+        Program.Command("click Sound");
         Assert.Equal(new[] { "com.toutiao.ads.Main.showInsert()" }, Shows());
     }
 
@@ -89,12 +89,11 @@ public class AdProviderTests
     }
 
     [Fact]
-    public void BannerIsRemovedByTheProviderThatShowedIt()
+    public void TheGamesBannerRefreshRemovesItFromTheProviderThatShowedIt()
     {
-        Start(Vivo, TT);
-        TJAds.ShowBanner();
-        TJAds.ShowBanner();
-        TJAds.RemoveBanner();
+        TestHost.Fresh();
+        Program.Start("Game", new[] { Vivo, TT });
+        Program.Command("frames 3610");
         TJAds.RemoveBanner();
         Assert.Equal(new[] { "com.vivo.ads.Main.showBanner()", "com.vivo.ads.Main.closeBanner()",
             "com.toutiao.ads.Main.showBanner()", "com.toutiao.ads.Main.closeBanner()" }, Shows());
@@ -107,7 +106,7 @@ public class AdProviderTests
         Program.Start("Game", new[] { Vivo, "VELMENEX.SDK.AdUnion4399.Manager" });
         Assert.Equal(new[] { "com.vivo.ads.Main.new()", "com.vivo.ads.Main.setCallBack(TJDK, TJVivoAd_OnCallback)",
             "com.vivo.ads.Main.init(null)", "com.vivo.ads.Main.initBanner(null, 0, 0)", "com.vivo.ads.Main.initInsert(null)",
-            "com.vivo.ads.Main.initSplash(null)" }, AndroidJavaObject.TakeCalls().Where(c => c.Class == "com.vivo.ads.Main").Select(c => c.ToString()));
+            "com.vivo.ads.Main.initSplash(null)" }, AndroidJavaObject.TakeCalls().Where(c => c.Class == "com.vivo.ads.Main" && c.Method != "showBanner").Select(c => c.ToString()));
 
         // "Kind|event", after an optional "x=".
         Program.Command("answer com.vivo.ads.Main isInsertReady true");
@@ -132,7 +131,9 @@ public class AdProviderTests
         TJCfg.config = TJCfg.adOpen = false;
         TestHost.Fresh();
         Program.Start("Game", new[] { "TJCfg+Api", "VELMENEX.SDK.TJGdt.Manager", "VELMENEX.SDK.GDTUnionSDK.Manager" });
-        Assert.Equal(new[] { "tj.sdk.GDTUnionSDK.Act.instance.Init()" }, AndroidJavaObject.TakeCalls().Select(c => c.ToString()));
+        List<string> calls = AndroidJavaObject.TakeCalls().Select(c => c.ToString()).ToList();
+        Assert.Contains("tj.sdk.GDTUnionSDK.Act.instance.Init()", calls);
+        Assert.DoesNotContain(calls, c => c.StartsWith("com.gdt.Main"));
 
         TJCfg.config = TJCfg.adOpen = true;
         TJCfg.WaitForData(null);

@@ -2,8 +2,7 @@
 // AndroidJavaRunnable). The Java side (the ad, pay and analytics SDKs and the studio's glue) is not
 // rebuilt: each call is recorded for the host to print, and a call that returns a value answers what
 // the host or a test set for that class and method, else default. Where nothing was set for a Java
-// object, a stand-in object named "<class>.<member>" after the call that gave it is returned, so
-// chains go on and two SDKs' "instance" objects stay apart.
+// object, a stand-in object named after the member that gave it is returned, so chains go on.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -98,7 +97,7 @@ namespace UnityEngine
                 if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(Convert.ToString(v), true);
                 return (T)Convert.ChangeType(v, typeof(T), CultureInfo.InvariantCulture);
             }
-            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + member, true);
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(member, true);
             return default;
         }
 

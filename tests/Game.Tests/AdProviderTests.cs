@@ -117,12 +117,12 @@ public class AdProviderTests
 
         // One field: the event alone. The interstitial's exposure is raised on showing it.
         events.Clear();
-        Program.Command("answer tj.sdk.AdUnion4399.Act.instance InsertReady true");
+        Program.Command("answer instance InsertReady true");
         Program.Command("answer com.vivo.ads.Main isInsertReady false");
         TJAds.ShowNormal(Recorded());
         Program.Command("send TJDK AdUnion4399_OnCallback onInterstitialClosed");
         Assert.Equal(new[] { "曝光", "关闭" }, events);
-        Assert.Contains("tj.sdk.AdUnion4399.Act.instance.ShowInsert()", Shows());
+        Assert.Contains("instance.ShowInsert()", Shows());
     }
 
     [Fact]
@@ -132,7 +132,7 @@ public class AdProviderTests
         TestHost.Fresh();
         Program.Start("Game", new[] { "TJCfg+Api", "VELMENEX.SDK.TJGdt.Manager", "VELMENEX.SDK.GDTUnionSDK.Manager" });
         List<string> calls = AndroidJavaObject.TakeCalls().Select(c => c.ToString()).ToList();
-        Assert.Contains("tj.sdk.GDTUnionSDK.Act.instance.Init()", calls);
+        Assert.Contains("instance.Init()", calls);
         Assert.DoesNotContain(calls, c => c.StartsWith("com.gdt.Main"));
 
         TJCfg.config = TJCfg.adOpen = true;

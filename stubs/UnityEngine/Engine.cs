@@ -66,6 +66,8 @@ namespace UnityEngine
             GUILayout.Reset();
             Resources.Reset();
             AndroidJavaObject.Reset();
+            Social.Reset();
+            iOS.NotificationServices.Reset();
             PlayerPrefs.Load();
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using AOT;
 
 namespace BelviNia.TJIOS
@@ -9,10 +10,20 @@ namespace BelviNia.TJIOS
 
         public delegate void PayResultDelegate(string goodID, bool flag);
 
+        [DllImport("__Internal")]
+        private static extern void _InitApplePay(PayResultDelegate callBack);
+
+        [DllImport("__Internal")]
+        private static extern void _ApplePay(string goodID);
+
+        [DllImport("__Internal")]
+        private static extern void _RestoreApplePay();
+
 
         public void Init(Action<string, bool> callBack)
         {
-
+            payResultDelegate = new PayResultDelegate(callBack);
+            _InitApplePay(PayResultCallback);
         }
 
         /// <summary>
@@ -22,7 +33,8 @@ namespace BelviNia.TJIOS
         /// <param name="callBack"></param>
         public void Pay(string goodID, Action<string, bool> callBack)
         {
-
+            Init(callBack);
+            _ApplePay(goodID);
         }
 
         /// <summary>
@@ -31,7 +43,8 @@ namespace BelviNia.TJIOS
         /// <param name="callBack"></param>
         public void RestorePay(Action<string, bool> callBack)
         {
-
+            Init(callBack);
+            _RestoreApplePay();
         }
 
         /// <summary>

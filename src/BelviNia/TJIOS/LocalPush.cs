@@ -1,3 +1,5 @@
+using UnityEngine.iOS;
+
 namespace BelviNia.TJIOS
 {
     /// <summary>
@@ -12,7 +14,11 @@ namespace BelviNia.TJIOS
         /// <param name="message">内容</param>
         public void RegisterLocalNotification(int notifyTime, string message)
         {
-
+            NotificationServices.RegisterForNotifications(NotificationType.Alert | NotificationType.Badge | NotificationType.Sound);
+            LocalNotification notification = new LocalNotification();
+            notification.fireDate = System.DateTime.Now.AddSeconds(notifyTime);
+            notification.alertBody = message;
+            NotificationServices.ScheduleLocalNotification(notification);
         }
 
         /// <summary>
@@ -20,7 +26,7 @@ namespace BelviNia.TJIOS
         /// </summary>
         public void CancelLocalNotification()
         {
-
+            NotificationServices.CancelAllLocalNotifications();
         }
 
     }

@@ -26,6 +26,10 @@ namespace BelviNia.TJIOS
 
         public void Init(LitJson.JsonData config)
         {
+            Heyzap.HeyzapAds.Start((string)config["TJHeyzap"]["TJHeyzap"]["PublisherID"], Heyzap.HeyzapAds.FLAG_NO_OPTIONS);
+            Heyzap.HZBannerAd.SetDisplayListener(ReceiveHZBannerListener);
+            Heyzap.HZInterstitialAd.SetDisplayListener(ReceiveHZInterstitialAdListener);
+            Heyzap.HZIncentivizedAd.SetDisplayListener(ReceiveHZIncentivizedAdListener);
         }
 
         /// <summary>

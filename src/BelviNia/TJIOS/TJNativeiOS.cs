@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,6 +9,12 @@ namespace BelviNia.TJIOS
 
         public int AppleID;
         public string DeveloperName;
+
+        [DllImport("__Internal")]
+        private static extern void _NativeShare(string context, string url);
+
+        [DllImport("__Internal")]
+        private static extern void _ShowMessage(string message);
 
         /// <summary>
         /// Both values come from SDKConfig under TJNativeiOS.TJNativeiOS. AppleID goes through
@@ -26,7 +33,7 @@ namespace BelviNia.TJIOS
         /// <param name="url">跳转链接</param>
         public void NativeShare(string context, string url)
         {
-
+            _NativeShare(context, url);
         }
 
         /// <summary>
@@ -34,17 +41,17 @@ namespace BelviNia.TJIOS
         /// </summary>
         public void FeedBack()
         {
-
+            UnityEngine.iOS.Device.RequestStoreReview();
         }
 
         public void MoreGame(string developerName)
         {
-
+            Application.OpenURL("itms-apps://itunes.com/apps/" + developerName);
         }
 
         public void ShowMessage(string message)
         {
-
+            _ShowMessage(message);
         }
 
     }

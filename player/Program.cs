@@ -13,6 +13,8 @@ public static class Program
     {
         ["Game"] = GameScene.Build,
         ["TJAPDemo"] = TJAPDemoScene.Build,
+        ["Demo"] = DemoScene.Build,
+        ["RateTest"] = RateTestScene.Build,
     };
 
     /// <summary>What `screen` prints for the scene beyond its canvases and OnGUI labels.</summary>

@@ -83,7 +83,7 @@ namespace UnityEngine
             this.className = className;
         }
 
-        private void Record(string method, object[] args)
+        internal void Record(string method, object[] args)
         {
             Calls.Add(new JavaCall { Class = className, Method = method, Args = args ?? new object[0] });
         }
@@ -145,12 +145,12 @@ namespace UnityEngine
 
         public IntPtr GetRawObject()
         {
-            return IntPtr.Zero;
+            return AndroidJNI.Handle(this);
         }
 
         public IntPtr GetRawClass()
         {
-            return IntPtr.Zero;
+            return AndroidJNI.Handle(this);
         }
 
         public void Dispose()

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using BelviNia.Tools;
-using BelviNia.Component.Tools;
 
 namespace BelviNia.EvviTec.Ads{
     public class ApplovinAds : AdsBase{

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using BelviNia.Ads.AndroidInterface;
 using BelviNia.EvviTec.Tools;
 
 namespace BelviNia.EvviTec.Ads{

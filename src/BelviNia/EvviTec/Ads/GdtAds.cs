@@ -36,6 +36,11 @@ namespace BelviNia.EvviTec.Ads
                 }
                 return;
             }
+            if (jo == null)
+            {
+                jo = new AndroidJavaObject("com.gdt.Main");
+                jo.Call("setCallBack", "TJSDK", "OnADReciever");
+            }
             // Without key[0] nothing is initialised: the error is logged and no placement init
             // runs.
             if (key.Length > 0 && key[0] != null)
@@ -126,6 +131,7 @@ namespace BelviNia.EvviTec.Ads
             TJLog("展示插屏广告");
             if (!CheckState())return;
             insertCallBack = ac;
+            jo.Call("showInsert");
         }
         #endregion
 
@@ -145,6 +151,7 @@ namespace BelviNia.EvviTec.Ads
             TJLog("展示激励开屏广告");
             if (!CheckState())return;
             incentCallBack = ac;
+            jo.Call("showSplash");
         }
 
         /// <summary>
@@ -156,6 +163,7 @@ namespace BelviNia.EvviTec.Ads
             TJLog("展示开屏广告");
             if (!CheckState())return;
             incentCallBack = ac;
+            jo.Call("showSplash");
         }
         #endregion
 
@@ -198,7 +206,7 @@ namespace BelviNia.EvviTec.Ads
         {
             TJLog("检测插频状态");
             if (!CheckState())return false;
-            var result = false;
+            var result = jo.Call<bool>("isInsertReady");
 
             TJLog(result ? "插屏已加载" : "插屏没加载好");
             return result;

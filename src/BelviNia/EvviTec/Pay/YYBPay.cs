@@ -16,7 +16,7 @@ namespace BelviNia.EvviTec.Pay
 			}
 
 			jo.Call("setCallBack", "TJSDK", "OnPayResult");
-			jo.Call("init", key[0], new UnityScreenCaptureHelper());
+			jo.Call("init", key[0], new VELMENEX.DevKit.Android.ScreenCaptureHelper());
 			OnLoginGame();
 		}
 

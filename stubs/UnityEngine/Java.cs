@@ -2,7 +2,8 @@
 // AndroidJavaRunnable). The Java side (the ad, pay and analytics SDKs and the studio's glue) is not
 // rebuilt: each call is recorded for the host to print, and a call that returns a value answers what
 // the host or a test set for that class and method, else default. Where nothing was set for a Java
-// object, a stand-in object named after the member that gave it is returned, so chains go on.
+// object, a stand-in object named after the member that gave it is returned, so chains go on; an
+// answer set for "<class>.<member>" (e.g. tj.sdk.AdUnion4399.Act.instance) reaches that object alone.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -45,6 +46,7 @@ namespace UnityEngine
         public static List<JavaCall> Calls { get; private set; } = new List<JavaCall>();
 
         internal readonly string className;
+        private string origin;
         private object boxed;
 
         /// <summary>A C# value handed to Java, as Unity boxes it (a String for a string); toString gives it back.</summary>
@@ -91,13 +93,13 @@ namespace UnityEngine
         private T Reply<T>(string member)
         {
             if (boxed != null && member == "toString") return (T)(object)Convert.ToString(boxed, CultureInfo.InvariantCulture);
-            if (answers.TryGetValue((className, member), out object v))
+            if ((origin != null && answers.TryGetValue((origin, member), out object v)) || answers.TryGetValue((className, member), out v))
             {
                 if (v is T t) return t;
                 if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(Convert.ToString(v), true);
                 return (T)Convert.ChangeType(v, typeof(T), CultureInfo.InvariantCulture);
             }
-            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(member, true);
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(member, true) { origin = className + "." + member };
             return default;
         }
 

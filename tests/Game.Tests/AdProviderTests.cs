@@ -117,7 +117,7 @@ public class AdProviderTests
 
         // One field: the event alone. The interstitial's exposure is raised on showing it.
         events.Clear();
-        Program.Command("answer instance InsertReady true");
+        Program.Command("answer tj.sdk.AdUnion4399.Act.instance InsertReady true");
         Program.Command("answer com.vivo.ads.Main isInsertReady false");
         TJAds.ShowNormal(Recorded());
         Program.Command("send TJDK AdUnion4399_OnCallback onInterstitialClosed");

@@ -95,6 +95,8 @@ public static class GameScene
         Set(background, "preGameObject", backgrounds[0]);
         controller.backgroundManager = background;
 
+        Make("BuildVersion", null, typeof(VELMENEX.DevKit.BuildVersion.Info));
+
         // As a scene load does: every value is in place before the first Awake.
         foreach (GameObject go in roots) go.SetActive(true);
         Program.ExtraScreen = lines => Board(player, lines);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>The prefabs that the scripts load with Resources.Load, as the project's Resources folder held them.</summary>
@@ -8,7 +9,13 @@ public static class Prefabs
     public static void Register(IEnumerable<string> tjdk)
     {
         GameObject kit = Engine.Prefab("TJDK");
-        foreach (string type in tjdk) kit.AddComponent(typeof(GameController).Assembly.GetType(type, true));
+        foreach (string entry in tjdk)
+        {
+            // Type:field=value:field=value also sets the component's inspector values.
+            string[] parts = entry.Split(':');
+            Component c = kit.AddComponent(typeof(GameController).Assembly.GetType(parts[0], true));
+            foreach (string set in parts.Skip(1)) c.GetType().GetField(set.Split('=')[0]).SetValue(c, set.Split('=', 2)[1]);
+        }
         Resources.Add("TJDK", kit);
 
         GameObject sound = Engine.Prefab("SoundManger", typeof(AudioSource), typeof(AudioSource), typeof(SoundManger));

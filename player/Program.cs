@@ -27,6 +27,7 @@ public static class Program
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--platform") Application.platform = Enum.Parse<RuntimePlatform>(args[++i]);
+            else if (args[i] == "--server") WWW.Server = args[++i];
             else if (args[i] == "--tjdk") tjdk.AddRange(args[++i].Split(',', StringSplitOptions.RemoveEmptyEntries));
             else scene = args[i];
         }
@@ -41,6 +42,7 @@ public static class Program
             if (line == "quit") break;
             Command(line);
         }
+        Engine.Quit();
         if (Engine.QuitRequested) Console.WriteLine("> the game quit");
         return 0;
     }
@@ -90,6 +92,15 @@ public static class Program
                 string[] a = rest.Split(' ', 3);
                 AndroidJavaObject.Answer(a[0], a[1], a.Length > 2 ? a[2] : "");
                 return;
+            case "pause":
+                Engine.Pause(true);
+                break;
+            case "resume":
+                Engine.Pause(false);
+                break;
+            case "run":
+                AndroidJavaObject.RunHanded();
+                break;
             case "java":
                 foreach (JavaCall call in AndroidJavaObject.TakeCalls()) Console.WriteLine("java: " + call);
                 return;

@@ -56,7 +56,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Whether it resumes within two seconds of game time: what keeps the scene busy.</summary>
+        /// <summary>Whether it resumes within two seconds of game time (a download in flight: yes, RunUntilIdle
+        /// waits for it): what keeps the scene busy.</summary>
         internal bool Soon()
         {
             switch (waitingOn)
@@ -65,6 +66,8 @@ namespace UnityEngine
                     return resumeAt - Time.time <= 2;
                 case WaitForSecondsRealtime _:
                     return resumeAt - Time.realtimeSinceStartup <= 2;
+                case WWW _:
+                    return true;
                 case CustomYieldInstruction y:
                     return !y.keepWaiting;
                 case Coroutine _:

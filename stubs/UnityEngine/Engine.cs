@@ -68,6 +68,7 @@ namespace UnityEngine
             AndroidJavaObject.Reset();
             Social.Reset();
             iOS.NotificationServices.Reset();
+            WWW.Requests.Clear();
             PlayerPrefs.Load();
         }
 
@@ -123,6 +124,18 @@ namespace UnityEngine
             foreach (Object o in destroyQueue.ToArray()) DestroyNow(o);
             destroyQueue.Clear();
             if (pendingScene != null) LoadScene(pendingScene);
+        }
+
+        /// <summary>The app goes to the background (true) or comes back (false): each script's OnApplicationPause hears it.</summary>
+        public static void Pause(bool paused)
+        {
+            foreach (MonoBehaviour b in Live()) Invoke(b, "OnApplicationPause", paused);
+        }
+
+        /// <summary>The app ends: each script's OnApplicationQuit hears it.</summary>
+        public static void Quit()
+        {
+            foreach (MonoBehaviour b in Live()) Invoke(b, "OnApplicationQuit", null);
         }
 
         public static void Run(int frames)

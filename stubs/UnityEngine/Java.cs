@@ -45,6 +45,9 @@ namespace UnityEngine
         /// <summary>Every call made since the last TakeCalls, in order.</summary>
         public static List<JavaCall> Calls { get; private set; } = new List<JavaCall>();
 
+        /// <summary>The runnables handed to Java and not run yet; RunHanded runs them, as Java does when its work is done.</summary>
+        private static List<AndroidJavaRunnable> handed = new List<AndroidJavaRunnable>();
+
         internal readonly string className;
         private string origin;
         private object boxed;
@@ -72,6 +75,14 @@ namespace UnityEngine
         {
             answers.Clear();
             Calls = new List<JavaCall>();
+            handed = new List<AndroidJavaRunnable>();
+        }
+
+        public static void RunHanded()
+        {
+            List<AndroidJavaRunnable> run = handed;
+            handed = new List<AndroidJavaRunnable>();
+            foreach (AndroidJavaRunnable r in run) r();
         }
 
         public AndroidJavaObject(string className, params object[] args)
@@ -88,6 +99,7 @@ namespace UnityEngine
         internal void Record(string method, object[] args)
         {
             Calls.Add(new JavaCall { Class = className, Method = method, Args = args ?? new object[0] });
+            if (args != null) handed.AddRange(args.OfType<AndroidJavaRunnable>());
         }
 
         private T Reply<T>(string member)

@@ -1,6 +1,9 @@
 // Stand-in for Unity's WWW: a real HTTP GET (or POST when a body is given) through HttpClient, and
-// file:// paths read from disk. An unreachable host gives WWW.error, as on a phone offline.
+// file:// paths read from disk. An unreachable host gives WWW.error, as on a phone offline. A request
+// to a server other than this machine goes to WWW.Server instead (this machine), path and query kept,
+// so that no run or test calls the servers that the code names.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -14,6 +17,12 @@ namespace UnityEngine
         private readonly Task<byte[]> task;
         private Texture2D tex;
 
+        /// <summary>Host or test: where requests to other machines go, path and query kept (http:// or file://).</summary>
+        public static string Server = "http://127.0.0.1:9/";
+
+        /// <summary>Every request since the last Engine.Reset: the url as the code built it, and the body (null for a GET).</summary>
+        public static List<(string url, string body)> Requests { get; } = new List<(string, string)>();
+
         public string url { get; }
 
         public WWW(string url) : this(url, null)
@@ -23,6 +32,7 @@ namespace UnityEngine
         public WWW(string url, byte[] postData)
         {
             this.url = url;
+            Requests.Add((url, postData == null ? null : System.Text.Encoding.UTF8.GetString(postData)));
             System.Threading.Interlocked.Increment(ref pending);
             task = Fetch(url, postData);
             task.ContinueWith(_ => System.Threading.Interlocked.Decrement(ref pending));
@@ -37,6 +47,7 @@ namespace UnityEngine
         private static async Task<byte[]> Fetch(string url, byte[] postData)
         {
             Uri uri = new Uri(url);
+            if (!uri.IsFile && !uri.IsLoopback && Server != null) uri = new Uri(new Uri(Server), uri.PathAndQuery.TrimStart('/'));
             if (uri.IsFile) return await File.ReadAllBytesAsync(uri.LocalPath);
             HttpResponseMessage r = postData == null
                 ? await client.GetAsync(uri)

@@ -1,6 +1,6 @@
 // Stand-in for Bugly's Unity plugin (BuglyAgent), the crash reporter whose C# part NuGet does not
 // serve. The service is not rebuilt: ConfigDefault keeps the channel, version and user, and
-// InitWithAppId writes them to the log with the app id, as the agent reports its start.
+// InitWithAppId writes them to the log with the app id.
 using UnityEngine;
 
 public static class BuglyAgent

@@ -1,6 +1,6 @@
 // Stand-in for Umeng's Unity analytics plugin (Umeng.Analytics, Umeng.GA), whose C# part NuGet does
-// not serve. The service is not rebuilt: each call is written to the log with what it was given, as
-// the plugin's own log mode does, so the host and tests see what reached it. The older kit names the
+// not serve. The service is not rebuilt: each call is written to the log with what it was given, so
+// the host and tests see what reached it. The older kit names the
 // same plugin BelviNia.Analyze.Umeng: the two classes there are these under that name.
 using System.Collections.Generic;
 using System.Linq;

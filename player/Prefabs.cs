@@ -14,7 +14,11 @@ public static class Prefabs
             // Type:field=value:field=value also sets the component's inspector values.
             string[] parts = entry.Split(':');
             Component c = kit.AddComponent(typeof(GameController).Assembly.GetType(parts[0], true));
-            foreach (string set in parts.Skip(1)) c.GetType().GetField(set.Split('=')[0]).SetValue(c, set.Split('=', 2)[1]);
+            foreach (string set in parts.Skip(1))
+            {
+                System.Reflection.FieldInfo field = c.GetType().GetField(set.Split('=')[0]);
+                field.SetValue(c, Convert.ChangeType(set.Split('=', 2)[1], field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+            }
         }
         Resources.Add("TJDK", kit);
 

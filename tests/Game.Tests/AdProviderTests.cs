@@ -18,6 +18,11 @@ public class AdProviderTests
         AndroidJavaObject.TakeCalls();
     }
 
+    static List<string> Calls()
+    {
+        return AndroidJavaObject.TakeCalls().Select(c => c.ToString()).ToList();
+    }
+
     /// <summary>The Java calls since the last look that show or close an ad.</summary>
     static List<string> Shows()
     {
@@ -126,25 +131,24 @@ public class AdProviderTests
     }
 
     [Fact]
-    public void GdtInitsOnlyOnceConfigDataSaysAdsAreOpen()
+    public void GdtInitsOnlyOnceTheConfigDataSaysAdsAreOpen()
     {
         TJCfg.config = TJCfg.adOpen = false;
         TestHost.Fresh();
-        Program.Start("Game", new[] { "TJCfg+Api", "VELMENEX.SDK.TJGdt.Manager", "VELMENEX.SDK.GDTUnionSDK.Manager" });
-        List<string> calls = AndroidJavaObject.TakeCalls().Select(c => c.ToString()).ToList();
+        Program.Start("Game", new[] { "VELMENEX.SDK.TJLocation.Manager", "VELMENEX.SDK.TJGdt.Manager", "VELMENEX.SDK.GDTUnionSDK.Manager:shield=true" });
+        Assert.DoesNotContain(Calls(), c => c.StartsWith("com.gdt.Main") || c == "instance.Init()");
+        Program.Command("send TJDK TJLocation_OnCallback config:{\"ad\":\"on\"}");
+        List<string> calls = Calls();
+        Assert.Contains("com.gdt.Main.setCallBack(TJDK, TJGdt_OnCallback)", calls);
+        Assert.Contains("instance.Init()", calls);
+
+        // Data that keeps ads shut: no TJGdt; GDTUnionSDK without shield inits at once.
+        TJCfg.config = TJCfg.adOpen = false;
+        Program.Start("Game", new[] { "VELMENEX.SDK.TJLocation.Manager", "VELMENEX.SDK.TJGdt.Manager", "VELMENEX.SDK.GDTUnionSDK.Manager" });
+        Program.Command("send TJDK TJLocation_OnCallback config:{\"ad\":\"off\"}");
+        calls = Calls();
         Assert.Contains("instance.Init()", calls);
         Assert.DoesNotContain(calls, c => c.StartsWith("com.gdt.Main"));
-
-        TJCfg.config = TJCfg.adOpen = true;
-        TJCfg.WaitForData(null);
-        Assert.Contains("com.gdt.Main.setCallBack(TJDK, TJGdt_OnCallback)", AndroidJavaObject.TakeCalls().Select(c => c.ToString()));
-
-        // Data that keeps ads shut: no init, ever.
-        TJCfg.config = TJCfg.adOpen = false;
-        Program.Start("Game", new[] { "TJCfg+Api", "VELMENEX.SDK.TJGdt.Manager" });
-        TJCfg.config = true;
-        TJCfg.WaitForData(null);
-        Assert.Empty(AndroidJavaObject.TakeCalls());
         TJCfg.config = false;
     }
 }

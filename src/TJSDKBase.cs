@@ -10,6 +10,7 @@ using BelviNia.EvviTec.Pay;
 using BelviNia.EvviTec.UmShare;
 using BelviNia.EvviTec.Analyze;
 using BelviNia.EvviTec.Tools;
+using TJAnalyze = BelviNia.EvviTec.Analyze.TJAnalyze;
 
 /// <summary>
 /// SDK 总入口：挂在名为 "TJSDK" 的物体上（Java 端按这个名字回调）。
@@ -59,6 +60,7 @@ public partial class TJSDKBase : MonoBehaviour
         if (SDKConfig != null) return;
         SDKConfig = JsonMapper.ToObject(Resources.Load<TextAsset>("SDKConfig").text);
         if (SDKConfig.Keys.Contains("sharePath")) sharePath = (string)SDKConfig["sharePath"];
+        if (iOS) SetupIOS();
         if (Application.platform != RuntimePlatform.Android) return;
 
         foreach (string name in Names("Ads"))
@@ -116,6 +118,7 @@ public partial class TJSDKBase : MonoBehaviour
 
     public void RateGame(RateApp.Channel channel)
     {
+        if (channel == RateApp.Channel.appstore) { TJNativeiOS.Instance.FeedBack(); return; }
         Debug.Log("TJSDK---评价游戏：" + channel);
         // 各渠道的应用商店都接 market 链接，打开手机上的商店
         TJTools.Instance.OpenUrl("market://details?id=" + Application.identifier);
@@ -134,16 +137,19 @@ public partial class TJSDKBase : MonoBehaviour
 
     public void ShowBanner(Action<bool> ac = null)
     {
+        if (iOS) { ShowBannerIOS(ac); return; }
         ads.FirstOrDefault()?.ShowBanner(ac);
     }
 
     public void CloseBanner()
     {
+        if (iOS) { TJHeyzap.Instance.HideBanner(); return; }
         ads.FirstOrDefault()?.CloseBanner();
     }
 
     public void ShowInsert(Action<bool> ac, CallBackInfo cbi = null)
     {
+        if (iOS) { ShowInsertIOS(ac, cbi); return; }
         Pick(ad => ad.IsInsertReady())?.ShowInsert(ac);
     }
 
@@ -154,6 +160,7 @@ public partial class TJSDKBase : MonoBehaviour
 
     public void ShowIncent(Action<bool> ac)
     {
+        if (iOS) { ShowIncentIOS(ac); return; }
         Pick(ad => ad.IsIncentReady())?.ShowIncent(ac);
     }
 
@@ -230,11 +237,13 @@ public partial class TJSDKBase : MonoBehaviour
     #region 分享
     public void Share(string title, string content, string imageUri, string shareUrl, Action<bool> act, Action onClose = null)
     {
+        if (iOS) { ShareIOS(title, content, imageUri, shareUrl, act, onClose); return; }
         share.Share(title, content, imageUri, shareUrl, act);
     }
 
     public void Share(Platform platform, string title, string content, string imageUri, string shareUrl, Action<bool> act)
     {
+        if (iOS) { ShareIOS(platform, title, content, imageUri, shareUrl, act); return; }
         share.Share(platform, title, content, imageUri, shareUrl, act);
     }
 
@@ -247,6 +256,7 @@ public partial class TJSDKBase : MonoBehaviour
     #region 统计
     public void AnalyzeEvent(string eventName, Dictionary<string, string> dict = null)
     {
+        if (iOS) { BelviNia.TJIOS.TJAnalyze.Instance.Events(eventName, dict); return; }
         foreach (TJAnalyze analyze in analyzes.OfType<TJAnalyze>()) analyze.Events(eventName, dict);
     }
 

@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using BelviNia.Rate;
+using BelviNia.TJIOS;
+using LitJson;
+using UnityEngine;
+using UnityEngine.iOS;
+using Xunit;
+
+public class iOSKitTests
+{
+    private readonly List<string> got = new List<string>();
+
+    /// <summary>A fresh start on an iPhone; the hub sets up on first use and its kit starts in the next frame.</summary>
+    private static void IPhone()
+    {
+        TestHost.Fresh();
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Umeng.Social.Reset();
+        TJSDKBase.Instance.Setup();
+        Engine.RunUntilIdle();
+    }
+
+    private static bool Logged(string text)
+    {
+        return TestHost.Log.Any(l => l.Contains(text));
+    }
+
+    /// <summary>Heyzap's native side reports an ad's state, as UnitySendMessage does.</summary>
+    private static void Heyzap(string kind, string state)
+    {
+        GameObject.Find(kind).SendMessage("SetCallback", state + ",default");
+    }
+
+    /// <summary>The call ends in the native iOS function: off the phone it can't be loaded, and the error names it.</summary>
+    private static void Native(string function, Action call)
+    {
+        DllNotFoundException e = Assert.Throws<DllNotFoundException>(call);
+        Assert.Equal(function, e.TargetSite.Name);
+    }
+
+    [Fact]
+    public void Job1_HeyzapBannerInterstitialAndIncentivizedAnswerThroughTheirStates()
+    {
+        IPhone();
+        TJSDKBase.Instance.ShowBanner(ok => got.Add("banner " + ok));
+        Heyzap("HZBannerAd", "loaded");
+        TJSDKBase.Instance.CloseBanner();
+        Assert.True(Logged("Heyzap HZBannerAd.ShowWithOptions bottom") && Logged("Heyzap HZBannerAd.Hide"));
+        Heyzap("HZInterstitialAd", "available");
+        Heyzap("HZIncentivizedAd", "available");
+        TJSDKBase.Instance.ShowInsert(ok => got.Add("insert " + ok));
+        TJSDKBase.Instance.ShowIncent(ok => got.Add("incent " + ok));
+        Assert.True(Logged("Heyzap HZInterstitialAd.Show") && Logged("Heyzap HZIncentivizedAd.Show"));
+        Heyzap("HZInterstitialAd", "show");
+        Heyzap("HZInterstitialAd", "hide");
+        Heyzap("HZIncentivizedAd", "incentivized_result_complete");
+        Assert.Equal(new[] { "banner True", "insert True", "incent True" }, got);
+    }
+
+    [Fact]
+    public void Job2_ApplePayHandsTheCallbackToTheStoreAndOnlyItsResultAnswers()
+    {
+        IPhone();
+        Native("_InitApplePay", () => TJSDKBase.Instance.PayIOS("com.belvinia.tcs.yy", (id, paid) => got.Add(id + " " + paid)));
+        Engine.Run(600);
+        Assert.Empty(got);
+        typeof(ApplePay).GetMethod("PayResultCallback", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "com.belvinia.tcs.yy", false });
+        Native("_InitApplePay", () => TJSDKBase.Instance.RestorePay((id, paid) => got.Add("restore " + id + " " + paid)));
+        typeof(ApplePay).GetMethod("PayResultCallback", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "noads", true });
+        Assert.Equal(new[] { "com.belvinia.tcs.yy False", "restore noads True" }, got);
+    }
+
+    [Fact]
+    public void Job3_NotificationsRatingNativeCallsAndTheWebView()
+    {
+        IPhone();
+        TJSDKBase.Instance.AddLocalNotification(10, "测试推送");
+        LocalNotification n = Assert.Single(NotificationServices.scheduledLocalNotifications);
+        Assert.Equal("测试推送", n.alertBody);
+        Assert.InRange((n.fireDate - DateTime.Now).TotalSeconds, 9, 10);
+        TJSDKBase.Instance.RemoveLocalNotification();
+        Assert.Empty(NotificationServices.scheduledLocalNotifications);
+        TJSDKBase.Instance.RateGame(RateApp.Channel.appstore);
+        Assert.True(Logged("iOS RequestStoreReview"));
+        TJNativeiOS.Instance.MoreGame("sampleuser");
+        Assert.True(Logged("Application.OpenURL itms-apps://itunes.com/apps/sampleuser"));
+        Native("_ShowMessage", () => TJNativeiOS.Instance.ShowMessage("message测试"));
+        Native("_NativeShare", () => TJNativeiOS.Instance.NativeShare("原生测试", "http://www.baidu.com"));
+        TJWebView web = TJWebView.Instance;
+        Engine.RunUntilIdle();
+        web.OpenUrl("http://www.baidu.com");
+        Assert.Equal("http://www.baidu.com", GameObject.Find("UniWebView").GetComponent<UniWebView>().Url);
+        Assert.True(Logged("UniWebView Show http://www.baidu.com from Bottom"));
+    }
+
+    [Fact]
+    public void Job4_GameCenterConnectsOnlyWhenSignedInAndOnlyThenReportsAndShows()
+    {
+        IPhone();
+        CallBackInfo cbi = new CallBackInfo();
+        cbi.Set(ConnectResult.SUCCESS, () => got.Add("SUCCESS"));
+        cbi.Set(ConnectResult.FAIL, () => got.Add("FAIL"));
+        TJSDKBase.Instance.AuthenticateGameCenter(cbi);
+        TJSDKBase.Instance.ReportScore("Score", 10);
+        TJSDKBase.Instance.ShowLeaderboard();
+        Assert.Empty(Social.Scores);
+        Assert.False(Logged("GameCenter leaderboards"));
+        Social.SignInAccepted = true;
+        TJSDKBase.Instance.AuthenticateGameCenter(cbi);
+        TJSDKBase.Instance.ReportScore("Score", 10);
+        TJSDKBase.Instance.ShowLeaderboard();
+        Assert.Equal(new[] { "FAIL", "SUCCESS" }, got);
+        Assert.True(Logged("GameCenter leaderboards: Score 10"));
+    }
+
+    [Fact]
+    public void Job5_AnalyticsStartsUmengTalkingDataAndBuglyFromSDKConfigAndEventsReachBoth()
+    {
+        IPhone();
+        Assert.True(Logged("Umeng Start YOUR_UMENG_IOS_APP_KEY App Store"));
+        Assert.True(Logged("BuglyAgent Init YOUR_BUGLY_IOS_APP_ID channel=App Store"));
+        Assert.Contains(AndroidJavaObject.TakeCalls(), c => c.ToString().Contains("init(YOUR_TALKINGDATA_IOS_APP_ID, App Store)"));
+        TJSDKBase.Instance.AnalyzeEvent("关卡", new Dictionary<string, string> { ["level"] = "3" });
+        Assert.True(Logged("Umeng Event 关卡 {level=3}"));
+        Assert.Contains(AndroidJavaObject.TakeCalls(), c => c.ToString().Contains("onEvent(关卡"));
+    }
+
+    [Fact]
+    public void Job6_SignInAndShareGoThroughTheShareSDKAndCallBack()
+    {
+        IPhone();
+        TJSDKBase.Instance.AuthorizePlatform(Platform.QQ, (p, code, msg) => got.Add(p + " " + code));
+        Assert.False(TJSDKBase.Instance.IsAuthorized(Platform.QQ));
+        Umeng.Social.Accepting.Add("QQ");
+        TJSDKBase.Instance.AuthorizePlatform(Platform.QQ, (p, code, msg) => got.Add(p + " " + code));
+        Assert.True(TJSDKBase.Instance.IsAuthorized(Platform.QQ));
+        TJSDKBase.Instance.Share("测试内容", "Sceenshot.png", "测试标题", "http://www.gamestudio.example", ok => got.Add("panel " + ok), () => got.Add("closed"));
+        TJSDKBase.Instance.Share(Platform.SINA, "测试内容", "Sceenshot.png", "测试标题", "http://www.gamestudio.example", ok => got.Add("SINA " + ok));
+        TJSDKBase.Instance.DeleteAuthorizePlatform(Platform.QQ, (p, code, msg) => got.Add("logout " + p + " " + code));
+        TJSDKBase.Instance.Share(Platform.QQ, "测试内容", "Sceenshot.png", "测试标题", "http://www.gamestudio.example", ok => got.Add("QQ " + ok));
+        Assert.Equal(new[] { "QQ -1", "QQ 200", "panel True", "closed", "SINA False", "logout QQ 200", "QQ False" }, got);
+        Assert.True(Logged("UmengSocial DirectShare QQ 测试标题: 测试内容 Sceenshot.png http://www.gamestudio.example"));
+    }
+
+    [Fact]
+    public void HeyzapShowsNothingUnreadyAndItsFailuresAnswerFalse()
+    {
+        IPhone();
+        TJSDKBase.Instance.ShowIncent(ok => got.Add("incent " + ok));
+        Heyzap("HZIncentivizedAd", "incentivized_result_complete");
+        Assert.False(Logged("HZIncentivizedAd.Show"));
+        Heyzap("HZIncentivizedAd", "available");
+        TJSDKBase.Instance.ShowIncent(ok => got.Add("incent " + ok));
+        Heyzap("HZIncentivizedAd", "incentivized_result_incomplete");
+        Heyzap("HZInterstitialAd", "available");
+        TJSDKBase.Instance.ShowInsert(ok => got.Add("insert " + ok));
+        Heyzap("HZInterstitialAd", "fetch_failed");
+        TJSDKBase.Instance.ShowBanner(ok => got.Add("banner " + ok));
+        Heyzap("HZBannerAd", "error");
+        Assert.Equal(new[] { "incent False", "insert False", "banner False" }, got);
+    }
+
+    [Fact]
+    public void AnalyticsSkipsAServiceWhoseKeyIsEmpty()
+    {
+        IPhone();
+        TJAnalyze.Instance.Init(JsonMapper.ToObject("{\"TJAnalyze\":{\"TJAnalyze\":{\"UmengKey\":\"\",\"TalkingDataKey\":\"td\",\"BuglyAppID\":\"\"}}}"));
+        AndroidJavaObject.TakeCalls();
+        TestHost.Log.Clear();
+        TJAnalyze.Instance.Events("关卡");
+        Assert.False(Logged("Umeng"));
+        Assert.Contains(AndroidJavaObject.TakeCalls(), c => c.ToString().Contains("onEvent(关卡"));
+    }
+}

@@ -156,7 +156,7 @@ namespace UnityEngine
             return n;
         }
 
-        public static bool Busy => pendingScene != null || destroyQueue.Count > 0 || Live().Any(b => b.coroutines.Any(c => !c.done && c.Soon()));
+        public static bool Busy => pendingScene != null || destroyQueue.Count > 0 || Live().Any(b => !b.started) || Live().Any(b => b.coroutines.Any(c => !c.done && c.Soon()));
 
         private static List<MonoBehaviour> Live()
         {

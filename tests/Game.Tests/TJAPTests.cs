@@ -82,6 +82,17 @@ public class TJAPTests
     }
 
     [Fact]
+    public void AndroidDemoOpensTheDemoScreenAndTJAPStays()
+    {
+        Open();
+        Program.Command("click 启动");
+        Program.Command("click 返回主场景");
+        Assert.Contains("[展示横幅]", GUILayout.Drawn);
+        Assert.DoesNotContain("[展示开屏]", GUILayout.Drawn);
+        Assert.NotNull(GameObject.Find("TJAP"));
+    }
+
+    [Fact]
     public void EscapeQuitsThroughTheJavaSide()
     {
         Open();

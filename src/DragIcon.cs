@@ -82,9 +82,10 @@ public class DragIcon : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoint
 	}
 
 	/// <summary>
-	/// Only writes PlayerPrefs. Start applies the stored spot.
+	/// Docks the icon at the spot and stores it; Start applies the stored spot on the next start.
 	/// </summary>
 	void MoveTo(Vector2 targetPos){
+		imgRect.anchoredPosition = targetPos;
 		PlayerPrefs.SetFloat("DragIconPosX",targetPos.x);
 		PlayerPrefs.SetFloat("DragIconPosY",targetPos.y);
 	}

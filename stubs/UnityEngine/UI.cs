@@ -7,6 +7,16 @@ namespace UnityEngine
 {
     public class Canvas : Behaviour
     {
+        public RenderMode renderMode { get; set; }
+
+        public Camera worldCamera { get; set; }
+    }
+
+    public enum RenderMode
+    {
+        ScreenSpaceOverlay,
+        ScreenSpaceCamera,
+        WorldSpace
     }
 
     public class CanvasGroup : Component

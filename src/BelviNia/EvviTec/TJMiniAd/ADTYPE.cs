@@ -1,0 +1,8 @@
+namespace BelviNia.EvviTec.TJMiniAd
+{
+    public enum ADTYPE
+    {
+        icon,
+        insert
+    }
+}

@@ -100,6 +100,7 @@ public static class GameScene
         // As a scene load does: every value is in place before the first Awake.
         foreach (GameObject go in roots) go.SetActive(true);
         Program.ExtraScreen = lines => Board(player, lines);
+        MiniAdIcon.Build();
     }
 
     /// <summary>An object under parent, or a root kept inactive until the scene is built.</summary>

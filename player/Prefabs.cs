@@ -34,5 +34,6 @@ public static class Prefabs
         manger.success = new AudioClip { name = "success" };
         manger.coin = new AudioClip { name = "coin" };
         Resources.Add("SoundManger", sound);
+        Resources.Add("Canvas(H5)", H5TestScene.Prefab());
     }
 }

@@ -15,6 +15,8 @@ public static class Program
         ["TJAPDemo"] = TJAPDemoScene.Build,
         ["Demo"] = DemoScene.Build,
         ["RateTest"] = RateTestScene.Build,
+        ["TJMiniAdDemo"] = TJMiniAdDemoScene.Build,
+        ["H5Test"] = H5TestScene.Build,
     };
 
     /// <summary>What `screen` prints for the scene beyond its canvases and OnGUI labels.</summary>
@@ -32,7 +34,7 @@ public static class Program
             else scene = args[i];
         }
         Start(scene, tjdk);
-        Console.WriteLine("> ready (" + scene + "); commands: swipe left|right|up|down, click <label>, key escape, frames N, send <object> <method> <text>, answer <class> <method> <value>, java, screen, quit");
+        Console.WriteLine("> ready (" + scene + "); commands: swipe left|right|up|down, click <label>, key escape, drag <x> <y>, frames N, send <object> <method> <text>, answer <class> <method> <value>, java, screen, quit");
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {
@@ -59,6 +61,7 @@ public static class Program
             else Debug.LogError("no scene " + name);
         };
         Prefabs.Register(tjdk);
+        PostBox.Open();
         Engine.Start(typeof(GameController).Assembly, scene);
         Engine.RunUntilIdle();
     }
@@ -77,6 +80,9 @@ public static class Program
                 break;
             case "key":
                 if (rest == "escape") Input.PressKey(KeyCode.Escape);
+                break;
+            case "drag":
+                Pointer.Drag(rest);
                 break;
             case "frames":
                 Engine.Run(int.Parse(rest));

@@ -106,6 +106,7 @@ public class MiniAdTests
             holder.SetActive(false);
             Assert.Null(TJMain.Instance.GetIconData());
             holder.SetActive(true);
+            Engine.RunUntilIdle();
             Engine.Run(200);
             Assert.True(icon.activeInHierarchy);
             Assert.Equal("icon2", icon.GetComponent<Image>().sprite.name);

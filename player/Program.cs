@@ -61,7 +61,6 @@ public static class Program
             else Debug.LogError("no scene " + name);
         };
         Prefabs.Register(tjdk);
-        PostBox.Open();
         Engine.Start(typeof(GameController).Assembly, scene);
         Engine.RunUntilIdle();
     }

@@ -49,8 +49,10 @@ public class AnalyticsConfigTests
             "tj.sdk.mta.Api.TrackCustomKVEvent(e, {\"k\":\"v\"})", "tj.sdk.mta.Api.TrackCustomBeginKVEvent(b, {\"k\":\"v\"})",
             "tj.sdk.mta.Api.TrackCustomEndKVEvent(b, {\"k\":\"v\"})" }, Java().Where(c => c.StartsWith("tj.sdk.mta")));
         string url = "http://log.reyun.com/receive/rest/", device = SystemInfo.deviceUniqueIdentifier;
-        Assert.Equal(new[] { "install", "startup", "register", "loggedin", "event", "event", "event" }, WWW.Requests.Select(r => r.url.Substring(url.Length)));
-        Assert.Equal("{\"appid\":\"ry1\",\"context\":{\"deviceid\":\"" + device + "\",\"channelid\":\"ch1\"},\"who\":\"" + device + "\",\"what\":\"SoundOff\"}", WWW.Requests[4].body);
+        // The promo icon's list and images (file://) aside.
+        var posts = WWW.Requests.Where(r => !r.url.StartsWith("file:")).ToList();
+        Assert.Equal(new[] { "install", "startup", "register", "loggedin", "event", "event", "event" }, posts.Select(r => r.url.Substring(url.Length)));
+        Assert.Equal("{\"appid\":\"ry1\",\"context\":{\"deviceid\":\"" + device + "\",\"channelid\":\"ch1\"},\"who\":\"" + device + "\",\"what\":\"SoundOff\"}", posts[4].body);
         Assert.Equal(7, TestHost.Log.Count(l => l == "Connection refused (127.0.0.1:9)"));
     }
 
@@ -96,7 +98,7 @@ public class AnalyticsConfigTests
             }
             effects.Add(TJCfg.GetAdsRatio("red") + " " + TJCfg.GetModuleState("yixin") + " " + TJCfg.adOpen + " " + TJCfg.config);
             effects.Add(string.Join(" ", Java().Where(c => c.Contains("WaitForData") || c.Contains("ViewHelper"))));
-            effects.Add(string.Join(" ", WWW.Requests.Select(r => r.url)));
+            effects.Add(string.Join(" ", WWW.Requests.Where(r => !r.url.StartsWith("file:")).Select(r => r.url)));
         }
         Assert.Equal(new[] { "0.75 False True True", "instance.WaitForData(runnable) tj.tools.ViewHelper.customInsertCloseButtonSize(40)", "",
             "0.75 False True True", "tj.tools.ViewHelper.customInsertCloseButtonSize(40)",

@@ -15,6 +15,14 @@ public class MiniAdTests
 
     private static bool Logged(string line) => TestHost.Log.Contains(line);
 
+    /// <summary>The posts built since the last call, as "path body" (WWW.Requests keeps the code's own addresses).</summary>
+    private static List<string> Posts()
+    {
+        List<string> posts = WWW.Requests.Where(r => r.body != null).Select(r => new Uri(r.url).AbsolutePath + " " + r.body).ToList();
+        WWW.Requests.Clear();
+        return posts;
+    }
+
     private static void Game(bool adOpen = true)
     {
         TestHost.Fresh();
@@ -47,7 +55,6 @@ public class MiniAdTests
     {
         TestHost.Fresh();
         Program.Start("TJMiniAdDemo", new string[0]);
-        PostBox.Take();
         Program.Command("click 显示 Icon");
         Program.Command("click 点击 Icon");
         Assert.Equal("icon1", Sprite("icon_image"));
@@ -63,11 +70,10 @@ public class MiniAdTests
         Assert.Equal("insert2_portrait", Sprite("insert_image"));
         Program.Command("click 显示固定广告位 promo1");
         Assert.Equal("promo1", Sprite("promo1_image"));
-        List<string> posts = PostBox.Take();
         foreach (string evt in new[] { "icon_show|icon1", "icon_click|icon1", "icon_show|icon2", "icon_click|icon2", "insert_show|insert2", "insert_click|insert2" })
         {
-            Assert.Contains(posts, p => p.StartsWith("/receive/rest/event ") && p.Contains("\"what\":\"YOUR_APP_KEY|" + evt + "\""));
-            Assert.Contains("/api/promo/event YOUR_APP_KEY|" + evt, posts);
+            Assert.Contains(WWW.Requests, r => r.url == "http://log.reyun.com/receive/rest/event" && r.body.Contains("\"what\":\"YOUR_APP_KEY|" + evt + "\""));
+            Assert.Contains(("http://console.example:8089/api/promo/event", "YOUR_APP_KEY|" + evt), WWW.Requests);
         }
         Program.Command("click 重新请求图标数据");
         Program.Command("click 显示 Icon");
@@ -150,8 +156,6 @@ public class MiniAdTests
     public void AnalysisPostsInstallOnceThenEachCallAndTheStudioEventOnlyWhenTheListOpensIt()
     {
         TestHost.Fresh();
-        PostBox.Open();
-        PostBox.Take();
         SystemInfo.deviceUniqueIdentifier = "dev1";
         TJAnalysis.SetReyunKey("rk");
         TJAnalysis.SetGameKey("gk");
@@ -173,12 +177,12 @@ public class MiniAdTests
             "/receive/rest/loggedin {" + who + context,
             "/receive/rest/register {" + who + context,
             "/receive/rest/startup {\"appid\":\"rk\"," + context,
-        }, PostBox.Take().OrderBy(p => p, StringComparer.Ordinal));
+        }, Posts().OrderBy(p => p, StringComparer.Ordinal));
 
         Assert.True(TJMain.Instance.EventOpenState);
         TJAnalysis.Event("after");
         Engine.RunUntilIdle();
-        Assert.Contains("/api/promo/event gk|after", PostBox.Take());
+        Assert.Contains("/api/promo/event gk|after", Posts());
     }
 
     [Fact]

@@ -24,10 +24,10 @@ namespace BelviNia.EvviTec.TJMiniAd
 
         private static string reyunKey = "YOUR_REYUN_APP_KEY";
 
-        public static string Url = "http://log.reyun.com/receive/rest/";
+        private const string Url = "http://log.reyun.com/receive/rest/";
 
         // 事件上传地址
-        public static string TJEvenUrl = "http://console.example:8089/api/promo/event";
+        private const string TJEvenUrl = "http://console.example:8089/api/promo/event";
         
         // 游戏浇注事件前缀
         private static string gameKey;

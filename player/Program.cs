@@ -17,6 +17,7 @@ public static class Program
         ["RateTest"] = RateTestScene.Build,
         ["TJMiniAdDemo"] = TJMiniAdDemoScene.Build,
         ["H5Test"] = H5TestScene.Build,
+        ["iOSDemo"] = iOSDemoScene.Build,
     };
 
     /// <summary>What `screen` prints for the scene beyond its canvases and OnGUI labels.</summary>

@@ -141,7 +141,7 @@ public class PayProviderTests
     [InlineData("gionee.offline.gamesdk", 6.5f, "instance.Pay(id, 金币, 6.5)")]
     [InlineData("HMS", 6.5f, "instance.Pay(id, 6.5, 金币, 一袋金币)")]
     [InlineData("TJ360Pay", 0.15f, "currentActivity.pay(15, 金币, 一袋金币)")]
-    [InlineData("TJSamsungPay", 6.5f, "currentActivity.pay(650, 金币)")]
+    [InlineData("TJSamsungPay", 4.99f, "currentActivity.pay(499, 金币)")]
     [InlineData("TJOppoGameCenter", 0.29f, "currentActivity.pay(29, 金币, 一袋金币)")]
     [InlineData("QihooOfflineGame", 6.5f, "instance.doSdkPay(id, 650, 金币)")]
     [InlineData("nearme.game", 6.5f, "instance.DoSinglePay(id, 650, 金币, 一袋金币)")]

@@ -348,6 +348,8 @@ public class TJSDKBaseTests
         Engine.Run(70);
         Assert.Empty(Java());
         AndroidJavaObject.Answer("com.gdt.Main", "isInsertReady", true);
+        // GdtAds' ready check asks its Java side, as TJGdt does.
+        Assert.True(TJSDKBase.Instance.IsInsertReady());
         bool? shown = null;
         TJSDKBase.Instance.ShowInsert(ok => shown = ok);
         java = Java();

@@ -5,7 +5,7 @@ namespace BelviNia.TJIOS
     /// Component singleton in which the newest Awake wins and the GameObject of any earlier
     /// instance is destroyed.
     /// </summary>
-    public class MonoSingleton<T> : MonoBehaviour where T : UnityEngine.Component
+    public class MonoSingleton<T> : MonoBehaviour where T : Component
     {
         protected void Awake()
         {

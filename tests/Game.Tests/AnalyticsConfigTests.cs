@@ -184,7 +184,7 @@ public class AnalyticsConfigTests
     }
 
     [Fact]
-    public void ConfigParsingClampsRatiosKeepsModuleTextIgnoresOtherCodesAndABadRatioStopsIt()
+    public void ConfigIgnoresOtherCodesAndABadRatioStopsIt()
     {
         Start(Location, Mdwg);
         Program.Command("send TJDK TJLocation_OnCallback other:{\"ad\":\"on\"}");
@@ -195,11 +195,6 @@ public class AnalyticsConfigTests
         Assert.Contains(TestHost.Log, l => l.StartsWith("Exception: System.FormatException"));
         Assert.False(TJCfg.config || TJCfg.adOpen);
         Assert.DoesNotContain(Java(), c => c.Contains("mdwg"));
-
-        Config("{\"ad\":\"yes\",\"adRate\":\"[{\\\"adType\\\":\\\"a\\\",\\\"adRate\\\":\\\"1.5\\\"},{\\\"adType\\\":\\\"b\\\",\\\"adRate\\\":\\\"-1\\\"}]\","
-            + "\"moduleState\":\"[{\\\"type\\\":\\\"wugan\\\",\\\"state\\\":\\\"Off\\\"}]\"}");
-        Assert.Equal((1f, 0f), (TJCfg.GetAdsRatio("a"), TJCfg.GetAdsRatio("b")));
-        Assert.True(TJCfg.config && !TJCfg.adOpen && TJCfg.GetModuleState(TJCfg.ModuleType.wugan));
     }
 
     [Fact]

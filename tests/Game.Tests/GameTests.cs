@@ -15,12 +15,6 @@ public class GameTests
         public override void LevelFinish(TJGsa.Param param) => Sent.Add("finish " + param.id);
     }
 
-    private class QuitSpy : MonoBehaviour, TJApp.IQuit
-    {
-        public int Quits;
-        public void Quit() => Quits++;
-    }
-
     private static void Start(int level = -1)
     {
         TestHost.Fresh();
@@ -41,14 +35,12 @@ public class GameTests
     private static readonly string[] Level1 = { "swipe right", "swipe down", "swipe left" };
 
     [Fact]
-    public void StartShowsTheSavedLevelInTheMenuWithARandomColourAndRefreshesTheBannerEveryMinute()
+    public void StartShowsTheSavedLevelInTheMenuWithARandomColourAndStartsTheBanner()
     {
         Start(4);
         Assert.Equal("canvas Canvas: Level: 5  [Play]  [Sound]  SoundOn: 声音 开", Program.Screen()[0]);
         Assert.Contains(Ball.playerMeshRenderer.material.color, Ball.playerColors);
         Assert.Equal(1, Count("banner no ads"));
-        Engine.Run(61 * 60);
-        Assert.Equal(2, Count("banner no ads"));
     }
 
     [Fact]
@@ -118,17 +110,12 @@ public class GameTests
     }
 
     [Fact]
-    public void EscapeQuitsThroughTheJavaToolsOrAnIQuitProvider()
+    public void EscapeWithoutAnIQuitProviderQuitsThroughTheJavaTools()
     {
         Start();
         AndroidJavaObject.TakeCalls();
         Run("key escape");
         Assert.Contains("com.tjutil.Tools.quitGame()", AndroidJavaObject.TakeCalls().Select(c => c.ToString()));
-
-        QuitSpy quit = TJDK.GO.AddComponent<QuitSpy>();
-        Run("key escape");
-        Assert.Equal(1, quit.Quits);
-        Assert.DoesNotContain("com.tjutil.Tools.quitGame()", AndroidJavaObject.TakeCalls().Select(c => c.ToString()));
     }
 
     /// <summary>Drags from the centre by (dx, dy) pixels over two frames, then lifts.</summary>

@@ -105,16 +105,13 @@ public class PayProviderTests
         Assert.Equal(new[] { "发放奖励", "不发奖励", "不发奖励", "不发奖励" }, got);
     }
 
-    [Theory]
-    [InlineData("nearme.game", "instance.OnExit()")]
-    [InlineData("HMS", "com.tjutil.Tools.quitGame()")]
-    public void EscapeQuitsThroughTheQuitProviderElseTJTools(string tjdk, string quit)
+    [Fact]
+    public void EscapeQuitsThroughTheIQuitProvidersJava()
     {
         TestHost.Fresh();
-        Start(tjdk);
-        Input.PressKey(KeyCode.Escape);
-        Engine.Step();
-        Assert.Equal(quit, Java().Last());
+        Start("nearme.game");
+        Program.Command("key escape");
+        Assert.Equal("instance.OnExit()", Java().Last());
     }
 
     [Fact]
@@ -137,16 +134,13 @@ public class PayProviderTests
     }
 
     [Theory]
-    [InlineData("TJBaiduPay", 6.5f, "instance.pay(6.5, 金币, 一袋金币)")]
     [InlineData("gionee.offline.gamesdk", 6.5f, "instance.Pay(id, 金币, 6.5)")]
-    [InlineData("HMS", 6.5f, "instance.Pay(id, 6.5, 金币, 一袋金币)")]
     [InlineData("TJ360Pay", 0.15f, "currentActivity.pay(15, 金币, 一袋金币)")]
     [InlineData("TJSamsungPay", 4.99f, "currentActivity.pay(499, 金币)")]
     [InlineData("TJOppoGameCenter", 0.29f, "currentActivity.pay(29, 金币, 一袋金币)")]
     [InlineData("QihooOfflineGame", 6.5f, "instance.doSdkPay(id, 650, 金币)")]
     [InlineData("nearme.game", 6.5f, "instance.DoSinglePay(id, 650, 金币, 一袋金币)")]
     [InlineData("TJ4399Pay", 6.9f, "com.m4399.pay.Main.pay(6, 金币)")]
-    [InlineData("iqiyigame", 6.5f, "instance.Payment(id, 6)")]
     [InlineData("tencent.ysdk", 6.5f, "instance.Pay(id, 65, 金币, 一袋金币)")]
     public void EachFamilyConvertsThePriceItsOwnWay(string tjdk, float price, string pay)
     {

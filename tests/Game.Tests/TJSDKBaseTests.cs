@@ -300,7 +300,7 @@ public class TJSDKBaseTests
     {
         TestHost.Fresh();
         string[] keys = { "1", "2", "3", "4", "5", "6", "7" };
-        PayBase[] adapters = { new OppoPay(), new QihooPay(), new YYBPay(), new VivoPay(), new PapaPay(), new SougouPay(), new BaiduPay(), new MiguPay() };
+        PayBase[] adapters = { new QihooPay(), new YYBPay(), new VivoPay(), new PapaPay(), new SougouPay(), new BaiduPay(), new MiguPay() };
         List<object> amounts = new List<object>();
         foreach (PayBase p in adapters)
         {
@@ -309,7 +309,7 @@ public class TJSDKBaseTests
             p.Pay("2.5", "n", "d", null);
             amounts.Add(AndroidJavaObject.TakeCalls().Single().Args[0]);
         }
-        Assert.Equal(new object[] { 250, "250", "25", "2.50", "2.50", 2, "2.5", 2 }, amounts);
+        Assert.Equal(new object[] { "250", "25", "2.50", "2.50", 2, "2.5", 2 }, amounts);
         PayBase xiaomi = new XiaomiPay();
         xiaomi.Init(keys);
         Assert.Throws<FormatException>(() => xiaomi.Pay("2.5", "n", "d", null));

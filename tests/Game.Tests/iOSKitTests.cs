@@ -74,24 +74,26 @@ public class iOSKitTests
     }
 
     [Fact]
-    public void Job3_NotificationsRatingNativeCallsAndTheWebView()
+    public void Job3_DemoButtonsForNotificationsRatingNativeCallsAndTheWebView()
     {
-        IPhone();
-        TJSDKBase.Instance.AddLocalNotification(10, "测试推送");
+        TestHost.Fresh();
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Program.Start("iOSDemo", new string[0]);
+        Program.Command("click AddLocalNotification");
         LocalNotification n = Assert.Single(NotificationServices.scheduledLocalNotifications);
         Assert.Equal("测试推送", n.alertBody);
         Assert.InRange((n.fireDate - DateTime.Now).TotalSeconds, 9, 10);
-        TJSDKBase.Instance.RemoveLocalNotification();
+        Program.Command("click RemoveLocalNotification");
         Assert.Empty(NotificationServices.scheduledLocalNotifications);
-        TJSDKBase.Instance.RateGame(RateApp.Channel.appstore);
+        Program.Command("click RateApp");
         Assert.True(Logged("iOS RequestStoreReview"));
-        TJNativeiOS.Instance.MoreGame("sampleuser");
+        Program.Command("click ShowMoreGame");
         Assert.True(Logged("Application.OpenURL itms-apps://itunes.com/apps/sampleuser"));
-        Native("_ShowMessage", () => TJNativeiOS.Instance.ShowMessage("message测试"));
-        Native("_NativeShare", () => TJNativeiOS.Instance.NativeShare("原生测试", "http://www.baidu.com"));
-        TJWebView web = TJWebView.Instance;
-        Engine.RunUntilIdle();
-        web.OpenUrl("http://www.baidu.com");
+        Program.Command("click ShowMessage");
+        Program.Command("click ShowNativeShare");
+        Assert.Equal(2, TestHost.Log.Count(l => l.StartsWith("Exception: System.DllNotFoundException")));
+        Assert.True(Logged("TJNativeiOS._ShowMessage(") && Logged("TJNativeiOS._NativeShare("));
+        Program.Command("click ShowWebView");
         Assert.Equal("http://www.baidu.com", GameObject.Find("UniWebView").GetComponent<UniWebView>().Url);
         Assert.True(Logged("UniWebView Show http://www.baidu.com from Bottom"));
     }

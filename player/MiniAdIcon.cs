@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -36,7 +37,7 @@ public static class MiniAdIcon
 
     private static GameObject Child(GameObject parent, string name, params Type[] components)
     {
-        GameObject go = new GameObject(name, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Prepend(components, typeof(RectTransform))));
+        GameObject go = new GameObject(name, components.Prepend(typeof(RectTransform)).ToArray());
         go.transform.SetParent(parent.transform, false);
         return go;
     }

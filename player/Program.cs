@@ -35,7 +35,7 @@ public static class Program
             else scene = args[i];
         }
         Start(scene, tjdk);
-        Console.WriteLine("> ready (" + scene + "); commands: swipe left|right|up|down, click <label>, key escape, drag <x> <y>, frames N, send <object> <method> <text>, answer <class> <method> <value>, java, screen, quit");
+        Console.WriteLine("> ready (" + scene + "); commands: swipe left|right|up|down, click <label>, key escape, drag <x> <y>, frames N, send <object> <method> <text>, answer <class> <method> <value>, java, run, pause, resume, screen, quit");
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {

@@ -14,31 +14,17 @@ namespace UnityEngine
         public static string persistentDataPath { get; set; } =
             Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game");
 
-        public static string dataPath => AppContext.BaseDirectory;
-
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
-        public static string temporaryCachePath => Path.GetTempPath();
-
         public static bool isPlaying => true;
-
-        public static bool isEditor => false;
-
-        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
 
         public static string version { get; set; } = "1.0";
 
         public static string productName { get; set; } = "Game";
 
-        public static string companyName { get; set; } = "Studio";
-
         public static string identifier { get; set; } = "com.studio.game";
 
-        public static string bundleIdentifier => identifier;
-
         public static int targetFrameRate { get; set; } = -1;
-
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Chinese;
 
         public static void Quit()
         {
@@ -57,17 +43,11 @@ namespace UnityEngine
         public static int width { get; set; } = 1080;
 
         public static int height { get; set; } = 1920;
-
-        public static float dpi => 440;
     }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier { get; set; } = Environment.MachineName.GetHashCode().ToString("x8");
-
-        public static string deviceModel => "Host";
-
-        public static string operatingSystem => Environment.OSVersion.ToString();
     }
 
     public static class Debug
@@ -76,13 +56,9 @@ namespace UnityEngine
         public static Action<string> Output = Console.WriteLine;
 
         public static void Log(object message) => Output?.Invoke(message?.ToString() ?? "Null");
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Log("Warning: " + message);
         public static void LogError(object message) => Log("Error: " + message);
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => Log("Exception: " + e);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
     }
 
     public static class Input
@@ -126,11 +102,7 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int button) => button == 0 && mouse && !mouseWas;
         public static bool GetMouseButton(int button) => button == 0 && mouse;
-        public static bool GetMouseButtonUp(int button) => button == 0 && !mouse && mouseWas;
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => false;
-        public static int touchCount => 0;
     }
 
     public static class PlayerPrefs
@@ -149,7 +121,7 @@ namespace UnityEngine
         }
 
         /// <summary>Reads the saved file anew: what a restart of the program sees.</summary>
-        public static void Load()
+        internal static void Load()
         {
             values = new Dictionary<string, string>();
             if (!File.Exists(FilePath)) return;
@@ -178,8 +150,6 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) => Values.Remove(key);
-        public static void DeleteAll() => Values.Clear();
         public static void SetInt(string key, int value) => Set(key, value.ToString());
         public static void SetFloat(string key, float value) => Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, value);
@@ -192,33 +162,14 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXEditor = 0,
-        OSXPlayer = 1,
         WindowsPlayer = 2,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
-        WebGLPlayer = 17
-    }
-
-    public enum SystemLanguage
-    {
-        Chinese = 6,
-        English = 10,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41
+        Android = 11
     }
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        Home = 278,
-        Menu = 319
+        Escape = 27
     }
 
     public enum RuntimeInitializeLoadType
@@ -256,14 +207,6 @@ namespace UnityEngine
     public class HeaderAttribute : Attribute
     {
         public HeaderAttribute(string header)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class RangeAttribute : Attribute
-    {
-        public RangeAttribute(float min, float max)
         {
         }
     }

@@ -114,26 +114,13 @@ namespace UnityEngine
             if (x < 0 || y < 0 || x >= width || y >= height) return Color.clear;
             return pixels[y * width + x];
         }
-
-        public void SetPixel(int x, int y, Color c)
-        {
-            pixels[y * width + x] = c;
-        }
-
-        public void Apply()
-        {
-        }
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-
-        public Rect rect { get; private set; }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, name = texture?.name };
+            return new Sprite { name = texture?.name };
         }
     }
 

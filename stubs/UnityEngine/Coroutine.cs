@@ -4,11 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -23,36 +19,26 @@ namespace UnityEngine
             stack.Push(routine);
         }
 
-        internal bool Holds(IEnumerator routine)
-        {
-            return stack.Contains(routine);
-        }
-
         internal void Wait(object instruction)
         {
             waitingOn = instruction;
             resumeFrame = Time.frameCount + 1;
             if (instruction is WaitForSeconds w) resumeAt = Time.time + w.seconds;
-            if (instruction is WaitForSecondsRealtime r) resumeAt = Time.realtimeSinceStartup + r.waitTime;
+            if (instruction is WaitForSecondsRealtime r) resumeAt = Time.unscaledTime + r.seconds;
         }
 
-        internal bool Ready(bool endOfFrame)
+        internal bool Ready()
         {
-            if (endOfFrame != waitingOn is WaitForEndOfFrame) return false;
             switch (waitingOn)
             {
                 case WaitForSeconds _:
                     return Time.time >= resumeAt;
                 case WaitForSecondsRealtime _:
-                    return Time.realtimeSinceStartup >= resumeAt;
-                case CustomYieldInstruction y:
-                    return !y.keepWaiting;
-                case Coroutine other:
-                    return other.done;
-                case AsyncOperation op:
-                    return op.isDone;
+                    return Time.unscaledTime >= resumeAt;
+                case WWW www:
+                    return www.isDone;
                 default:
-                    return Time.frameCount >= resumeFrame || endOfFrame;
+                    return Time.frameCount >= resumeFrame;
             }
         }
 
@@ -65,20 +51,14 @@ namespace UnityEngine
                 case WaitForSeconds _:
                     return resumeAt - Time.time <= 2;
                 case WaitForSecondsRealtime _:
-                    return resumeAt - Time.realtimeSinceStartup <= 2;
-                case WWW _:
-                    return true;
-                case CustomYieldInstruction y:
-                    return !y.keepWaiting;
-                case Coroutine _:
-                    return false;
+                    return resumeAt - Time.unscaledTime <= 2;
                 default:
                     return true;
             }
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -88,40 +68,13 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForSecondsRealtime
     {
-    }
+        internal readonly float seconds;
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current => null;
-
-        public bool MoveNext()
+        public WaitForSecondsRealtime(float seconds)
         {
-            return keepWaiting;
+            this.seconds = seconds;
         }
-
-        public void Reset()
-        {
-        }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime { get; set; }
-
-        public WaitForSecondsRealtime(float time)
-        {
-            waitTime = time;
-        }
-
-        public override bool keepWaiting => false;
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; } = true;
     }
 }

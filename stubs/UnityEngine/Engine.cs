@@ -90,7 +90,7 @@ namespace UnityEngine
             pendingScene = name;
         }
 
-        public static void LoadScene(string name)
+        internal static void LoadScene(string name)
         {
             pendingScene = null;
             foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !g.keep)) DestroyNow(go);
@@ -98,7 +98,7 @@ namespace UnityEngine
             SceneBuilder?.Invoke(name);
         }
 
-        /// <summary>One frame: Start, Update, coroutines, LateUpdate, OnGUI, end of frame, destroys, a scene load.</summary>
+        /// <summary>One frame: Start, Update, coroutines, LateUpdate, OnGUI, destroys, a scene load.</summary>
         public static void Step()
         {
             Time.Advance(FrameTime);
@@ -111,16 +111,13 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Live()) if (b.started) Invoke(b, "Update", null);
             foreach (MonoBehaviour b in Live())
                 foreach (Coroutine c in b.coroutines.ToArray())
-                    if (!c.done && c.Ready(false)) Advance(c);
+                    if (!c.done && c.Ready()) Advance(c);
             foreach (MonoBehaviour b in Live()) if (b.started) Invoke(b, "LateUpdate", null);
             do
             {
                 GUILayout.BeginPass();
                 foreach (MonoBehaviour b in Live()) if (b.started) Invoke(b, "OnGUI", null);
             } while (GUILayout.EndPass());
-            foreach (MonoBehaviour b in Live())
-                foreach (Coroutine c in b.coroutines.ToArray())
-                    if (!c.done && c.Ready(true)) Advance(c);
             foreach (Object o in destroyQueue.ToArray()) DestroyNow(o);
             destroyQueue.Clear();
             if (pendingScene != null) LoadScene(pendingScene);
@@ -156,7 +153,7 @@ namespace UnityEngine
             return n;
         }
 
-        public static bool Busy => pendingScene != null || destroyQueue.Count > 0 || Live().Any(b => !b.started) || Live().Any(b => b.coroutines.Any(c => !c.done && c.Soon()));
+        private static bool Busy => pendingScene != null || destroyQueue.Count > 0 || Live().Any(b => !b.started) || Live().Any(b => b.coroutines.Any(c => !c.done && c.Soon()));
 
         private static List<MonoBehaviour> Live()
         {
@@ -335,7 +332,7 @@ namespace UnityEngine
                     if (c.stack.Count == 0) c.done = true;
                     continue;
                 }
-                if (top.Current is IEnumerator inner && !(inner is CustomYieldInstruction))
+                if (top.Current is IEnumerator inner)
                 {
                     c.stack.Push(inner);
                     continue;
@@ -344,12 +341,6 @@ namespace UnityEngine
                 return;
             }
             c.owner.coroutines.Remove(c);
-        }
-
-        internal static IEnumerator Later(MonoBehaviour b, string name, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Invoke(b, name, null);
         }
     }
 
@@ -362,12 +353,6 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
 
         public static float unscaledDeltaTime { get; private set; }
-
-        public static float realtimeSinceStartup => unscaledTime;
-
-        public static float timeSinceLevelLoad => time;
-
-        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static float timeScale { get; set; } = 1;
 

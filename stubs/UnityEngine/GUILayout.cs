@@ -47,11 +47,6 @@ namespace UnityEngine
             return clicks.Remove(text);
         }
 
-        public static void Label(string text, params GUILayoutOption[] options)
-        {
-            drawing.Add(text);
-        }
-
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] options)
         {
             drawing.Add(text);
@@ -66,14 +61,6 @@ namespace UnityEngine
         }
 
         public static void EndHorizontal()
-        {
-        }
-
-        public static void BeginVertical(params GUILayoutOption[] options)
-        {
-        }
-
-        public static void EndVertical()
         {
         }
 
@@ -118,11 +105,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName)
         {
             Engine.RequestScene(sceneName);
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene(Engine.SceneName);
         }
     }
 }

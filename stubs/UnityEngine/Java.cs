@@ -43,7 +43,7 @@ namespace UnityEngine
         private static readonly Dictionary<(string, string), object> answers = new Dictionary<(string, string), object>();
 
         /// <summary>Every call made since the last TakeCalls, in order.</summary>
-        public static List<JavaCall> Calls { get; private set; } = new List<JavaCall>();
+        private static List<JavaCall> calls = new List<JavaCall>();
 
         /// <summary>The runnables handed to Java and not run yet; RunHanded runs them, as Java does when its work is done.</summary>
         private static List<AndroidJavaRunnable> handed = new List<AndroidJavaRunnable>();
@@ -66,15 +66,15 @@ namespace UnityEngine
 
         public static List<JavaCall> TakeCalls()
         {
-            List<JavaCall> taken = Calls;
-            Calls = new List<JavaCall>();
+            List<JavaCall> taken = calls;
+            calls = new List<JavaCall>();
             return taken;
         }
 
         internal static void Reset()
         {
             answers.Clear();
-            Calls = new List<JavaCall>();
+            calls = new List<JavaCall>();
             handed = new List<AndroidJavaRunnable>();
         }
 
@@ -98,7 +98,7 @@ namespace UnityEngine
 
         internal void Record(string method, object[] args)
         {
-            Calls.Add(new JavaCall { Class = className, Method = method, Args = args ?? new object[0] });
+            calls.Add(new JavaCall { Class = className, Method = method, Args = args ?? new object[0] });
             if (args != null) handed.AddRange(args.OfType<AndroidJavaRunnable>());
         }
 
@@ -145,11 +145,6 @@ namespace UnityEngine
         public T GetStatic<T>(string fieldName)
         {
             return Reply<T>(fieldName);
-        }
-
-        public void Set<T>(string fieldName, T val)
-        {
-            Record(fieldName, new object[] { val });
         }
 
         public void SetStatic<T>(string fieldName, T val)

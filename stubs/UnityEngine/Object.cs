@@ -15,8 +15,6 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
-        public HideFlags hideFlags { get; set; }
-
         internal Object Copy()
         {
             Object o = (Object)MemberwiseClone();
@@ -72,11 +70,6 @@ namespace UnityEngine
             Engine.DestroyLater(obj);
         }
 
-        public static void Destroy(Object obj, float t)
-        {
-            Engine.DestroyLater(obj);
-        }
-
         public static void DestroyImmediate(Object obj)
         {
             Engine.DestroyNow(obj);
@@ -88,24 +81,9 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.keep = true;
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Engine.Clone(original, null);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Engine.Clone(original, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Engine.Clone(original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return Instantiate(original, position, rotation, null);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
@@ -143,18 +121,5 @@ namespace UnityEngine
             }
             return found.ToArray();
         }
-    }
-
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
     }
 }

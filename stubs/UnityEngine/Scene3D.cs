@@ -11,8 +11,6 @@ namespace UnityEngine
         private Material shared;
         private bool instanced;
 
-        public bool enabled { get; set; } = true;
-
         public Material sharedMaterial
         {
             get => shared;
@@ -46,17 +44,13 @@ namespace UnityEngine
     /// <summary>A box around the object's position, sized by its scale (a unit cube by default).</summary>
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
-
-        public Vector3 size { get; set; } = Vector3.one;
-
         internal bool Contains(Vector3 p)
         {
             Vector3 h = Half, c = transform.position;
             return Mathf.Abs(p.x - c.x) < h.x && Mathf.Abs(p.y - c.y) < h.y && Mathf.Abs(p.z - c.z) < h.z;
         }
 
-        internal Vector3 Half => new Vector3(size.x * transform.localScale.x, size.y * transform.localScale.y, size.z * transform.localScale.z) / 2;
+        internal Vector3 Half => transform.localScale / 2;
     }
 
     public class BoxCollider : Collider
@@ -66,12 +60,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-
-        public Vector3 point { get; internal set; }
-
-        public float distance { get; internal set; }
-
-        public Transform transform => collider?.transform;
     }
 
     public struct LayerMask
@@ -90,7 +78,7 @@ namespace UnityEngine
         private static IEnumerable<Collider> Colliders(int layerMask)
         {
             return Engine.SceneObjects().Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)
-                .SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed);
+                .SelectMany(g => g.components.OfType<Collider>()).Where(c => !c.destroyed);
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
@@ -111,7 +99,7 @@ namespace UnityEngine
                 if (t.HasValue && t.Value <= best)
                 {
                     best = t.Value;
-                    hitInfo = new RaycastHit { collider = c, distance = t.Value, point = origin + d * t.Value };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hitInfo.collider != null;
@@ -151,7 +139,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera");
+        public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.gameObject.tag == "MainCamera");
     }
 
     public class Animator : Behaviour
@@ -167,16 +155,12 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
 
         public ColorOverLifetimeModule colorOverLifetime => new ColorOverLifetimeModule(this);
@@ -219,16 +203,8 @@ namespace UnityEngine
 
         public bool loop { get; set; }
 
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
         }
     }
 }

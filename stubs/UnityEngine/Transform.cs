@@ -28,14 +28,6 @@ namespace UnityEngine
             set => localRotation = value;
         }
 
-        public Vector3 eulerAngles
-        {
-            get => localRotation.eulerAngles;
-            set => localRotation = Quaternion.Euler(value);
-        }
-
-        public Vector3 lossyScale => localScale;
-
         public Transform parent
         {
             get => parentTransform;
@@ -43,8 +35,6 @@ namespace UnityEngine
         }
 
         public Transform root => parentTransform == null ? this : parentTransform.root;
-
-        public int childCount => children.Count;
 
         public void SetParent(Transform p)
         {
@@ -60,38 +50,11 @@ namespace UnityEngine
             if (worldPositionStays) position = world;
         }
 
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
-        public int GetSiblingIndex()
-        {
-            return parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
-        }
-
         public void SetAsFirstSibling()
         {
             if (parentTransform == null) return;
             parentTransform.children.Remove(this);
             parentTransform.children.Insert(0, this);
-        }
-
-        public void SetAsLastSibling()
-        {
-            if (parentTransform == null) return;
-            parentTransform.children.Remove(this);
-            parentTransform.children.Add(this);
-        }
-
-        public Transform Find(string n)
-        {
-            return children.Find(c => c.name == n);
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            position += translation;
         }
 
         public IEnumerator GetEnumerator()
@@ -107,9 +70,5 @@ namespace UnityEngine
             get => localPosition;
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
-
-        public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-
-        public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
     }
 }

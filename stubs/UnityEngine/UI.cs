@@ -15,8 +15,7 @@ namespace UnityEngine
     public enum RenderMode
     {
         ScreenSpaceOverlay,
-        ScreenSpaceCamera,
-        WorldSpace
+        ScreenSpaceCamera
     }
 
     public class CanvasGroup : Component
@@ -40,11 +39,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call)
         {
             listeners.Add(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
         }
 
         public void Invoke()
@@ -77,8 +71,6 @@ namespace UnityEngine.UI
 
     public class Button : Behaviour
     {
-        public bool interactable { get; set; } = true;
-
         public UnityEvent onClick { get; } = new UnityEvent();
     }
 
@@ -92,7 +84,5 @@ namespace UnityEngine.UI
         public List<OptionData> options { get; } = new List<OptionData>();
 
         public Text captionText { get; set; }
-
-        public int value { get; set; }
     }
 }

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW
     {
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private static int pending;
@@ -23,15 +23,12 @@ namespace UnityEngine
         /// <summary>Every request since the last Engine.Reset: the url as the code built it, and the body (null for a GET).</summary>
         public static List<(string url, string body)> Requests { get; } = new List<(string, string)>();
 
-        public string url { get; }
-
         public WWW(string url) : this(url, null)
         {
         }
 
         public WWW(string url, byte[] postData)
         {
-            this.url = url;
             Requests.Add((url, postData == null ? null : System.Text.Encoding.UTF8.GetString(postData)));
             System.Threading.Interlocked.Increment(ref pending);
             task = Fetch(url, postData);
@@ -58,8 +55,6 @@ namespace UnityEngine
 
         public bool isDone => task.IsCompleted;
 
-        public override bool keepWaiting => !isDone;
-
         public string error => task.IsFaulted ? task.Exception.GetBaseException().Message : null;
 
         public byte[] bytes => task.IsCompletedSuccessfully ? task.Result : new byte[0];
@@ -77,10 +72,6 @@ namespace UnityEngine
                 }
                 return tex;
             }
-        }
-
-        public void Dispose()
-        {
         }
     }
 }

@@ -41,11 +41,9 @@ public partial class TJSDKBase : MonoBehaviour
     /// <summary>分享跳转地址（SDKConfig 的 sharePath）</summary>
     public string sharePath;
 
-    /// <summary>渠道支付，游戏从这里发起支付</summary>
-    public PayBase pay;
-
     private List<AdsBase> ads = new List<AdsBase>();
     private List<AnalyzeBase> analyzes = new List<AnalyzeBase>();
+    private PayBase pay;
     private UMShareAndroid share;
     private AwakeAds awake;
     private AdLocation adLocation = new AdLocation();

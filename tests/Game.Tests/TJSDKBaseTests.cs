@@ -154,36 +154,39 @@ public class TJSDKBaseTests
     }
 
     [Fact]
-    public void Job6_PayReachesJavaConvertedAndOnlyASentResultPays()
+    public void Job6_PayReachesJavaConvertedAndOnlyAJavaResultPays()
     {
         Demo();
+        PayBase oppo = new OppoPay();
+        oppo.Init();
+        Java();
         List<bool> results = new List<bool>();
-        TJSDKBase.Instance.pay.Pay("2.5", "钻石", "20钻石", results.Add);
-        Engine.RunUntilIdle();
+        oppo.Pay("2.5", "钻石", "20钻石", results.Add);
         Assert.Equal(new[] { "currentActivity.pay(250, 钻石, 20钻石)" }, Java());
         Assert.Empty(results);
-        Send("OnPayResult", "0|order");
+        oppo.OnPayResult("0|order");
         Assert.Equal(new[] { true }, results);
         Assert.True(Logged("Umeng Pay 2.5 Paypal 1"));
         Assert.Contains("com.reyun.Main.pay(2.5, 1, 钻石)", Java());
         foreach (string code in new[] { "1", "-1" })
         {
-            TJSDKBase.Instance.pay.Pay("2.5", "钻石", "20钻石", results.Add);
-            Send("OnPayResult", code + "|x");
+            oppo.Pay("2.5", "钻石", "20钻石", results.Add);
+            oppo.OnPayResult(code + "|x");
         }
         Assert.Equal(new[] { true, false, false }, results);
         Assert.DoesNotContain(Java(), c => c.StartsWith("com.reyun.Main.pay"));
     }
 
     [Fact]
-    public void Job6_OppoJavaCallbackAnswersThroughOnPayReciever()
+    public void Job6_JavaResultsReachTheConfiguredAdapterThroughTJSDK()
     {
         TestHost.Fresh();
-        bool? paid = null;
-        TJSDKBase.Instance.pay.Pay("1", "钻石", "", ok => paid = ok);
+        TJSDKBase.Instance.Setup();
         AndroidJavaProxy callback = (AndroidJavaProxy)AndroidJavaObject.TakeCalls().First(c => c.Method == "setUnityCallBack").Args[0];
+        Send("OnPayResult", "1|x");
+        Assert.True(Logged("[OppoPay] 支付失败"));
         callback.Invoke("onCallback", new object[] { "-1|cancel" });
-        Assert.False(paid);
+        Assert.True(Logged("[OppoPay] 支付取消"));
     }
 
     [Fact]

@@ -7,10 +7,6 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public static class DOTween
-    {
-    }
-
     public enum Ease
     {
         OutQuad,

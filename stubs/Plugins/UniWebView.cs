@@ -15,17 +15,17 @@ public enum UniWebViewTransitionEdge
 
 public class UniWebView : MonoBehaviour
 {
-    public string Url { get; private set; }
+    private string url;
 
     public void Load(string url, bool skipEncoding = false)
     {
-        Url = url;
-        Debug.Log("UniWebView Load " + Url);
+        this.url = url;
+        Debug.Log("UniWebView Load " + url);
     }
 
     public bool Show(bool fade = false, UniWebViewTransitionEdge edge = UniWebViewTransitionEdge.None, float duration = 0.4f, Action completionHandler = null)
     {
-        Debug.Log("UniWebView Show " + Url + " from " + edge + " in " + duration + "s");
+        Debug.Log("UniWebView Show " + url + " from " + edge + " in " + duration + "s");
         completionHandler?.Invoke();
         return true;
     }

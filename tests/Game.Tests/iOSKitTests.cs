@@ -94,7 +94,6 @@ public class iOSKitTests
         Assert.Equal(2, TestHost.Log.Count(l => l.StartsWith("Exception: System.DllNotFoundException")));
         Assert.True(Logged("TJNativeiOS._ShowMessage(") && Logged("TJNativeiOS._NativeShare("));
         Program.Command("click ShowWebView");
-        Assert.Equal("http://www.baidu.com", GameObject.Find("UniWebView").GetComponent<UniWebView>().Url);
         Assert.True(Logged("UniWebView Show http://www.baidu.com from Bottom"));
     }
 

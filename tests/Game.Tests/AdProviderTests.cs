@@ -133,7 +133,6 @@ public class AdProviderTests
     [Fact]
     public void GdtInitsOnlyOnceTheConfigDataSaysAdsAreOpen()
     {
-        TJCfg.config = TJCfg.adOpen = false;
         TestHost.Fresh();
         Program.Start("Game", new[] { "VELMENEX.SDK.TJLocation.Manager", "VELMENEX.SDK.TJGdt.Manager", "VELMENEX.SDK.GDTUnionSDK.Manager:shield=true" });
         Assert.DoesNotContain(Calls(), c => c.StartsWith("com.gdt.Main") || c == "instance.Init()");
@@ -149,6 +148,5 @@ public class AdProviderTests
         calls = Calls();
         Assert.Contains("instance.Init()", calls);
         Assert.DoesNotContain(calls, c => c.StartsWith("com.gdt.Main"));
-        TJCfg.config = false;
     }
 }

@@ -17,7 +17,6 @@ public class AnalyticsConfigTests
     static void Start(params string[] tjdk)
     {
         TestHost.Fresh();
-        TJCfg.config = TJCfg.adOpen = false;
         Program.Start("Game", tjdk);
     }
 
@@ -78,7 +77,6 @@ public class AnalyticsConfigTests
         foreach (RuntimePlatform platform in new[] { RuntimePlatform.Android, RuntimePlatform.IPhonePlayer })
         {
             string dir = TestHost.Fresh();
-            TJCfg.config = TJCfg.adOpen = false;
             TJCfg.SetAdsRatio("red", 0.5f);
             TJCfg.SetModuleState("yixin", "on");
             Application.platform = platform;

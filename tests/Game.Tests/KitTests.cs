@@ -110,7 +110,6 @@ public class KitTests
     public void WaitForDataHoldsItsQueueWhileAConfigProviderWaits()
     {
         TestHost.Fresh();
-        TJCfg.config = false;
         List<string> ran = new List<string>();
         TJCfg.WaitForData(() => ran.Add("no provider"));
         Assert.Equal(new[] { "no provider" }, ran);
@@ -124,7 +123,6 @@ public class KitTests
         TJCfg.config = true;
         TJCfg.WaitForData(null);
         TJCfg.WaitForData(null);
-        TJCfg.config = false;
         Assert.Equal(new[] { "no provider", "a", "b" }, ran);
     }
 }

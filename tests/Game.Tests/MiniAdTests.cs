@@ -86,70 +86,56 @@ public class MiniAdTests
     [Fact]
     public void GameIconShowsWobblesOpensClosesAndRefreshesWhenDisabled()
     {
-        try
+        Game(false);
+        Assert.DoesNotContain(Program.Screen(), l => l.StartsWith("promo icon"));
+        Game();
+        GameObject icon = GameObject.Find("TjminiIcon");
+        Assert.True(icon.activeInHierarchy);
+        Assert.Contains("promo icon: icon1 at (-440.0, 0.0)", Program.Screen());
+        Assert.Contains("TJAnalysis:icon_show|icon1", TestHost.Log);
+        List<Vector3> turns = new List<Vector3>();
+        for (int i = 0; i < 150; i++)
         {
-            Game(false);
-            Assert.DoesNotContain(Program.Screen(), l => l.StartsWith("promo icon"));
-            Game();
-            GameObject icon = GameObject.Find("TjminiIcon");
-            Assert.True(icon.activeInHierarchy);
-            Assert.Contains("promo icon: icon1 at (-440.0, 0.0)", Program.Screen());
-            Assert.Contains("TJAnalysis:icon_show|icon1", TestHost.Log);
-            List<Vector3> turns = new List<Vector3>();
-            for (int i = 0; i < 150; i++)
-            {
-                Engine.Step();
-                turns.Add(icon.transform.localRotation.eulerAngles);
-            }
-            Assert.Contains(turns, t => t.y > 5 && t.z > 5);
-            Assert.Contains(turns, t => t == Vector3.zero);
-            Program.Command("click TjminiIcon");
-            Assert.True(Logged("Application.OpenURL market://details?id=com.example.appone"));
-            Program.Command("click Close");
-            Assert.False(icon.activeInHierarchy);
+            Engine.Step();
+            turns.Add(icon.transform.localRotation.eulerAngles);
+        }
+        Assert.Contains(turns, t => t.y > 5 && t.z > 5);
+        Assert.Contains(turns, t => t == Vector3.zero);
+        Program.Command("click TjminiIcon");
+        Assert.True(Logged("Application.OpenURL market://details?id=com.example.appone"));
+        Program.Command("click Close");
+        Assert.False(icon.activeInHierarchy);
 
-            GameObject holder = GameObject.Find("TjminiCon");
-            holder.SetActive(false);
-            Assert.Null(TJMain.Instance.GetIconData());
-            holder.SetActive(true);
-            Engine.RunUntilIdle();
-            Engine.Run(200);
-            Assert.True(icon.activeInHierarchy);
-            Assert.Equal("icon2", icon.GetComponent<Image>().sprite.name);
-        }
-        finally
-        {
-            TJCfg.adOpen = false;
-        }
+        GameObject holder = GameObject.Find("TjminiCon");
+        holder.SetActive(false);
+        Assert.Null(TJMain.Instance.GetIconData());
+        holder.SetActive(true);
+        Engine.RunUntilIdle();
+        Engine.Run(200);
+        Assert.True(icon.activeInHierarchy);
+        Assert.Equal("icon2", icon.GetComponent<Image>().sprite.name);
     }
 
     [Fact]
     public void DraggedIconFollowsThePointerDocksToTheNearerEdgeAndKeepsItsPlace()
     {
-        try
-        {
-            Game();
-            DragIcon drag = UnityEngine.Object.FindObjectOfType<DragIcon>();
-            RectTransform rect = drag.GetComponent<RectTransform>();
-            drag.OnPointerDown(new PointerEventData { position = new Vector2(100, 960) });
-            drag.OnDrag(new PointerEventData { position = new Vector2(700, 500) });
-            Assert.Equal(new Vector2(160, -460), rect.anchoredPosition);
-            Assert.False(drag.button.enabled);
+        Game();
+        DragIcon drag = UnityEngine.Object.FindObjectOfType<DragIcon>();
+        RectTransform rect = drag.GetComponent<RectTransform>();
+        drag.OnPointerDown(new PointerEventData { position = new Vector2(100, 960) });
+        drag.OnDrag(new PointerEventData { position = new Vector2(700, 500) });
+        Assert.Equal(new Vector2(160, -460), rect.anchoredPosition);
+        Assert.False(drag.button.enabled);
 
-            Program.Command("drag 800 500");
-            Assert.Equal(new Vector2(440, -460), rect.anchoredPosition);
-            Assert.True(drag.button.enabled);
-            Program.Command("drag 300 1500");
-            Assert.Equal(new Vector2(-440, 540), rect.anchoredPosition);
+        Program.Command("drag 800 500");
+        Assert.Equal(new Vector2(440, -460), rect.anchoredPosition);
+        Assert.True(drag.button.enabled);
+        Program.Command("drag 300 1500");
+        Assert.Equal(new Vector2(-440, 540), rect.anchoredPosition);
 
-            Program.Start("Game", new string[0]);
-            Engine.Run(200);
-            Assert.Contains("promo icon: icon1 at (-440.0, 540.0)", Program.Screen());
-        }
-        finally
-        {
-            TJCfg.adOpen = false;
-        }
+        Program.Start("Game", new string[0]);
+        Engine.Run(200);
+        Assert.Contains("promo icon: icon1 at (-440.0, 540.0)", Program.Screen());
     }
 
     [Fact]

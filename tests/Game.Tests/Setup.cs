@@ -17,6 +17,7 @@ public static class TestHost
         Directory.CreateDirectory(dir);
         Application.persistentDataPath = dir;
         Application.platform = RuntimePlatform.Android;
+        TJCfg.config = TJCfg.adOpen = false;
         Log = new List<string>();
         Debug.Output = Log.Add;
         Engine.Reset();

@@ -27,6 +27,15 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; internal set; }
 
+        /// <summary>Unity links the iOS plugins' native code into the player as "__Internal": here that is the
+        /// native stand-in built beside the program (stubs/Plugins/Native).</summary>
+        static Engine()
+        {
+            System.Runtime.Loader.AssemblyLoadContext.Default.ResolvingUnmanagedDll += (assembly, name) => name == "__Internal"
+                ? System.Runtime.InteropServices.NativeLibrary.Load(System.IO.Path.Combine(AppContext.BaseDirectory, "libInternal.so"))
+                : IntPtr.Zero;
+        }
+
         internal static void Register(GameObject go)
         {
             objects.Add(go);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using BelviNia.Rate;
 using BelviNia.TJIOS;
 using LitJson;
@@ -34,13 +33,6 @@ public class iOSKitTests
         GameObject.Find(kind).SendMessage("SetCallback", state + ",default");
     }
 
-    /// <summary>The call ends in the native iOS function: off the phone it can't be loaded, and the error names it.</summary>
-    private static void Native(string function, Action call)
-    {
-        DllNotFoundException e = Assert.Throws<DllNotFoundException>(call);
-        Assert.Equal(function, e.TargetSite.Name);
-    }
-
     [Fact]
     public void Job1_HeyzapBannerInterstitialAndIncentivizedAnswerThroughTheirStates()
     {
@@ -61,16 +53,12 @@ public class iOSKitTests
     }
 
     [Fact]
-    public void Job2_ApplePayHandsTheCallbackToTheStoreAndOnlyItsResultAnswers()
+    public void Job2_ApplePayAnswersThroughItsCallbackAndTheStoreStandInAnswersUnpaid()
     {
         IPhone();
-        Native("_InitApplePay", () => TJSDKBase.Instance.PayIOS("com.belvinia.tcs.yy", (id, paid) => got.Add(id + " " + paid)));
-        Engine.Run(600);
-        Assert.Empty(got);
-        typeof(ApplePay).GetMethod("PayResultCallback", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "com.belvinia.tcs.yy", false });
-        Native("_InitApplePay", () => TJSDKBase.Instance.RestorePay((id, paid) => got.Add("restore " + id + " " + paid)));
-        typeof(ApplePay).GetMethod("PayResultCallback", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "noads", true });
-        Assert.Equal(new[] { "com.belvinia.tcs.yy False", "restore noads True" }, got);
+        TJSDKBase.Instance.PayIOS("com.belvinia.tcs.yy", (id, paid) => got.Add(id + " " + paid));
+        TJSDKBase.Instance.RestorePay((id, paid) => got.Add("restore " + id + " " + paid));
+        Assert.Equal(new[] { "com.belvinia.tcs.yy False", "restore  False" }, got);
     }
 
     [Fact]
@@ -91,8 +79,7 @@ public class iOSKitTests
         Assert.True(Logged("Application.OpenURL itms-apps://itunes.com/apps/sampleuser"));
         Program.Command("click ShowMessage");
         Program.Command("click ShowNativeShare");
-        Assert.Equal(2, TestHost.Log.Count(l => l.StartsWith("Exception: System.DllNotFoundException")));
-        Assert.True(Logged("TJNativeiOS._ShowMessage(") && Logged("TJNativeiOS._NativeShare("));
+        Assert.DoesNotContain(TestHost.Log, l => l.StartsWith("Exception"));
         Program.Command("click ShowWebView");
         Assert.True(Logged("UniWebView Show http://www.baidu.com from Bottom"));
     }

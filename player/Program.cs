@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    /// <summary>The scenes the player can build, by name; each scene's file adds itself.</summary>
+    /// <summary>The scenes the player can build, by name: one line each, the scene in its own file.</summary>
     public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
     {
         ["Game"] = GameScene.Build,

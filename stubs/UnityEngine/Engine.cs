@@ -246,7 +246,7 @@ namespace UnityEngine
 
         private static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
         {
-            GameObject go = new GameObject(source.name.EndsWith("(Clone)") || map.Count > 0 ? source.name : source.name + "(Clone)");
+            GameObject go = new GameObject(map.Count > 0 ? source.name : source.name + "(Clone)");
             go.layer = source.layer;
             go.tag = source.tag;
             go.components = new List<Component>();

@@ -44,7 +44,7 @@ namespace UnityEngine
         private static async Task<byte[]> Fetch(string url, byte[] postData)
         {
             Uri uri = new Uri(url);
-            if (!uri.IsFile && !uri.IsLoopback && Server != null) uri = new Uri(new Uri(Server), uri.PathAndQuery.TrimStart('/'));
+            if (!uri.IsFile && !uri.IsLoopback) uri = new Uri(new Uri(Server), uri.PathAndQuery.TrimStart('/'));
             if (uri.IsFile) return await File.ReadAllBytesAsync(uri.LocalPath);
             HttpResponseMessage r = postData == null
                 ? await client.GetAsync(uri)

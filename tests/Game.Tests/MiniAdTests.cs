@@ -254,7 +254,7 @@ public class MiniAdTests
     }
 
     [Fact]
-    public void AppItemsOpenTheStoreOnAndroidAndTheirUrlElsewhere()
+    public void AnAppItemOffAndroidOpensItsUrl()
     {
         TestHost.Fresh();
         Application.platform = RuntimePlatform.IPhonePlayer;

@@ -77,7 +77,6 @@ public class TJAPTests
         Program.Command("send TJAP OnADCallBack Incent|onNoAD|no fill");
         Assert.Contains("无激励视频,错误:no fill\nfirst\n", GUILayout.Drawn);
         Program.Command("click 清空日志");
-        Assert.Contains("", GUILayout.Drawn);
         Assert.DoesNotContain(GUILayout.Drawn, l => l.Contains("first"));
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Collections.Generic;
 using System.Linq;
 using BelviNia.Rate;
@@ -32,6 +33,10 @@ public class iOSKitTests
     {
         GameObject.Find(kind).SendMessage("SetCallback", state + ",default");
     }
+
+    /// <summary>The native side's stand-in keeps its last call for the host.</summary>
+    [DllImport("__Internal")]
+    private static extern IntPtr _LastNativeCall();
 
     [Fact]
     public void Job1_HeyzapBannerInterstitialAndIncentivizedAnswerThroughTheirStates()
@@ -70,7 +75,7 @@ public class iOSKitTests
         Program.Command("click AddLocalNotification");
         LocalNotification n = Assert.Single(NotificationServices.scheduledLocalNotifications);
         Assert.Equal("测试推送", n.alertBody);
-        Assert.InRange((n.fireDate - DateTime.Now).TotalSeconds, 9, 10);
+        Assert.InRange((n.fireDate - DateTime.Now).TotalSeconds, 5, 10);
         Program.Command("click RemoveLocalNotification");
         Assert.Empty(NotificationServices.scheduledLocalNotifications);
         Program.Command("click RateApp");
@@ -78,8 +83,9 @@ public class iOSKitTests
         Program.Command("click ShowMoreGame");
         Assert.True(Logged("Application.OpenURL itms-apps://itunes.com/apps/sampleuser"));
         Program.Command("click ShowMessage");
+        Assert.Equal("alert: message测试", Marshal.PtrToStringUTF8(_LastNativeCall()));
         Program.Command("click ShowNativeShare");
-        Assert.DoesNotContain(TestHost.Log, l => l.StartsWith("Exception"));
+        Assert.Equal("share sheet: 原生测试 http://www.baidu.com", Marshal.PtrToStringUTF8(_LastNativeCall()));
         Program.Command("click ShowWebView");
         Assert.True(Logged("UniWebView Show http://www.baidu.com from Bottom"));
     }

@@ -1,8 +1,17 @@
 /* Stand-in for the iOS native side that Unity links into the player as "__Internal": the studio's
    Objective-C plugin behind BelviNia.TJIOS (Apple's store, the share sheet, the alert). Not iOS.
-   Apple's store is billing: a purchase and a restore answer unpaid. The share sheet and the alert
-   print what they were given. Built as libInternal.so by Plugins.csproj. */
+   Apple's store is billing: a purchase and a restore answer unpaid. Each call is printed, and the
+   last one is kept for the host (_LastNativeCall). Built as libInternal.so by Plugins.csproj. */
 #include <stdio.h>
+
+static char last[1024];
+
+#define CALL(...) do { snprintf(last, sizeof last, __VA_ARGS__); printf("iOS %s\n", last); fflush(stdout); } while (0)
+
+const char *_LastNativeCall(void)
+{
+    return last;
+}
 
 typedef void (*PayResult)(const char *goodID, int flag);
 
@@ -15,26 +24,22 @@ void _InitApplePay(PayResult callBack)
 
 void _ApplePay(const char *goodID)
 {
-    printf("iOS ApplePay %s: not paid\n", goodID);
-    fflush(stdout);
+    CALL("ApplePay %s: not paid", goodID);
     if (payResult) payResult(goodID, 0);
 }
 
 void _RestoreApplePay(void)
 {
-    printf("iOS ApplePay restore: nothing bought\n");
-    fflush(stdout);
+    CALL("ApplePay restore: nothing bought");
     if (payResult) payResult("", 0);
 }
 
 void _NativeShare(const char *context, const char *url)
 {
-    printf("iOS share sheet: %s %s\n", context, url);
-    fflush(stdout);
+    CALL("share sheet: %s %s", context, url);
 }
 
 void _ShowMessage(const char *message)
 {
-    printf("iOS alert: %s\n", message);
-    fflush(stdout);
+    CALL("alert: %s", message);
 }

@@ -145,7 +145,18 @@ public static class Program
     {
         Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b =>
             Visible(b.gameObject) && (b.name == label || b.GetComponentsInChildren<Text>().Any(t => t.text == label)));
-        if (button != null) button.onClick.Invoke();
+        if (button != null)
+        {
+            // Unity's event system logs an exception in a handler and the game goes on.
+            try
+            {
+                button.onClick.Invoke();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+        }
         else if (GUILayout.Drawn.Contains("[" + label + "]")) GUILayout.Click(label);
         else Console.WriteLine("> no button " + label);
     }

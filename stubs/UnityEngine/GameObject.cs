@@ -58,6 +58,11 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
+            if (componentType.IsAbstract)
+            {
+                Debug.LogError("Cannot add component of type '" + componentType.Name + "' because it is abstract.");
+                return null;
+            }
             Component c = Add(componentType);
             if (!isPrefab && activeInHierarchy) Engine.Awaken(c);
             return c;

@@ -82,7 +82,17 @@ namespace UnityEngine
         {
             List<AndroidJavaRunnable> run = handed;
             handed = new List<AndroidJavaRunnable>();
-            foreach (AndroidJavaRunnable r in run) r();
+            foreach (AndroidJavaRunnable r in run)
+            {
+                try
+                {
+                    r();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
         }
 
         public AndroidJavaObject(string className, params object[] args)

@@ -125,4 +125,13 @@ public class KitTests
         TJCfg.WaitForData(null);
         Assert.Equal(new[] { "no provider", "a", "b" }, ran);
     }
+
+    [Fact]
+    public void PlayerIdIsEmptyWhenNoProviderGivesOne()
+    {
+        TestHost.Fresh();
+        Resources.Add("TJDK", Engine.Prefab("TJDK", typeof(VELMENEX.DevKit.Game.Account.Manager)));
+        Assert.Equal("", VELMENEX.DevKit.Game.Account.Manager.PlayerId);
+        Assert.Contains(TestHost.Log, l => l.Contains("APlayerId") && l.Contains("abstract"));
+    }
 }

@@ -30,12 +30,14 @@ public class Function
                 if (d.Contains("svn"))
                     continue;
                 DirectoryInfo d1 = new DirectoryInfo(d);
-                // The non-recursive Delete below needs the folder empty.
+                // The non-recursive Delete below needs the folder empty; one that keeps an svn
+                // entry stays.
                 if (d1.GetFileSystemInfos().Length != 0)
                 {
                     DeleteFolder(d1.FullName);
                 }
-                Directory.Delete(d);
+                if (d1.GetFileSystemInfos().Length == 0)
+                    Directory.Delete(d);
             }
         }
        

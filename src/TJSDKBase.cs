@@ -198,6 +198,12 @@ public partial class TJSDKBase : MonoBehaviour
         foreach (AdsBase ad in ads) ad.OnADCallBack(result);
     }
 
+    // AppLovin 的事件回到 SetUnityAdListener 指定的物体上
+    void onAppLovinEventReceived(string result)
+    {
+        OnADCallBack(result);
+    }
+
     void InitSuccess()
     {
         foreach (AdsBase ad in ads) ad.InitSuccess();

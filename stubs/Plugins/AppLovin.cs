@@ -1,7 +1,8 @@
 // Stand-in for the C# part of the AppLovin Unity plugin (the global AppLovin class). As the plugin
 // does on Android, each call goes on to the SDK's Java facade through the engine stand-in's Java
 // bridge, which records it; readiness is what the Java side answers (the host's `answer`). Ad events
-// come back from Java to the listener object that SetUnityAdListener names.
+// come back from Java to the listener object that SetUnityAdListener names, as its method
+// onAppLovinEventReceived(event).
 using UnityEngine;
 
 public static class AppLovin

@@ -137,8 +137,10 @@ public class EditorFileTests
         Put(root, "only-folders/inner/d.txt");
         Directory.CreateDirectory(Path.Combine(root, "empty"));
         Put(root, ".svn/entries");
+        Put(root, "kept/.svn/entries");
+        Put(root, "kept/x.txt");
         Function.DeleteFolder(root);
-        Assert.Equal(new[] { ".svn", ".svn/entries" }, Tree(root));
+        Assert.Equal(new[] { ".svn", ".svn/entries", "kept", "kept/.svn", "kept/.svn/entries" }, Tree(root));
     }
 
     [Fact]

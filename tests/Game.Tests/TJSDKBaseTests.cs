@@ -147,10 +147,13 @@ public class TJSDKBaseTests
         Config(@"{""Ads"": {""ApplovinAds"": {""k"": ""sdk"", ""l"": ""TJSDK""}}}");
         shown = null;
         TJSDKBase.Instance.ShowIncent(ok => shown = ok);
-        Send("OnADCallBack", "LOADEDREWARDED");
+        Send("onAppLovinEventReceived", "REWARDAPPROVEDINFO|1|coin");
         Assert.Null(shown);
-        Send("OnADCallBack", "HIDDENINTER");
+        Send("onAppLovinEventReceived", "HIDDENREWARDED");
         Assert.True(shown);
+        Java();
+        Send("onAppLovinEventReceived", "LOADREWARDEDFAILED");
+        Assert.Equal(new[] { "com.applovin.sdk.unity.AppLovinFacade.LoadIncentInterstitial()" }, Java());
     }
 
     [Fact]

@@ -100,7 +100,7 @@ public class TJAPTests
     }
 
     [Fact]
-    public void OnlyTheLatestCallbackOfAKindRunsAndAnUnreadableMessageLogsAsABanner()
+    public void OnlyTheLatestCallbackOfAKindRunsAndAnUnreadableMessageIsAnError()
     {
         Open();
         List<string> ran = new List<string>();
@@ -112,7 +112,8 @@ public class TJAPTests
         Program.Command("send TJAP OnADCallBack Insert|onADClosed");
         Program.Command("send TJAP OnADCallBack Video|closed");
         Assert.Equal(new[] { "second" }, ran);
-        Assert.Equal("广告回调信息： 接收到Banner广告", TestHost.Log.Last());
+        Assert.StartsWith("Error: TJAP OnADCallBack Video|closed", TestHost.Log.Last());
+        Assert.DoesNotContain("广告回调信息： 接收到Banner广告", TestHost.Log);
     }
 
     [Fact]

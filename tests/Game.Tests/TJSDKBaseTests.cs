@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using BelviNia.EvviTec.Ads;
 using BelviNia.EvviTec.Analyze;
 using BelviNia.EvviTec.LeaderBoard;
 using BelviNia.EvviTec.Pay;
@@ -154,6 +155,17 @@ public class TJSDKBaseTests
         Java();
         Send("onAppLovinEventReceived", "LOADREWARDEDFAILED");
         Assert.Equal(new[] { "com.applovin.sdk.unity.AppLovinFacade.LoadIncentInterstitial()" }, Java());
+        // Closed before the reward was approved: no reward.
+        TJSDKBase.Instance.ShowIncent(ok => shown = ok);
+        Send("onAppLovinEventReceived", "HIDDENREWARDED");
+        Assert.False(shown);
+        // A hidden interstitial video answers its own caller and is loaded again.
+        ApplovinAds applovin = new ApplovinAds();
+        applovin.ShowInsertVideo(ok => shown = ok);
+        Java();
+        applovin.OnADCallBack("HIDDENINTER");
+        Assert.True(shown);
+        Assert.Equal(new[] { "com.applovin.sdk.unity.AppLovinFacade.PreloadInterstitial()" }, Java());
     }
 
     [Fact]
@@ -294,7 +306,7 @@ public class TJSDKBaseTests
         Config(@"{""Ads"": {""GdtAds"": {""a"": ""app""}}, ""Awake"": {""AwakeAds"": {""t"": ""30""}}}");
         Send("OnAdLocation", "Open");
         Engine.RunUntilIdle();
-        Java();
+        Assert.Single(Java(), c => c == "com.gdt.Main.init(app)");
         Send("OnAwakeResult", "off|5");
         Assert.Empty(Java());
         Send("OnAwakeResult", "on|40");
@@ -348,7 +360,7 @@ public class TJSDKBaseTests
         Send("OnAdLocation", "NullLoc");
         Engine.Run(70);
         List<string> java = Java();
-        Assert.Contains("com.tjyx.dynamic.Main.init(app, x, y)", java);
+        Assert.Single(java, c => c == "com.tjyx.dynamic.Main.init(app, x, y)");
         Assert.DoesNotContain(java, c => c.StartsWith("com.gdt"));
         Send("OnAdLocation", "Open");
         Engine.Run(70);

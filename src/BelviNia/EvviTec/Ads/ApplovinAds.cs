@@ -4,6 +4,9 @@ using BelviNia.Tools;
 
 namespace BelviNia.EvviTec.Ads{
     public class ApplovinAds : AdsBase{
+        // Set by the reward's approval, read when the rewarded video is hidden.
+        bool rewardApproved;
+
         public override void Init(params string[] key)
         {
             // Requires at least two keys: key[0] is the SDK key and key[1] goes to
@@ -20,6 +23,7 @@ namespace BelviNia.EvviTec.Ads{
         public override void ShowIncent(Action<bool> ac)
         {
             incentCallBack = ac;
+            rewardApproved = false;
             TJLog("展示激励视频");
             AppLovin.ShowRewardedInterstitial();
         }
@@ -42,6 +46,7 @@ namespace BelviNia.EvviTec.Ads{
                 double amount = double.Parse(results[1]);
                 string name = results[2];
                 TJLog($"视频开始播放  ");
+                rewardApproved = true;
             }
             else if (ev.Contains("LOADEDREWARDED"))
             {
@@ -62,17 +67,27 @@ namespace BelviNia.EvviTec.Ads{
                 TJLog($"load inter video fail go to load again");
                 LoadInsert();
             }
-            else if (ev.Contains("HIDDENREWARDED") ||ev.Contains("HIDDENINTER")) 
+            else if (ev.Contains("HIDDENREWARDED")) 
             {
                 TJLog($"视频播放完成，现在取下次视频");
-                // Hiding either ad type reports true to a pending rewarded callback and requests
-                // the next rewarded video.
+                // Hiding the rewarded video reports to its pending callback whether the reward was
+                // approved, and requests the next rewarded video.
                 if (incentCallBack != null)
                 {
-                    incentCallBack(true);
+                    incentCallBack(rewardApproved);
                     incentCallBack = null;
                 }
                 LoadIncent();
+            }
+            else if (ev.Contains("HIDDENINTER")) 
+            {
+                TJLog($"视频播放完成，现在取下次视频");
+                if (insertCallBack != null)
+                {
+                    insertCallBack(true);
+                    insertCallBack = null;
+                }
+                LoadInsert();
             }
         }
 

@@ -33,8 +33,8 @@ namespace BelviNia.EvviTec.Ads
             {
                 jo.Call("initIncent", key[2]);
             }
-            // Set unconditionally, so IsSplashReady is true after any Init, even with no keys.
-            // Whether a splash ad exists is learned only from its noAD event.
+            // Set unconditionally, so IsSplashReady is true after any Init, even with no keys,
+            // until a splash noAD event clears it.
             hasSplash = true;
         }
         public override void ShowBanner(Action<bool> ac)
@@ -195,8 +195,10 @@ namespace BelviNia.EvviTec.Ads
                             }
                             break;
                         case AdsStates.noAD:
-                            // With no splash ad, the pending callback goes to an interstitial if
-                            // one is ready, otherwise it gets false. It is cleared either way.
+                            // With no splash ad, the splash is no longer ready and the pending
+                            // callback goes to an interstitial if one is ready, otherwise it gets
+                            // false. It is cleared either way.
+                            hasSplash = false;
                             if (splashCallBack != null)
                             {
                                 Action<bool> ev = splashCallBack;

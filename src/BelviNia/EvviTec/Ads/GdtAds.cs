@@ -27,9 +27,11 @@ namespace BelviNia.EvviTec.Ads
             mKey = key;
             // While the state is not ready, Init stops here. Only UnInit schedules a retry. After
             // Close, Init runs again only if a later CheckState call finds the state AppStore or
-            // Open.
+            // Open. hasInit is set first so that this check does not run Init a second time.
+            hasInit = true;
             if (!CheckState())
             {
+                hasInit = false;
                 if (TJSDKBase.Instance.GetAdLocState() == AdLocation.AdLocState.UnInit)
                 {
                     TJSDKBase.Instance.StartCoroutine(WaitForCheck());
@@ -81,8 +83,8 @@ namespace BelviNia.EvviTec.Ads
         /// <summary>
         /// Returns true only for AppStore or Open. UnInit, Close and any other state give false,
         /// which makes the show and close calls do nothing and the ready checks report false. The
-        /// first true result also runs Init with the stored keys, and hasInit keeps that from
-        /// happening again.
+        /// first true result outside Init also runs Init with the stored keys, and hasInit keeps
+        /// that from happening again.
         /// </summary>
         bool CheckState()
         {

@@ -218,8 +218,8 @@ namespace BelviNia.EvviTec.Ads
 			string[] arr = result.Split('|');
 			ADTYPE type = ADTYPE.Banner;
 			ADSTATE state = ADSTATE.onADReceive;
-			// A parse failure is swallowed. Type and state then keep the Banner/onADReceive
-			// defaults, and the message is logged as a received banner.
+			// A parse failure, or a handler that throws, is logged as an error, and the message is
+			// not reported as an ad event.
 			try
 			{
 				type = (ADTYPE)Enum.Parse(typeof(ADTYPE), arr[0]);
@@ -231,9 +231,10 @@ namespace BelviNia.EvviTec.Ads
 					ADCallBackManager.Get(adCallBackHash[type]).Run(state);
 				}
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
-
+				Debug.LogError("TJAP OnADCallBack " + result + ": " + e.Message);
+				return;
 			}
 
 			switch (type)

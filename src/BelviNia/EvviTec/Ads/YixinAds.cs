@@ -15,8 +15,11 @@ namespace BelviNia.EvviTec.Ads
         {
             // Kept so the retry coroutine and CheckState can re-run Init with the same keys.
             mKey = key;
+            // hasInit is set first so that the check does not run Init a second time.
+            hasInit = true;
             if (!CheckState())
             {
+                hasInit = false;
                 // Only UnInit schedules a retry. Close returns without one, so init waits until a
                 // readiness check finds NullLoc or Open.
                 if (TJSDKBase.Instance.GetAdLocState() == AdLocation.AdLocState.UnInit)
@@ -72,7 +75,7 @@ namespace BelviNia.EvviTec.Ads
 
         /// <summary>
         /// True only for NullLoc or Open. Every Is*Ready check calls this, so the first check after
-        /// the state opens runs Init if it has not run yet.
+        /// the state opens runs Init if it has not run yet; Init's own check does not.
         /// </summary>
         private bool CheckState()
         {

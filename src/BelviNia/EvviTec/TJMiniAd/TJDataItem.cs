@@ -47,6 +47,7 @@ namespace BelviNia.EvviTec.TJMiniAd
             set
             {
                 _iconTexture2D = value;
+                _iconSprite = null;
             }
         }
         
@@ -59,6 +60,7 @@ namespace BelviNia.EvviTec.TJMiniAd
             set
             {
                 _insertTexture2D_portrait = value;
+                _insertSprite_portrait = null;
             }
         }
         
@@ -71,6 +73,7 @@ namespace BelviNia.EvviTec.TJMiniAd
             set
             {
                 _insertTexture2D_landscape = value;
+                _insertSprite_landscape = null;
             }
         }
         

@@ -36,7 +36,7 @@ public class CallbackInfo
 
 	public Action Get(object key)
 	{
-		// Hashtable rejects null keys, so a lookup treats null as the empty string.
+		// Hashtable rejects null keys, so a lookup, like a Set, treats null as the empty string.
 		if (key == null)
 		{
 			key = string.Empty;
@@ -49,7 +49,7 @@ public class CallbackInfo
 	/// </summary>
 	public void Set(object key, Action value)
 	{
-		callbacks[key] = value;
+		callbacks[key ?? string.Empty] = value;
 	}
 
 	public void Add(object key, Action value)
@@ -97,7 +97,7 @@ public class CallbackInfo
 
 	public void Set<T>(object key, Action<T> value)
 	{
-		callbacks1[key] = value;
+		callbacks1[key ?? string.Empty] = value;
 	}
 
 	public void Add<T>(object key, Action<T> value)
@@ -138,7 +138,7 @@ public class CallbackInfo
 
 	public void Set<T1, T2>(object key, Action<T1, T2> value)
 	{
-		callbacks2[key] = value;
+		callbacks2[key ?? string.Empty] = value;
 	}
 
 	public void Add<T1, T2>(object key, Action<T1, T2> value)
@@ -179,7 +179,7 @@ public class CallbackInfo
 
 	public void Set<T1, T2, T3>(object key, Action<T1, T2, T3> value)
 	{
-		callbacks3[key] = value;
+		callbacks3[key ?? string.Empty] = value;
 	}
 
 	public void Add<T1, T2, T3>(object key, Action<T1, T2, T3> value)
@@ -220,7 +220,7 @@ public class CallbackInfo
 
 	public void Set<T1, T2, T3, T4>(object key, Action<T1, T2, T3, T4> value)
 	{
-		callbacks4[key] = value;
+		callbacks4[key ?? string.Empty] = value;
 	}
 
 	public void Add<T1, T2, T3, T4>(object key, Action<T1, T2, T3, T4> value)

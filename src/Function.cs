@@ -11,12 +11,12 @@ public class Function
 {
     public static void DeleteFolder(string dir)
     {
-        // An entry whose path contains "svn" is skipped.
+        // An entry whose name contains "svn" is skipped.
         foreach (string d in Directory.GetFileSystemEntries(dir))
         {
             if (File.Exists(d))
             {
-                if (d.Contains("svn"))
+                if (Path.GetFileName(d).Contains("svn"))
                     continue;
                 FileInfo fi = new FileInfo(d);
                 // File.Delete refuses read-only files, so the flag is cleared first. Setting
@@ -27,7 +27,7 @@ public class Function
             }
             else
             {
-                if (d.Contains("svn"))
+                if (Path.GetFileName(d).Contains("svn"))
                     continue;
                 DirectoryInfo d1 = new DirectoryInfo(d);
                 // The non-recursive Delete below needs the folder empty; one that keeps an svn
@@ -66,9 +66,11 @@ public class Function
             if (d.EndsWith(".svn"))
             {
                 DirectoryInfo dir = new DirectoryInfo(d);
-                // Only the folder's own attributes are reset; files inside keep theirs for the
-                // recursive Delete.
+                // The recursive Delete refuses read-only entries, so the attributes of the folder
+                // and of everything inside it are reset first.
                 dir.Attributes = FileAttributes.Normal;
+                foreach (FileSystemInfo fi in dir.GetFileSystemInfos("*", SearchOption.AllDirectories))
+                    fi.Attributes = FileAttributes.Normal;
                 Directory.Delete(d, true);
 				Debug.Log(d);
             }
@@ -96,12 +98,13 @@ public class Function
 
     public static void RenameDirectory(string sourcePath, string newPath)
     {
-        // Failures are only logged, so callers cannot tell whether the move happened.
+        // A failure is logged and thrown on, so the caller does not go on as if it had moved.
         try{
             Directory.Move(sourcePath, newPath);
         }catch(System.Exception e)
         {
 			Debug.Log(e.Message);
+			throw;
         }
     }
 

@@ -54,9 +54,9 @@ public class LevelManager : MonoBehaviour
 
         //cameraDistance
         int width = 0;
-        for (int z = 0; z < txt.height; z++)
+        for (int z = 0; z < txt.width; z++)
         {
-            for (int x = 0; x < txt.width; x++)
+            for (int x = 0; x < txt.height; x++)
             {
                 // Pixel column z becomes world x and row x becomes world z, both centred: in a
                 // 10x10 image, pixel (0,0) lands at (-5,0,-5).
@@ -110,12 +110,12 @@ public class LevelManager : MonoBehaviour
         }
 
         //cameraDistance new
-        for (int x = 0; x < txt.width; x++)
+        for (int x = 0; x < txt.height; x++)
         {
             // Counts the non-transparent pixels in each line; the widest line sets width, which
             // places the camera.
             int tempWidth = 0;
-            for (int z = 0; z < txt.height; z++)
+            for (int z = 0; z < txt.width; z++)
             {
                 if (txt.GetPixel(z, x).a > 0)
                 {

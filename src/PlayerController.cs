@@ -102,6 +102,11 @@ public class PlayerController : MonoBehaviour
             // the target (2,1,0).
             StartCoroutine(GoToTargetPosCoroutine(hit.collider.transform.position - dir));
         }
+        else
+        {
+            // Nothing to stop at that way: no move, and swipes are read again.
+            isMoving = false;
+        }
     }
 
     IEnumerator GoToTargetPosCoroutine(Vector3 targetPos)

@@ -26,6 +26,7 @@ public class TJReYunAPI : MonoBehaviour
         if (string.IsNullOrEmpty(www.error))
             Debug.Log(www.text);
         else Debug.Log(www.error);
+        www.Dispose();
     }
 
     /// <summary>

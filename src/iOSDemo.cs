@@ -1,3 +1,5 @@
+using System.Collections;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using BelviNia;
@@ -93,26 +95,39 @@ public class iOSDemo : MonoBehaviour
 
     public void ShowSharePanel()
     {
-        // On mobile, a relative file name is saved under Application.persistentDataPath. The path
-        // passed below must use the same file name.
+        // On mobile, a relative file name is saved under Application.persistentDataPath, at the end
+        // of the frame. The path passed below must use the same file name: the old shot is deleted
+        // and the share waits for the new one.
+        File.Delete(Application.persistentDataPath + "/Sceenshot.png");
         ScreenCapture.CaptureScreenshot("Sceenshot.png");
-        // The first callback reports the share result. The second runs when the panel is closed.
-        TJSDKBase.Instance.Share("测试内容", Application.persistentDataPath+"/Sceenshot.png", "测试标题", "http://www.gamestudio.example", (bool flag) =>
+        StartCoroutine(Share());
+        IEnumerator Share()
         {
-            Debug.Log("Show Share Panel");
-        },
-        ()=>{
-            Debug.Log("关闭面板");
-        });
+            while (!File.Exists(Application.persistentDataPath + "/Sceenshot.png")) yield return null;
+            // The first callback reports the share result. The second runs when the panel is closed.
+            TJSDKBase.Instance.Share("测试内容", Application.persistentDataPath+"/Sceenshot.png", "测试标题", "http://www.gamestudio.example", (bool flag) =>
+            {
+                Debug.Log("Show Share Panel");
+            },
+            ()=>{
+                Debug.Log("关闭面板");
+            });
+        }
     }
 
     public void DirectShare()
     {
+        File.Delete(Application.persistentDataPath + "/Sceenshot.png");
         ScreenCapture.CaptureScreenshot("Sceenshot.png");
-        TJSDKBase.Instance.Share(Platform.QQ, "测试内容", Application.persistentDataPath + "/Sceenshot.png", "测试标题", "http://www.gamestudio.example", (bool flag) =>
+        StartCoroutine(Share());
+        IEnumerator Share()
         {
-            Debug.Log("Direct Share");
-        });
+            while (!File.Exists(Application.persistentDataPath + "/Sceenshot.png")) yield return null;
+            TJSDKBase.Instance.Share(Platform.QQ, "测试内容", Application.persistentDataPath + "/Sceenshot.png", "测试标题", "http://www.gamestudio.example", (bool flag) =>
+            {
+                Debug.Log("Direct Share");
+            });
+        }
     }
 
 

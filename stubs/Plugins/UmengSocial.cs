@@ -1,9 +1,11 @@
 // Stand-in for the C# part of Umeng's social (share and sign-in) Unity plugin on iOS (Umeng.Social).
 // Signing in goes through the platform's own app, a sign-in service not rebuilt here: a platform signs
 // the player in only when the host or a test has put it in Social.Accepting. A share goes out on a
-// platform the player is signed in to, else it fails. Each call is written to the log; the callback is
-// answered with code 200 on success, as the SDK does, or -1 and the reason.
+// platform the player is signed in to, else it fails; its image is looked for at the path given, and the
+// log says when there is none. Each call is written to the log; the callback is answered with code 200
+// on success, as the SDK does, or -1 and the reason.
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -64,7 +66,7 @@ namespace Umeng
 
         public static void DirectShare(string platform, string text, string imagePath, string title, string targetUrl, ShareDelegate callback)
         {
-            Debug.Log("UmengSocial DirectShare " + platform + " " + title + ": " + text + " " + imagePath + " " + targetUrl);
+            Debug.Log("UmengSocial DirectShare " + platform + " " + title + ": " + text + " " + imagePath + " " + targetUrl + (File.Exists(imagePath) ? "" : " (no image)"));
             if (IsAuthorized(platform)) callback(platform, SUCCESS, "");
             else callback(platform, -1, "not signed in");
         }

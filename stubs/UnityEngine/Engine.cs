@@ -107,7 +107,7 @@ namespace UnityEngine
             SceneBuilder?.Invoke(name);
         }
 
-        /// <summary>One frame: Start, Update, coroutines, LateUpdate, OnGUI, destroys, a scene load.</summary>
+        /// <summary>One frame: Start, Update, coroutines, LateUpdate, OnGUI, screenshots, destroys, a scene load.</summary>
         public static void Step()
         {
             Time.Advance(FrameTime);
@@ -127,6 +127,7 @@ namespace UnityEngine
                 GUILayout.BeginPass();
                 foreach (MonoBehaviour b in Live()) if (b.started) Invoke(b, "OnGUI", null);
             } while (GUILayout.EndPass());
+            ScreenCapture.EndOfFrame();
             foreach (Object o in destroyQueue.ToArray()) DestroyNow(o);
             destroyQueue.Clear();
             if (pendingScene != null) LoadScene(pendingScene);

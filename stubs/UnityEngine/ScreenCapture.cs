@@ -1,5 +1,7 @@
 // Stand-in for Unity's ScreenCapture. Nothing is rendered here, so the screenshot is a blank (white)
-// PNG of the screen's size, written under persistentDataPath as Unity does on a phone.
+// PNG of the screen's size, written under persistentDataPath at the end of the frame, as Unity does on
+// a phone.
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
@@ -8,7 +10,26 @@ namespace UnityEngine
 {
     public static class ScreenCapture
     {
+        private static readonly List<string> due = new List<string>();
+
         public static void CaptureScreenshot(string filename)
+        {
+            lock (due) due.Add(filename);
+        }
+
+        /// <summary>The end of a frame: the screenshots asked for until now are written.</summary>
+        internal static void EndOfFrame()
+        {
+            string[] names;
+            lock (due)
+            {
+                names = due.ToArray();
+                due.Clear();
+            }
+            foreach (string filename in names) Write(filename);
+        }
+
+        private static void Write(string filename)
         {
             int w = Screen.width, h = Screen.height;
             MemoryStream raw = new MemoryStream();

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : IDisposable
     {
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private static int pending;
@@ -51,6 +51,11 @@ namespace UnityEngine
                 : await client.PostAsync(uri, new ByteArrayContent(postData));
             r.EnsureSuccessStatusCode();
             return await r.Content.ReadAsByteArrayAsync();
+        }
+
+        /// <summary>Nothing native is held here: the download's bytes go with the object.</summary>
+        public void Dispose()
+        {
         }
 
         public bool isDone => task.IsCompleted;

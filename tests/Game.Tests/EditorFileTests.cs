@@ -7,7 +7,6 @@ using Xunit;
 
 public class EditorFileTests
 {
-    // Its own folder: the path must not hold "svn", which DeleteFolder skips.
     static string Root()
     {
         TestHost.Fresh();
@@ -129,7 +128,8 @@ public class EditorFileTests
     [Fact]
     public void DeleteFolderEmptiesTheTreeButLeavesSvn()
     {
-        string root = Root();
+        // A folder whose own path holds "svn" is emptied all the same.
+        string root = Path.Combine(Root(), "svn-work");
         string ro = Put(root, "a.txt");
         File.SetAttributes(ro, FileAttributes.ReadOnly);
         Put(root, "b.txt");

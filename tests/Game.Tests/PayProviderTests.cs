@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using UnityEngine;
 using VELMENEX.DevKit;
 using Xunit;
@@ -178,13 +179,24 @@ public class PayProviderTests
     }
 
     [Fact]
-    public void YsdkJavaCapturesTheScreenThroughTheHelper()
+    public async Task YsdkJavaCapturesTheScreenThroughTheHelper()
     {
         string dir = TestHost.Fresh();
         Program.Start("Game", new[] { "VELMENEX.SDK.tencent.ysdk.Manager" });
         AndroidJavaProxy helper = (AndroidJavaProxy)AndroidJavaObject.TakeCalls().Single(c => c.Method == "SetScreenCapturer").Args[0];
-        string path = helper.Invoke("CaptureScreenshot", new object[] { "shot.png" }).Call<string>("toString");
+        // Java calls the helper on its own thread while the game runs its frames.
+        Task<AndroidJavaObject> shot = Task.Run(() => helper.Invoke("CaptureScreenshot", new object[] { "shot.png" }));
+        while (!shot.IsCompleted)
+        {
+            Engine.Step();
+            await Task.Delay(5);
+        }
+        string path = (await shot).Call<string>("toString");
         Assert.Equal(dir + "/shot.png", path);
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(path).Take(4));
+        // With no frame run meanwhile, the shot is never written: the helper gives up with no path.
+        Task<AndroidJavaObject> blocked = Task.Run(() => helper.Invoke("CaptureScreenshot", new object[] { "again.png" }));
+        Assert.Same(blocked, await Task.WhenAny(blocked, Task.Delay(10000)));
+        Assert.Null(await blocked);
     }
 }

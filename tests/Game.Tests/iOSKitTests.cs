@@ -88,6 +88,11 @@ public class iOSKitTests
         Assert.Equal("share sheet: 原生测试 http://www.baidu.com", Marshal.PtrToStringUTF8(_LastNativeCall()));
         Program.Command("click ShowWebView");
         Assert.True(Logged("UniWebView Show http://www.baidu.com from Bottom"));
+        // The shares wait for the screenshot, which is written at the end of the frame.
+        Program.Command("click ShowSharePanel");
+        Program.Command("click DirectShare");
+        Assert.Equal(2, TestHost.Log.Count(l => l.StartsWith("UmengSocial DirectShare") && l.Contains("/Sceenshot.png")));
+        Assert.False(Logged("(no image)"));
     }
 
     [Fact]

@@ -24,13 +24,20 @@ namespace VELMENEX.DevKit.Android
 
             ScreenCapture.CaptureScreenshot(filename);
 
-            // Polls every 50 ms and returns only once the file exists.
-            while (!System.IO.File.Exists(fullPath))
+            // Polls every 50 ms until the file exists and its length has stopped changing (Unity
+            // writes it at the end of a frame). After 5 s without that, as when the main thread is
+            // the one waiting here, no path is given.
+            long length = -1;
+            for (int waited = 0; waited < 5000; waited += 50)
             {
                 System.Threading.Thread.Sleep(50);
+                if (!System.IO.File.Exists(fullPath)) continue;
+                long now = new System.IO.FileInfo(fullPath).Length;
+                if (now > 0 && now == length) return fullPath;
+                length = now;
             }
 
-            return fullPath;
+            return null;
         }
     }
 }

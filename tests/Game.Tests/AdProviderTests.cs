@@ -128,6 +128,31 @@ public class AdProviderTests
         Program.Command("send TJDK AdUnion4399_OnCallback onInterstitialClosed");
         Assert.Equal(new[] { "曝光", "关闭" }, events);
         Assert.Contains("instance.ShowInsert()", Shows());
+
+        // A provider asked before its Start has run reads its Java side on first use.
+        Start();
+        TJDK.GO.AddComponent<VELMENEX.SDK.DuoKuAdSDK.Manager>();
+        AndroidJavaObject.Answer("tj.sdk.DuoKuAdSDK.Act.instance", "InsertReady", true);
+        TJAds.ShowNormal(Recorded());
+        Assert.Contains("instance.ShowInsert()", Shows());
+    }
+
+    [Fact]
+    public void MosAdsAnswersTheCallersCallbacksAndPaysARewardOnClose()
+    {
+        Start("VELMENEX.SDK.TJMosAds.Manager");
+        Program.Command("answer com.yixin.ads.Main isInsertReady true");
+        TJAds.ShowNormal(Recorded());
+        Program.Command("send TJDK TJMosAds_OnCallback Insert|onADExposure");
+        Program.Command("send TJDK TJMosAds_OnCallback Insert|onADClosed");
+        Assert.Equal(new[] { "曝光", "关闭" }, events);
+        events.Clear();
+        TJAds.ShowReward(Recorded());
+        Program.Command("send TJDK TJMosAds_OnCallback Splash|onADClosed");
+        Assert.Equal(new[] { "关闭", "发放奖励" }, events);
+        // Closing the reward also starts a normal ad (extraAd).
+        Assert.Equal(new[] { "com.yixin.ads.Main.showInsert()", "com.yixin.ads.Main.showSplash()", "com.yixin.ads.Main.showInsert()" },
+            Shows().Where(c => !c.Contains("Banner")));
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -83,6 +84,8 @@ public class AnalyticsConfigTests
             Directory.CreateDirectory(Path.Combine(dir, "redsystem", "api"));
             File.WriteAllText(Path.Combine(dir, "redsystem", "api", "check"), json);
             WWW.Server = new Uri(dir + "/").AbsoluteUri;
+            // A phone whose decimal separator is a comma reads the server's rates all the same.
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             try
             {
                 Program.Start("Game", new[] { "VELMENEX.SDK.redsystem.Manager" });
@@ -93,6 +96,7 @@ public class AnalyticsConfigTests
             finally
             {
                 WWW.Server = "http://127.0.0.1:9/";
+                CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             }
             effects.Add(TJCfg.GetAdsRatio("red") + " " + TJCfg.GetModuleState("yixin") + " " + TJCfg.adOpen + " " + TJCfg.config);
             effects.Add(string.Join(" ", Java().Where(c => c.Contains("WaitForData") || c.Contains("ViewHelper"))));
@@ -221,12 +225,12 @@ public class AnalyticsConfigTests
     }
 
     [Fact]
-    public void PromoIconThatCannotLoadStillShowsTheNameAndSendsShow()
+    public void PromoIconThatCannotLoadStaysHiddenAndSendsNoShow()
     {
         Start("VELMENEX.SDK.TJUmengAnalytics.Manager");
         ChannelPromoItem item = Item("file:///no/such/icon.png", "http://promo.example");
-        Assert.True(item.iconImage.sprite == null && item.iconImage.color == Color.white);
-        Assert.Equal("迷宫", item.nameText.text);
-        Assert.Contains("Umeng Event menu-Show-com_x_maze", TestHost.Log);
+        Assert.True(item.iconImage.sprite == null && item.iconImage.color == Color.clear && !item.iconImage.raycastTarget);
+        Assert.Null(item.nameText.text);
+        Assert.DoesNotContain("Umeng Event menu-Show-com_x_maze", TestHost.Log);
     }
 }

@@ -79,6 +79,10 @@ public class PayProviderTests
         Assert.Equal(3f, restored.Single().product.price);
         TJIap.Consume(restored[0]);
         Assert.Equal("[]", File.ReadAllText(Path.Combine(dir, "HMS.Orders")));
+        // With no order kept, the query ends at once with none.
+        restored = null;
+        TJIap.QueryAll(query);
+        Assert.Empty(restored);
     }
 
     [Fact]
@@ -88,6 +92,8 @@ public class PayProviderTests
         Start("iqiyigame");
         Program.Command("send TJDK iqiyigame_OnCallback initPlatform|onSuccess");
         Program.Command("send TJDK iqiyigame_OnCallback loginResult");
+        Program.Command("send TJDK iqiyigame_OnCallback leavePlatform");
+        Assert.DoesNotContain(TestHost.Log, l => l.StartsWith("Exception"));
         List<string> calls = Java();
         string role = PlayerPrefs.GetString("VELMENEX.SDK.iqiyigame.roleId");
         Assert.Equal(new[] { "instance.Init()", "instance.Login()", "instance.CreateRole()", "instance.SetRole(id)", "instance.EnterGame()", "instance.SliderBar()" }, calls);
@@ -104,6 +110,19 @@ public class PayProviderTests
         Program.Command("send TJDK iqiyigame_OnCallback paymentResult|PAYMENTMONEYERROR");
         Program.Command("send TJDK iqiyigame_OnCallback leavePlatform");
         Assert.Equal(new[] { "发放奖励", "不发奖励", "不发奖励", "不发奖励" }, got);
+    }
+
+    [Fact]
+    public void EgameTvSubmitsScoresOnlyOnAndroid()
+    {
+        foreach (RuntimePlatform platform in new[] { RuntimePlatform.Android, RuntimePlatform.IPhonePlayer })
+        {
+            TestHost.Fresh();
+            Application.platform = platform;
+            Start("EgameTv");
+            TJDK.GO.GetComponent<VELMENEX.SDK.EgameTv.Manager>().SubmitScore(10);
+            Assert.Equal(platform == RuntimePlatform.Android ? new[] { "instance.SubmitScore(10)" } : new string[0], Java());
+        }
     }
 
     [Fact]

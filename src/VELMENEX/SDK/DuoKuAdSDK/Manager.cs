@@ -16,17 +16,23 @@ namespace VELMENEX.SDK.DuoKuAdSDK
     {
         AndroidJavaObject jo;
 
-        void Start()
+        public override void OnInit()
         {
             RuntimePlatform runtimePlatform = Application.platform;
-            // jo is assigned here in Start rather than in OnInit, so it stays unset until Unity
-            // runs Start. Every Ready and Show call dereferences it.
+            // jo is assigned in OnInit, which the instance getter runs on first access and Start
+            // runs otherwise, so a Ready or Show call before Start finds it. Off Android it stays
+            // unset and no ad is ready.
             if (runtimePlatform != RuntimePlatform.Android) return;
 
             using (AndroidJavaClass jc = new AndroidJavaClass("tj.sdk.DuoKuAdSDK.Act"))
             {
                 jo = jc.GetStatic<AndroidJavaObject>("instance");
             }
+        }
+
+        void Start()
+        {
+            DoInit();
         }
 
         //========
@@ -120,6 +126,7 @@ namespace VELMENEX.SDK.DuoKuAdSDK
         /*** AdsApi ***/
         public override bool ADReady(TJAds.Param param, Type type)
         {
+            if (jo == null) return false;
             switch (type)
             {
                 case Type.banner:

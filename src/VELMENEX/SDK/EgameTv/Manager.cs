@@ -15,8 +15,7 @@ namespace VELMENEX.SDK.EgameTv
         public override void OnInit()
         {
             RuntimePlatform runtimePlatform = Application.platform;
-            // jo is assigned only on Android. SubmitScore dereferences it, so it needs this step
-            // to have run there.
+            // jo is assigned only on Android. SubmitScore does nothing without it.
             if (runtimePlatform != RuntimePlatform.Android) return;
 
             using (AndroidJavaClass jc = new AndroidJavaClass("tj.sdk.EgameTv.Act"))
@@ -48,6 +47,7 @@ namespace VELMENEX.SDK.EgameTv
 
         public void SubmitScore(int score)
         {
+            if (jo == null) return;
             jo.Call("SubmitScore", new object[] { score });
         }
     }

@@ -161,6 +161,11 @@ namespace VELMENEX.SDK.HMS
                 restoreCheckList.Add(order.id);
                 jo.Call("GetOrderDetail", order.id, "restore");
             }
+            // With no order kept, there is nothing to ask: the query ends at once with none.
+            if (restoreCheckList.Count == 0)
+            {
+                restoreCallback.Run(EventType.结束, restoreList);
+            }
         }
 
         public override void Consume(TJIap.Param param)

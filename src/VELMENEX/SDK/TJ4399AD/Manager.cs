@@ -178,6 +178,7 @@ namespace VELMENEX.SDK.TJ4399AD
         #region 接口
         public override bool ADReady(TJAds.Param param, TJAds.Type type)
         {
+            if (jo == null) return false;
             switch (type)
             {
                 case TJAds.Type.banner:

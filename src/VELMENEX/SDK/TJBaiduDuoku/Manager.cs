@@ -21,7 +21,7 @@ namespace VELMENEX.SDK.TJBaiduDuoku
         CallbackInfo videoCallback;
 
         #region 调试
-        void Start()
+        public override void OnInit()
         {
             if (Application.platform == RuntimePlatform.Android)
             {
@@ -31,6 +31,11 @@ namespace VELMENEX.SDK.TJBaiduDuoku
                 jo.Call("initInsert", CUSTOM_SEAT_ID);
                 jo.Call("initIncent", VideoKey);
             }
+        }
+
+        void Start()
+        {
+            DoInit();
         }
         #endregion
 
@@ -155,6 +160,7 @@ namespace VELMENEX.SDK.TJBaiduDuoku
         #region 接口
         public override bool ADReady(TJAds.Param param, TJAds.Type type)
         {
+            if (jo == null) return false;
             switch (type)
             {
                 case TJAds.Type.banner:
@@ -163,7 +169,7 @@ namespace VELMENEX.SDK.TJBaiduDuoku
                     }
                 case TJAds.Type.normal:
                     {
-                        return true;
+                        return InsertReady();
                     }
                 case TJAds.Type.reward1:
                     {

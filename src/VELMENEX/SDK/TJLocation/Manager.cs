@@ -65,7 +65,7 @@ namespace VELMENEX.SDK.TJLocation
                                 List<AdRateData> items = JsonConvert.DeserializeObject<List<AdRateData> >( config.adRate);
                                 foreach (AdRateData item in items)
                                 {
-                                    TJCfg.SetAdsRatio(item.adType, float.Parse(item.adRate));
+                                    TJCfg.SetAdsRatio(item.adType, float.Parse(item.adRate, System.Globalization.CultureInfo.InvariantCulture));
                                 }
                             }
                             //module

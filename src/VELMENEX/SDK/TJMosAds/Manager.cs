@@ -72,6 +72,7 @@ namespace VELMENEX.SDK.TJMosAds
 
         public override bool ADReady(TJAds.Param param, TJAds.Type type)
         {
+            if (jo == null) return false;
             switch (type)
             {
                 case TJAds.Type.banner:
@@ -89,22 +90,27 @@ namespace VELMENEX.SDK.TJMosAds
 
         public override void ShowAD(TJAds.Param param, TJAds.Type type)
         {
+            // The caller's callbacks go with the show; a rewarded show pays when its ad is closed.
+            CallbackInfo callback = param.cbi.Clone();
             switch (type)
             {
                 case TJAds.Type.banner:
                     ShowBanner();
                     break;
                 case TJAds.Type.normal:
-                    ShowInsert();
+                    ShowInsert(callback);
                     break;
                 case TJAds.Type.reward1:
-                    ShowVideo();
+                    callback.Add(EventType.关闭, () => { callback.Run(EventType.发放奖励); });
+                    ShowVideo(callback);
                     break;
                 case TJAds.Type.reward2:
-                    ShowSplash();
+                    callback.Add(EventType.关闭, () => { callback.Run(EventType.发放奖励); });
+                    ShowSplash(callback);
                     break;
                 case TJAds.Type.reward3:
-                    ShowInsert();
+                    callback.Add(EventType.关闭, () => { callback.Run(EventType.发放奖励); });
+                    ShowInsert(callback);
                     break;
             }
         }
@@ -139,21 +145,21 @@ namespace VELMENEX.SDK.TJMosAds
             jo.Call("showBanner");
         }
 
-        void ShowInsert()
+        void ShowInsert(CallbackInfo cbi)
         {
-            insertCallback = new CallbackInfo();
+            insertCallback = cbi;
             jo.Call("showInsert");
         }
 
-        void ShowSplash()
+        void ShowSplash(CallbackInfo cbi)
         {
-            splashCallback = new CallbackInfo();
+            splashCallback = cbi;
             jo.Call("showSplash");
         }
 
-        void ShowVideo()
+        void ShowVideo(CallbackInfo cbi)
         {
-            ShowSplash();
+            ShowSplash(cbi);
         }
 
         bool SplashReady()
@@ -171,13 +177,19 @@ namespace VELMENEX.SDK.TJMosAds
         CallbackInfo insertCallback;
         CallbackInfo splashCallback;
         #region 私有方法
-        void Start()
+        public override void OnInit()
         {
+            if (Application.platform != RuntimePlatform.Android) return;
             jo = new AndroidJavaObject("com.yixin.ads.Main");
             jo.Call("setCallBack", "TJDK", "TJMosAds_OnCallback");
             jo.Call("init", AppId, SecretKey, Channel);
             jo.Call("initBanner", 0, 0);
             jo.Call("initInsert");
+        }
+
+        void Start()
+        {
+            DoInit();
         }
         #endregion
     }

@@ -92,6 +92,7 @@ namespace VELMENEX.SDK.TJShenQiAd {
         }
 
         public override bool ADReady(Param param, Type type) {
+            if (jo == null) return false;
             switch (type) {
                 case Type.banner: //横幅
                     return true;

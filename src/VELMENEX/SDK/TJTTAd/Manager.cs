@@ -94,6 +94,7 @@ namespace VELMENEX.SDK.TJTTAd {
                             if (videoCallback != null) videoCallback.Run(EventType.结束);
                             break;
                         case "onNoAD":
+                            if (videoCallback != null) videoCallback.Run(EventType.没有广告);
                             break;
                     }
                     break;

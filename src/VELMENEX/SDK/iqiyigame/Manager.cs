@@ -77,7 +77,8 @@ namespace VELMENEX.SDK.iqiyigame
 					}
 					break;
 				case "leavePlatform":
-					purchaseCallback.Run(EventType.不发奖励);
+					// Also sent after login and from the slider bar, with no purchase started.
+					if (purchaseCallback != null) purchaseCallback.Run(EventType.不发奖励);
 					break;
             }
         }

@@ -35,6 +35,8 @@ namespace VELMENEX.SDK.redsystem
 
 			StartCoroutine(GetSprite(promoData.promoIconUrl, (sprite) => {
 
+				// An icon that did not load stays hidden and unclickable, and is not counted as shown.
+				if (sprite == null) return;
 				iconImage.sprite = sprite;
 				iconImage.preserveAspect = true;
 				iconImage.color = Color.white;
@@ -100,6 +102,7 @@ namespace VELMENEX.SDK.redsystem
 				{
 					action(null);
 				}
+				www.Dispose();
 			}
 		}
 	}

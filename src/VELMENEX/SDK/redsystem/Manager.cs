@@ -48,6 +48,7 @@ namespace VELMENEX.SDK.redsystem
 			{
 				Debug.LogError (www.error);
 			}
+			www.Dispose ();
 		}
 
 		void Start()
@@ -67,7 +68,7 @@ namespace VELMENEX.SDK.redsystem
 				for (int i = 0; i < dd.Count; i++)
 				{
 					AdRateData d = dd [i];
-					TJCfg.SetAdsRatio (d.adType, float.Parse(d.adRate));
+					TJCfg.SetAdsRatio (d.adType, float.Parse(d.adRate, System.Globalization.CultureInfo.InvariantCulture));
 				}
 			}
 

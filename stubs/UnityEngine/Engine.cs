@@ -78,6 +78,7 @@ namespace UnityEngine
             Social.Reset();
             iOS.NotificationServices.Reset();
             WWW.Requests.Clear();
+            ScreenCapture.Reset();
             PlayerPrefs.Load();
         }
 

@@ -17,6 +17,12 @@ namespace UnityEngine
             lock (due) due.Add(filename);
         }
 
+        /// <summary>A new start of the program: a shot the old one asked for is never written.</summary>
+        internal static void Reset()
+        {
+            lock (due) due.Clear();
+        }
+
         /// <summary>The end of a frame: the screenshots asked for until now are written.</summary>
         internal static void EndOfFrame()
         {

@@ -139,23 +139,22 @@ public static class TJAds
 	{
 		Api[] componentsWithInit = TJDK.GetComponentsWithInit<Api>();
 		List<AdsCount> list = new List<AdsCount>();
-		Api[] array = componentsWithInit;
-		foreach (Api api in array)
+		foreach (Api api in componentsWithInit)
 		{
-			bool flag = api.ADReady(param, type);
-			Debug.LogWarning(api.GetType()?.ToString() + " ready = " + flag);
-			if (flag)
+			bool ready = api.ADReady(param, type);
+			Debug.LogWarning(api.GetType()?.ToString() + " ready = " + ready);
+			if (ready)
 			{
 				AdsCount adsCount = new AdsCount(type.ToString(), api);
-				float num = api.AdsCounter(type);
+				float counter = api.AdsCounter(type);
 				// A counter of 0 resets the stored count to -1, so the provider sorts first. A
 				// counter of -1 resets it to 999, so it sorts last. Any other counter leaves the
 				// stored count as it is.
-				if (num == 0f)
+				if (counter == 0f)
 				{
 					adsCount.count = -1f;
 				}
-				if (num == -1f)
+				if (counter == -1f)
 				{
 					adsCount.count = 999f;
 				}
@@ -198,12 +197,11 @@ public static class TJAds
 			CallbackInfo callback = param.cbi.Clone();
 			param.cbi.Add(VELMENEX.DevKit.EventType.曝光, delegate
 			{
-				float num = ac.ads.AdsCounter(type);
-				AdsCount obj = ac;
+				float counter = ac.ads.AdsCounter(type);
 				// Each show adds the provider's counter; a negative counter adds 999. With a
 				// counter of 1, the count goes 0, 1, 2, ...
-				obj.count += ((num < 0f) ? 999f : num);
-				Debug.LogWarning(ac.ads.GetType()?.ToString() + " 曝光 counter = " + num);
+				ac.count += ((counter < 0f) ? 999f : counter);
+				Debug.LogWarning(ac.ads.GetType()?.ToString() + " 曝光 counter = " + counter);
 			});
 			param.cbi.Set(VELMENEX.DevKit.EventType.没有广告, delegate
 			{

@@ -67,10 +67,9 @@ public class CallbackInfo
 		{
 			return;
 		}
-		Delegate[] array = invocationList;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < invocationList.Length; i++)
 		{
-			Action action = array[i] as Action;
+			Action action = invocationList[i] as Action;
 			try
 			{
 				action();
@@ -112,10 +111,9 @@ public class CallbackInfo
 		{
 			return;
 		}
-		Delegate[] array = invocationList;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < invocationList.Length; i++)
 		{
-			Action<T> action = array[i] as Action<T>;
+			Action<T> action = invocationList[i] as Action<T>;
 			try
 			{
 				action(t);
@@ -153,10 +151,9 @@ public class CallbackInfo
 		{
 			return;
 		}
-		Delegate[] array = invocationList;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < invocationList.Length; i++)
 		{
-			Action<T1, T2> action = array[i] as Action<T1, T2>;
+			Action<T1, T2> action = invocationList[i] as Action<T1, T2>;
 			try
 			{
 				action(t1, t2);
@@ -194,10 +191,9 @@ public class CallbackInfo
 		{
 			return;
 		}
-		Delegate[] array = invocationList;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < invocationList.Length; i++)
 		{
-			Action<T1, T2, T3> action = array[i] as Action<T1, T2, T3>;
+			Action<T1, T2, T3> action = invocationList[i] as Action<T1, T2, T3>;
 			try
 			{
 				action(t1, t2, t3);
@@ -235,10 +231,9 @@ public class CallbackInfo
 		{
 			return;
 		}
-		Delegate[] array = invocationList;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < invocationList.Length; i++)
 		{
-			Action<T1, T2, T3, T4> action = array[i] as Action<T1, T2, T3, T4>;
+			Action<T1, T2, T3, T4> action = invocationList[i] as Action<T1, T2, T3, T4>;
 			try
 			{
 				action(t1, t2, t3, t4);

@@ -36,7 +36,7 @@ public class CallbackManager : MonoBehaviour
 		List<object> list = new List<object>();
 		foreach (DictionaryEntry callback in Callbacks)
 		{
-			if (!(callback.Value is CallbackData { createTime: var createTime }) || !(Time.unscaledTime - createTime > 300f))
+			if (!(callback.Value is CallbackData { createTime: var createTime }) || !(Time.unscaledTime - createTime > LifeTime))
 			{
 				continue;
 			}

@@ -47,9 +47,9 @@ public class CallbackManager : MonoBehaviour
 			Callbacks.Remove(item);
 		}
 		CallbackData callbackData = new CallbackData(cbi);
-		string text = "id" + callbackData.GetHashCode();
-		Callbacks[text] = callbackData;
-		return text;
+		string key = "id" + callbackData.GetHashCode();
+		Callbacks[key] = callbackData;
+		return key;
 	}
 
 	public static CallbackInfo Get(string key)

@@ -33,19 +33,19 @@ public static class DirectoryEX
 			Directory.CreateDirectory(saveDirPath);
 		}
 		string[] files = Directory.GetFiles(sourceDirPath);
-		foreach (string text in files)
+		foreach (string file in files)
 		{
 			// Paths are joined with "/" rather than through Path.Combine.
-			string text2 = saveDirPath + "/" + Path.GetFileName(text);
-			if (overwrite || !File.Exists(text2))
+			string destFile = saveDirPath + "/" + Path.GetFileName(file);
+			if (overwrite || !File.Exists(destFile))
 			{
-				File.Copy(text, text2, overwrite);
+				File.Copy(file, destFile, overwrite);
 			}
 		}
 		string[] directories = Directory.GetDirectories(sourceDirPath);
-		foreach (string text3 in directories)
+		foreach (string directory in directories)
 		{
-			Copy(text3, saveDirPath + "/" + Path.GetFileName(text3), overwrite);
+			Copy(directory, saveDirPath + "/" + Path.GetFileName(directory), overwrite);
 		}
 	}
 }

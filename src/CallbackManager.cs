@@ -54,10 +54,10 @@ public class CallbackManager : MonoBehaviour
 
 	public static CallbackInfo Get(string key)
 	{
-		object obj = Callbacks[key];
-		if (obj is CallbackData)
+		object entry = Callbacks[key];
+		if (entry is CallbackData)
 		{
-			return (obj as CallbackData).callbackInfo;
+			return (entry as CallbackData).callbackInfo;
 		}
 		// An unknown or expired key gives a new empty CallbackInfo, so callers can call Run
 		// without checking for null.

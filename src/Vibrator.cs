@@ -20,7 +20,7 @@ public class Vibrator
 		{
 			// The system vibrator service is fetched from the current Unity activity once, when
 			// the object is built.
-			vibrator = currentActivity.Call<AndroidJavaObject>("getSystemService", new object[1] { "vibrator" });
+			vibrator = currentActivity.Call<AndroidJavaObject>("getSystemService", "vibrator");
 		}
 	}
 

@@ -11,7 +11,7 @@ public class H5Mgr : MonoBehaviour {
 			{
 				// First access loads the "Canvas(H5)" prefab from Resources and keeps its H5Mgr,
 				// so the prefab must carry this component.
-				instance = ((GameObject)GameObject.Instantiate (Resources.Load<GameObject> ("Canvas(H5)"))).GetComponent<H5Mgr>();
+				instance = GameObject.Instantiate (Resources.Load<GameObject> ("Canvas(H5)")).GetComponent<H5Mgr>();
 			}
 			return instance;
 		}

@@ -112,8 +112,7 @@ namespace BelviNia.EvviTec.Ads{
             switch (type)
             {
                 case AdsTypes.banner:
-                    type = args[1];
-                    switch (type)
+                    switch (args[1])
                     {
                         case AdsStates.recive:
                             TJLog("收到Banner广告");
@@ -150,8 +149,7 @@ namespace BelviNia.EvviTec.Ads{
                     }
                     break;
                 case AdsTypes.insert:
-                    type = args[1];
-                    switch (type)
+                    switch (args[1])
                     {
                         case AdsStates.recive:
                             TJLog("收到插屏广告");
@@ -189,8 +187,7 @@ namespace BelviNia.EvviTec.Ads{
                     }
                     break;
                 case AdsTypes.incent:
-                    type = args[1];
-                    switch (type)
+                    switch (args[1])
                     {
                         case AdsStates.recive:
                             TJLog("收到激励视频广告");
@@ -242,8 +239,7 @@ namespace BelviNia.EvviTec.Ads{
                     }
                     break;
                 case AdsTypes.splash:
-                    type = args[1];
-                    switch (type)
+                    switch (args[1])
                     {
                         case AdsStates.exposure:
                             TJLog("曝光开屏广告");

@@ -107,8 +107,7 @@ namespace BelviNia.EvviTec.Ads
             switch (type)
             {
                 case AdsTypes.banner:
-                    type = args[1];
-                    switch (type)
+                    switch (args[1])
                     {
                         case AdsStates.recive:
                             TJLog("接收到Banner广告");
@@ -132,8 +131,7 @@ namespace BelviNia.EvviTec.Ads
                     }
                     break;
                 case AdsTypes.insert:
-                    type = args[1];
-                    switch (type)
+                    switch (args[1])
                     {
                         case AdsStates.recive:
                             TJLog("已收到插屏广告");
@@ -162,8 +160,7 @@ namespace BelviNia.EvviTec.Ads
                     }
                     break;
                 case AdsTypes.splash:
-                    type = args[1];
-                    switch (type)
+                    switch (args[1])
                     {
                         case AdsStates.exposure:
                             TJLog("曝光开屏广告");

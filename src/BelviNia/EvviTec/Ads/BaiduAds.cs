@@ -95,8 +95,7 @@ namespace BelviNia.EvviTec.Ads{
             switch (type)
             {
                 case AdsTypes.banner:
-                    type = args[1];
-                    switch (type)
+                    switch (args[1])
                     {
                         case AdsStates.recive:
                             TJLog("接收到Banner广告");
@@ -123,8 +122,7 @@ namespace BelviNia.EvviTec.Ads{
                     }
                     break;
                 case AdsTypes.insert:
-                    type = args[1];
-                    switch (type)
+                    switch (args[1])
                     {
                         case AdsStates.recive:
                             TJLog("已收到插屏广告");

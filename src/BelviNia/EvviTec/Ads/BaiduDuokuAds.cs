@@ -122,8 +122,7 @@ namespace BelviNia.EvviTec.Ads
             switch (type)
             {
                 case AdsTypes.banner:
-                    type = args[1];
-                    switch (type)
+                    switch (args[1])
                     {
                         case AdsStates.recive:
                             TJLog("接收到Banner广告");
@@ -148,8 +147,7 @@ namespace BelviNia.EvviTec.Ads
                     }
                     break;
                 case AdsTypes.insert:
-                    type = args[1];
-                    switch (type)
+                    switch (args[1])
                     {
                         case AdsStates.recive:
                             TJLog("已收到插屏广告");
@@ -177,8 +175,7 @@ namespace BelviNia.EvviTec.Ads
                     }
                     break;
                 case AdsTypes.splash:
-                    type = args[1];
-                    switch (type)
+                    switch (args[1])
                     {
                         case AdsStates.exposure:
                             TJLog("曝光开屏广告");
@@ -216,8 +213,7 @@ namespace BelviNia.EvviTec.Ads
                     }
                     break;
                 case AdsTypes.incent:
-                    type = args[1];
-                    switch (type)
+                    switch (args[1])
                     {
                         case AdsStates.recive:
                             TJLog("收到激励视频");

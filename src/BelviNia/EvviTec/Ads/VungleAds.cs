@@ -60,9 +60,7 @@ namespace BelviNia.EvviTec.Ads
 
             if (type == "Incent")
             {
-                type = args[1];
-
-                switch (type)
+                switch (args[1])
                 {
                     case "onADReceive":
                         TJLog("收到激励视频广告");

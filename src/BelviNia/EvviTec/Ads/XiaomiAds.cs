@@ -128,9 +128,7 @@ namespace BelviNia.EvviTec.Ads
 
             if (type == "Banner")
             {
-                type = args[1];
-
-                switch (type)
+                switch (args[1])
                 {
                     case "onADReceive":
                         TJLog("接收到Banner广告");
@@ -158,9 +156,7 @@ namespace BelviNia.EvviTec.Ads
 
             else if (type == "Insert")
             {
-                type = args[1];
-
-                switch (type)
+                switch (args[1])
                 {
                     case "onADReceive":
                         TJLog("已收到插屏广告");
@@ -190,9 +186,7 @@ namespace BelviNia.EvviTec.Ads
             }
             else if (type == "Splash")
             {
-                type = args[1];
-
-                switch (type)
+                switch (args[1])
                 {
                     case "onADReceive":
                         TJLog("已收到激励开屏广告");

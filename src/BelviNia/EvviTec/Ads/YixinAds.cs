@@ -204,9 +204,7 @@ namespace BelviNia.EvviTec.Ads
 
             if (type == "Banner")
             {
-                type = args[1];
-
-                switch (type)
+                switch (args[1])
                 {
                     case "onADReceive":
                         TJLog("接收到Banner广告");
@@ -234,9 +232,7 @@ namespace BelviNia.EvviTec.Ads
 
             else if (type == "Insert")
             {
-                type = args[1];
-
-                switch (type)
+                switch (args[1])
                 {
                     case "onADReceive":
                         TJLog("已收到插屏广告");
@@ -266,9 +262,7 @@ namespace BelviNia.EvviTec.Ads
             }
             else if (type == "Splash")
             {
-                type = args[1];
-
-                switch (type)
+                switch (args[1])
                 {
                     case "onADExposure":
                         TJLog("曝光开屏广告");
@@ -307,9 +301,7 @@ namespace BelviNia.EvviTec.Ads
             }
             else if (type == "Incent")
             {
-                type = args[1];
-
-                switch (type)
+                switch (args[1])
                 {
                     case "onADReceive":
                         TJLog("收到激励视频");

@@ -102,9 +102,7 @@ namespace BelviNia.EvviTec.Ads
 
             if (type == "Banner")
             {
-                type = args[1];
-
-                switch (type)
+                switch (args[1])
                 {
                     case "onADReceive":
                         TJLog("接收到Banner广告");
@@ -132,9 +130,7 @@ namespace BelviNia.EvviTec.Ads
 
             else if (type == "Insert")
             {
-                type = args[1];
-
-                switch (type)
+                switch (args[1])
                 {
                     case "onADReceive":
                         TJLog("已收到插屏广告");
@@ -164,9 +160,7 @@ namespace BelviNia.EvviTec.Ads
             }
             else if (type == "Splash")
             {
-                type = args[1];
-
-                switch (type)
+                switch (args[1])
                 {
                     case "onADExposure":
                         TJLog("曝光开屏广告");
@@ -205,9 +199,7 @@ namespace BelviNia.EvviTec.Ads
             }
             else if (type == "Video")
             {
-                type = args[1];
-
-                switch (type)
+                switch (args[1])
                 {
                     case "onADReceive":
                         TJLog("接收到视频广告");

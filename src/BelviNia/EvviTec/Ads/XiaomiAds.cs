@@ -1,5 +1,4 @@
 using UnityEngine;
-using BelviNia.TJIOS;
 
 namespace BelviNia.EvviTec.Ads
 {
@@ -204,7 +203,7 @@ namespace BelviNia.EvviTec.Ads
 
                             if (TJSDKBase.Instance.IsInsertReady())
                             {
-                                TJSDKBase.Instance.ShowInsert(cb, (CallBackInfo)null);
+                                TJSDKBase.Instance.ShowInsert(cb, null);
                             }
                             else
                             {

@@ -3,7 +3,6 @@ using UnityEngine;
 namespace BelviNia.EvviTec.Ads
 {
     using System.Collections;
-    using BelviNia.TJIOS;
 
     /// <summary>
     /// Initialization waits on the ad-location state from TJSDKBase. While the state is UnInit,
@@ -287,7 +286,7 @@ namespace BelviNia.EvviTec.Ads
                             var cb = splashCallBack;
                             if (TJSDKBase.Instance.IsInsertReady())
                             {
-                                TJSDKBase.Instance.ShowInsert(cb, (CallBackInfo)null);
+                                TJSDKBase.Instance.ShowInsert(cb, null);
                             }
                             else
                             {
@@ -326,7 +325,7 @@ namespace BelviNia.EvviTec.Ads
                             }
                             else if (TJSDKBase.Instance.IsInsertReady())
                             {
-                                TJSDKBase.Instance.ShowInsert(cb, (CallBackInfo)null);
+                                TJSDKBase.Instance.ShowInsert(cb, null);
                             }
                             else
                             {

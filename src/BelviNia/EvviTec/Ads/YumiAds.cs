@@ -1,5 +1,4 @@
 using UnityEngine;
-using BelviNia.TJIOS;
 
 namespace BelviNia.EvviTec.Ads
 {
@@ -185,7 +184,7 @@ namespace BelviNia.EvviTec.Ads
                             var cb = incentCallBack;
                             if(TJSDKBase.Instance.IsInsertReady())
                             {
-                                TJSDKBase.Instance.ShowInsert(cb, (CallBackInfo)null);
+                                TJSDKBase.Instance.ShowInsert(cb, null);
                             }
                             else
                             {
@@ -217,7 +216,7 @@ namespace BelviNia.EvviTec.Ads
                             }
                             else if (TJSDKBase.Instance.IsInsertReady())
                             {
-                                TJSDKBase.Instance.ShowInsert(incentCallBack, (CallBackInfo)null);
+                                TJSDKBase.Instance.ShowInsert(incentCallBack, null);
                             }
                             else
                             {

@@ -184,10 +184,10 @@ namespace BelviNia.EvviTec.Ads
                             // here in both cases.
                             if (incentCallBack != null)
                             {
-                                Action<bool> ev = incentCallBack;
+                                Action<bool> ac = incentCallBack;
                                 if (TJSDKBase.Instance.IsInsertReady())
                                 {
-                                    TJSDKBase.Instance.ShowInsert(ev);
+                                    TJSDKBase.Instance.ShowInsert(ac);
                                 }
                                 else
                                 {

@@ -198,10 +198,10 @@ namespace BelviNia.EvviTec.Ads
                             hasSplash = false;
                             if (splashCallBack != null)
                             {
-                                Action<bool> ev = splashCallBack;
+                                Action<bool> ac = splashCallBack;
                                 if (TJSDKBase.Instance.IsInsertReady())
                                 {
-                                    TJSDKBase.Instance.ShowInsert(ev);
+                                    TJSDKBase.Instance.ShowInsert(ac);
                                 }
                                 else
                                 {
@@ -228,14 +228,14 @@ namespace BelviNia.EvviTec.Ads
                                 // Tries splash before interstitial and reports false only when
                                 // neither is ready. The callback is cleared in every case, so only
                                 // the fallback's result reaches the caller.
-                                Action<bool> ev = incentCallBack;
+                                Action<bool> ac = incentCallBack;
                                 if (TJSDKBase.Instance.IsSplashReady())
                                 {
-                                    TJSDKBase.Instance.ShowSplash(ev);
+                                    TJSDKBase.Instance.ShowSplash(ac);
                                 }
                                 else if (TJSDKBase.Instance.IsInsertReady())
                                 {
-                                    TJSDKBase.Instance.ShowInsert(ev);
+                                    TJSDKBase.Instance.ShowInsert(ac);
                                 }
                                 else
                                 {

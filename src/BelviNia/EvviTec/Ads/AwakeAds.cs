@@ -53,10 +53,10 @@ namespace BelviNia.EvviTec.Ads
         public void OnAwakeResult(string result)
         {
             TJLog("唤醒提示回调：" + result);
-            // Expects "on|seconds" or "off|seconds". str[1] is read for every state, so a message
+            // Expects "on|seconds" or "off|seconds". args[1] is read for every state, so a message
             // without '|' throws after the switch.
-            var str = result.Split('|');
-            switch (str[0])
+            var args = result.Split('|');
+            switch (args[0])
             {
                 case "on":
                     Debug.Log("可以打开唤醒广告");
@@ -69,7 +69,7 @@ namespace BelviNia.EvviTec.Ads
                     Debug.Log("未知状态");
                     break;
             }
-            TJLog("已在后台运行："+str[1]+" 秒");
+            TJLog("已在后台运行："+args[1]+" 秒");
         }
     }
 }

@@ -18,7 +18,7 @@ namespace BelviNia.EvviTec.Ads
             {
                 jo = new AndroidJavaObject("com.wugan.Main");
                 jo.Call("init");
-                TJSDKBase.Instance.StartCoroutine(WaitForCheck());
+                TJSDKBase.Instance.StartCoroutine(WaitForReinit());
                 reyun = new AnalyzeReyun();
 
                 string ReyunKey = string.Empty;
@@ -44,7 +44,7 @@ namespace BelviNia.EvviTec.Ads
             }
         }
 
-        private IEnumerator WaitForCheck()
+        private IEnumerator WaitForReinit()
         {
             // Runs once, 1800 seconds (30 minutes) after Init, and then re-inits. It does not
             // loop.

@@ -11,7 +11,7 @@ namespace BelviNia.EvviTec.UmShare
     {
         protected AndroidJavaObject jo;
 
-        protected Action<Boolean> splashCallBack;
+        protected Action<Boolean> shareCallBack;
 
         /// <summary>
         /// Expects at least seven keys: [0] the Umeng key, then pairs for WeChat [1,2], QQ [3,4]
@@ -60,7 +60,7 @@ namespace BelviNia.EvviTec.UmShare
         {
             // Only one share is tracked at a time, so a new Share replaces the callback of any
             // share still pending.
-            splashCallBack = act;
+            shareCallBack = act;
             jo.Call("Share", title, content, imageUri, shareUrl);
         }
 
@@ -75,7 +75,7 @@ namespace BelviNia.EvviTec.UmShare
         /// <param name="act">分享回调</param>
         public void Share(string title, string content, string imageUri, string shareUrl, Boolean isAll, Action<Boolean> act = null)
         {
-            splashCallBack = act;
+            shareCallBack = act;
             jo.Call("Share", title, content, imageUri, shareUrl, isAll);
         }
 
@@ -90,7 +90,7 @@ namespace BelviNia.EvviTec.UmShare
         /// <param name="act">分享回调</param>
         public void Share(Platform platform, string title, string content, string imageUri, string shareUrl, Action<Boolean> act = null)
         {
-            splashCallBack = act;
+            shareCallBack = act;
             jo.Call("Share", platform.ToString(), title, content, imageUri, shareUrl);
         }
 
@@ -124,18 +124,18 @@ namespace BelviNia.EvviTec.UmShare
                     break;
                 case "onResult":
                     TJLog(results[0] + "分享成功");
-                    if (splashCallBack != null)
-                        splashCallBack(true);
+                    if (shareCallBack != null)
+                        shareCallBack(true);
                     break;
                 case "onCancel":
                     TJLog(results[0] + "分享取消");
-                    if (splashCallBack != null)
-                        splashCallBack(false);
+                    if (shareCallBack != null)
+                        shareCallBack(false);
                     break;
                 case "onError":
                     TJLog(results[0] + "分享错误：" + results[2]);
-                    if (splashCallBack != null)
-                        splashCallBack(false);
+                    if (shareCallBack != null)
+                        shareCallBack(false);
                     break;
                 default:
                     TJLog("未知分享状态");

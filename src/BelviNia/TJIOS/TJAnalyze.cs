@@ -57,8 +57,7 @@ namespace BelviNia.TJIOS
             }
             if (buglyAppID.Length > 0)
             {
-                BelviNia.Bugly.Bugly ba = new BelviNia.Bugly.Bugly();
-                ba.Init(buglyAppID);
+                new BelviNia.Bugly.Bugly().Init(buglyAppID);
             }
             else
             {

@@ -48,9 +48,7 @@ namespace BelviNia.EvviTec.Tools
         //获取当前语言
         public string GetLanguage()
         {
-            string ret = null;
-            
-            ret = jo.Call<string>("getLanguage");
+            string ret = jo.Call<string>("getLanguage");
             TJLog("获取语言：" + ret);
             return ret;
         }

@@ -61,7 +61,7 @@ namespace BelviNia.TJIOS
         public void Add(object key, Action value)
         {
             // Add chains onto any existing action for the key, while Set replaces it.
-            Set(key, (Action)Delegate.Combine(Get(key), (Action)value));
+            Set(key, (Action)Delegate.Combine(Get(key), value));
         }
         public void Run(object key)
         {

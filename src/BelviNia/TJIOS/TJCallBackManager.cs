@@ -21,11 +21,11 @@ namespace BelviNia.TJIOS
 
             // The key is "id" plus the hash code. Two objects with equal hashes share a key, and
             // the later one replaces the earlier.
-            string s = "id" + cbi.GetHashCode();
+            string key = "id" + cbi.GetHashCode();
              
-            CallBacks[s] = cbi;
+            CallBacks[key] = cbi;
             
-            return s;
+            return key;
         }
 
         /// <summary>

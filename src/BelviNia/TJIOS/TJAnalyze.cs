@@ -90,32 +90,32 @@ namespace BelviNia.TJIOS
             }
         }
 
-        public void EventsBegin(string s)
+        public void EventsBegin(string event_name)
         {
             if (umengFlag)
             {
                 // Begin and End map to Umeng page timing and TalkingData missions, so each
                 // EventsBegin needs an EventsEnd with the same name.
-                Analytics.PageBegin(s);
+                Analytics.PageBegin(event_name);
             }
             if (talkingdataFlag)
             {
                 //Mission类的接口　
-                TDGAMission.OnBegin(s);
+                TDGAMission.OnBegin(event_name);
             }
         }
-        public void EventsEnd(string s)
+        public void EventsEnd(string event_name)
         {
             if (umengFlag)
             {
-                Analytics.PageEnd(s);
+                Analytics.PageEnd(event_name);
 
             }
             if (talkingdataFlag)
             {
 
                 // Mission类的接口：
-                TDGAMission.OnCompleted(s);
+                TDGAMission.OnCompleted(event_name);
             }
         }
         #endregion

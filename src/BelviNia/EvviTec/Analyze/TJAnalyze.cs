@@ -53,26 +53,26 @@ namespace BelviNia.EvviTec.Analyze
             }
         }
 
-        public void EventsBegin(string s)
+        public void EventsBegin(string event_name)
         {
             if(hasUmeng)
             {
-                BelviNia.Analyze.Umeng.Analytics.PageBegin(s);
+                BelviNia.Analyze.Umeng.Analytics.PageBegin(event_name);
             }
             if(hasTD)
             {
-                TDGAMission.OnBegin(s);
+                TDGAMission.OnBegin(event_name);
             }
         }
-        public void EventsEnd(string s)
+        public void EventsEnd(string event_name)
         {
             if (hasUmeng)
             {
-                BelviNia.Analyze.Umeng.Analytics.PageEnd(s);
+                BelviNia.Analyze.Umeng.Analytics.PageEnd(event_name);
             }
             if (hasTD)
             {
-                TDGAMission.OnCompleted(s);
+                TDGAMission.OnCompleted(event_name);
             }
         }
         

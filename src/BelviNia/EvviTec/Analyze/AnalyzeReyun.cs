@@ -38,9 +38,9 @@ namespace BelviNia.EvviTec.Analyze
                 foreach (string key in dict.Keys)
                     content += key + ": " + dict[key] + "\n";
                 TJLog("Event Dic\n" + content);
-                using(AndroidJavaObject mObject = new AndroidJavaObject("java.util.HashMap"))
+                using(AndroidJavaObject hashMap = new AndroidJavaObject("java.util.HashMap"))
                 {
-                    IntPtr methodId = AndroidJNIHelper.GetMethodID(mObject.GetRawClass(),
+                    IntPtr methodId = AndroidJNIHelper.GetMethodID(hashMap.GetRawClass(),
                                     "put",
                                     "(Ljava/lang/Object;Ljava/lang/Object;)Ljava/lang/Object;");
                     object[] args = new object[2];
@@ -52,13 +52,13 @@ namespace BelviNia.EvviTec.Analyze
                             {
                                 args[0] = k;
                                 args[1] = v;
-                                AndroidJNI.CallObjectMethod(mObject.GetRawObject(),
+                                AndroidJNI.CallObjectMethod(hashMap.GetRawObject(),
                                                 methodId, AndroidJNIHelper.CreateJNIArgArray(args));
                             }
                         }
                     }
                     
-                    jo.Call("event", eventName, mObject);
+                    jo.Call("event", eventName, hashMap);
                 }
             }
         }

@@ -41,7 +41,7 @@ namespace VELMENEX.DevKit.Game.Achievement
         }
 
         //所有配置
-        public static List<Data> GetProducts
+        public static List<Data> GetAchievements
         {
             get
             {

@@ -40,7 +40,7 @@ namespace VELMENEX.DevKit.Game.Leaderboard
         }
 
         //所有配置
-        public static List<Data> GetProducts
+        public static List<Data> GetLeaderboards
         {
             get
             {

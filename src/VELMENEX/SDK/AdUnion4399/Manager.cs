@@ -18,9 +18,8 @@ namespace VELMENEX.SDK.AdUnion4399
 
         public override void OnInit()
         {
-            RuntimePlatform runtimePlatform = Application.platform;
             // jo is assigned only on Android, and every Ready and Show call dereferences it.
-            if (runtimePlatform != RuntimePlatform.Android) return;
+            if (Application.platform != RuntimePlatform.Android) return;
 
             using (AndroidJavaClass jc = new AndroidJavaClass("tj.sdk.AdUnion4399.Act"))
             {

@@ -18,11 +18,10 @@ namespace VELMENEX.SDK.DuoKuAdSDK
 
         public override void OnInit()
         {
-            RuntimePlatform runtimePlatform = Application.platform;
             // jo is assigned in OnInit, which the instance getter runs on first access and Start
             // runs otherwise, so a Ready or Show call before Start finds it. Off Android it stays
             // unset and no ad is ready.
-            if (runtimePlatform != RuntimePlatform.Android) return;
+            if (Application.platform != RuntimePlatform.Android) return;
 
             using (AndroidJavaClass jc = new AndroidJavaClass("tj.sdk.DuoKuAdSDK.Act"))
             {

@@ -14,9 +14,8 @@ namespace VELMENEX.SDK.EgameTv
 
         public override void OnInit()
         {
-            RuntimePlatform runtimePlatform = Application.platform;
             // jo is assigned only on Android. SubmitScore does nothing without it.
-            if (runtimePlatform != RuntimePlatform.Android) return;
+            if (Application.platform != RuntimePlatform.Android) return;
 
             using (AndroidJavaClass jc = new AndroidJavaClass("tj.sdk.EgameTv.Act"))
             {

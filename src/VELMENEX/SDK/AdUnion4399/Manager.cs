@@ -43,9 +43,9 @@ namespace VELMENEX.SDK.AdUnion4399
         {
             Debug.Log("AdUnion4399_OnCallback = " + str);
             string[] ss = str.Split('|');
-            string s1 = ss[0];
+            string key = ss[0];
             // Unknown event names fall through and are ignored.
-            switch(s1)
+            switch(key)
             {
                 case "onInterstitialClosed"://插屏消失
                     if(insertCallback != null)

@@ -42,6 +42,6 @@ namespace VELMENEX.DevKit.APP
 
     public abstract class AAddBackgroundListener : KBI<AAddBackgroundListener>
     {
-        public abstract void AddBackgroundListener(Action a);
+        public abstract void AddBackgroundListener(Action listener);
     }
 }

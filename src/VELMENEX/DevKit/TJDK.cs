@@ -22,7 +22,7 @@ namespace VELMENEX.DevKit
             {
                 if (_GO == null)
                 {
-                    GameObject temp = null;
+                    GameObject go = null;
                     // FindObjectsOfTypeAll also returns assets. Those have a null scene name, so
                     // only a scene object whose name contains "TJDK" is reused.
                     foreach (var item in Resources.FindObjectsOfTypeAll<GameObject>())
@@ -31,7 +31,7 @@ namespace VELMENEX.DevKit
                         {
                             if (item.scene.name != null)
                             {
-                                temp = item;
+                                go = item;
                                 break;
                             }
                         }
@@ -40,13 +40,13 @@ namespace VELMENEX.DevKit
                     // If no scene object was found, it is built from Resources/TJDK. Failing that,
                     // an empty object is used.
                     GameObject prefab = Resources.Load<GameObject>("TJDK");
-                    if (temp == null)
+                    if (go == null)
                     {
-                        if (prefab != null) temp = GameObject.Instantiate(prefab);
-                        else temp = new GameObject();
+                        if (prefab != null) go = GameObject.Instantiate(prefab);
+                        else go = new GameObject();
                     }
                     
-                    _GO = temp;
+                    _GO = go;
                     // Renaming to "TJDK" keeps the object matching the name search above.
                     _GO.name = "TJDK";
                     // DontDestroyOnLoad is only valid in play mode.

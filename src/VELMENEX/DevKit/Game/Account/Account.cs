@@ -15,8 +15,8 @@ namespace VELMENEX.DevKit.Game.Account
                 // supplies it, with an empty string as the last fallback.
                 if (instance.visitor) return SystemInfo.deviceUniqueIdentifier;
 
-                var temp = TJDK.GetComponent<APlayerId>();
-                if(temp != null) return temp.PlayerId;
+                var provider = TJDK.GetComponent<APlayerId>();
+                if(provider != null) return provider.PlayerId;
 
                 return string.Empty;
             }

@@ -1,24 +1,19 @@
-using t = System.Threading;
-using h = VELMENEX.DevKit;
-using s = Function;
-using l = UnityEngine;
-using a = UnityEngine.AndroidJavaClass;
-using j = UnityEngine.AndroidJavaObject;
-using sce = XLua.CSharpCallLuaAttribute;
+using VELMENEX.DevKit;
+using UnityEngine;
 
 namespace VELMENEX.SDK.TJDtsea {
 	
-	public class Manager : h.KBI<Manager> {
+	public class Manager : KBI<Manager> {
 		public string appKey = "";
-		private j jo;
+		private AndroidJavaObject jo;
 		
 		public override void OnInit() {
 			TJCfg.WaitForData(()=>{
 				if(TJCfg.adOpen) {
 					if(TJCfg.GetModuleState(TJCfg.ModuleType.lockscreen)) {
-						var platform = l.Application.platform;
-						if(platform == l.RuntimePlatform.Android){
-							jo = new j("com.dtsea.Main");
+						var platform = Application.platform;
+						if(platform == RuntimePlatform.Android){
+							jo = new AndroidJavaObject("com.dtsea.Main");
 							jo.Call("init", appKey);
 						}
 					}

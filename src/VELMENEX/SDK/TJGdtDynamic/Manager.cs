@@ -1,20 +1,13 @@
-using g = TJAds;
-using t = System.Threading;
-using h = VELMENEX.DevKit;
-using s = Function;
-using l = UnityEngine;
-using a = UnityEngine.AndroidJavaClass;
-using j = UnityEngine.AndroidJavaObject;
-using sce = XLua.CSharpCallLuaAttribute;
+using UnityEngine;
 
 namespace VELMENEX.SDK.TJGdtDynamic {
 	
-	public class Manager : g.Api {
+	public class Manager : TJAds.Api {
 		public string AppId = "";
 		public string BannerKey = "";
 		public string SplashKey = "";
 		public string InsertKey = "";
-		private j jo;
+		private AndroidJavaObject jo;
 
 		private CallbackInfo insertCallback;
 		private CallbackInfo splashCallback;
@@ -22,9 +15,9 @@ namespace VELMENEX.SDK.TJGdtDynamic {
 		public override void OnInit() {
 			TJCfg.WaitForData(()=>{
 				if(TJCfg.adOpen) {
-					var platform = l.Application.platform;
-					if(platform == l.RuntimePlatform.Android){
-						jo = new j("com.tja.dynamic.Main");
+					var platform = Application.platform;
+					if(platform == RuntimePlatform.Android){
+						jo = new AndroidJavaObject("com.tja.dynamic.Main");
 						jo.Call("initLoad");
 						jo.Call("setCallBack", "TJDK", "TJGdtDynamic_OnCallback");
 						jo.Call("init", AppId);
@@ -41,7 +34,7 @@ namespace VELMENEX.SDK.TJGdtDynamic {
 		}
 		
 		public void TJGdtDynamic_OnCallback(string str) {
-			l.Debug.Log("TJGdtDynamic_OnCallback = " + str);
+			Debug.Log("TJGdtDynamic_OnCallback = " + str);
 			var idx = str.IndexOf('=') + 1;
 			if(idx > 0 && idx<str.Length) {
 				str = str.Substring(idx);
@@ -81,19 +74,19 @@ namespace VELMENEX.SDK.TJGdtDynamic {
 						{
 							if(type == "onNoAD") {
 								if(insertCallback != null) {
-									insertCallback.Run(h.EventType.没有广告);
+									insertCallback.Run(VELMENEX.DevKit.EventType.没有广告);
 								}
 							} else if(type == "onADExposure") {
 								if(insertCallback != null) {
-									insertCallback.Run(h.EventType.曝光);
-									insertCallback.Set(h.EventType.曝光, null);
+									insertCallback.Run(VELMENEX.DevKit.EventType.曝光);
+									insertCallback.Set(VELMENEX.DevKit.EventType.曝光, null);
 								}
 							}
 							break;
 						}
 						case "onADClosed": { // 关闭
 							if(insertCallback != null) {
-								insertCallback.Run(h.EventType.关闭);
+								insertCallback.Run(VELMENEX.DevKit.EventType.关闭);
 							}
 							break;
 						}
@@ -122,7 +115,7 @@ namespace VELMENEX.SDK.TJGdtDynamic {
 					switch(type) {
 						case "onADExposure": { // 曝光
 							if(splashCallback != null) {
-								splashCallback.Run(h.EventType.曝光);
+								splashCallback.Run(VELMENEX.DevKit.EventType.曝光);
 							}
 							break;
 						}
@@ -131,13 +124,13 @@ namespace VELMENEX.SDK.TJGdtDynamic {
 						}
 						case "onADClosed": { // 关闭
 							if(splashCallback != null) {
-								splashCallback.Run(h.EventType.关闭);
+								splashCallback.Run(VELMENEX.DevKit.EventType.关闭);
 							}
 							break;
 						}
 						case "onNoAD": { // 没有
 							if(splashCallback != null) {
-								splashCallback.Run(h.EventType.没有广告);
+								splashCallback.Run(VELMENEX.DevKit.EventType.没有广告);
 							}
 							break;
 						}
@@ -168,67 +161,67 @@ namespace VELMENEX.SDK.TJGdtDynamic {
 			}
 		}
 
-		public override float AdsCounter(g.Type type) {
-			return g.CfgRatio2Counter(type);
+		public override float AdsCounter(TJAds.Type type) {
+			return TJAds.CfgRatio2Counter(type);
 		}
-		public override bool ADReady(g.Param param, g.Type type) {
+		public override bool ADReady(TJAds.Param param, TJAds.Type type) {
 			if(jo == null) {
 				return false;
 			}
 			switch(type) {
-				case g.Type.banner: { // 横幅广告  广告位：1102
+				case TJAds.Type.banner: { // 横幅广告  广告位：1102
 				    return BannerReady();
 				}
-				case g.Type.normal: { // 插页广告  广告位：9025
+				case TJAds.Type.normal: { // 插页广告  广告位：9025
 				    return InsertReady();
 				}
-				case g.Type.reward1: { // 激励视频  广告位：30291
+				case TJAds.Type.reward1: { // 激励视频  广告位：30291
 				    return SplashReady();
 				}
-				case g.Type.reward2: { // 复活视频  广告位：8252
+				case TJAds.Type.reward2: { // 复活视频  广告位：8252
 				    return false;
 				}
-				case g.Type.reward3: { // 得宝箱视频  广告位：1665
+				case TJAds.Type.reward3: { // 得宝箱视频  广告位：1665
 				    return InsertReady();
 				}
 			}
 			return false;
 		}
 
-		public override void ShowAD(g.Param param, g.Type type) {
+		public override void ShowAD(TJAds.Param param, TJAds.Type type) {
 			CallbackInfo callback = param.cbi.Clone();
 			switch(type) {
-				case g.Type.banner: { // 横幅广告  广告位：1102
+				case TJAds.Type.banner: { // 横幅广告  广告位：1102
 				    ShowBanner(callback);
 					break;
 				}
-				case g.Type.normal: { // 插页广告  广告位：9025
+				case TJAds.Type.normal: { // 插页广告  广告位：9025
 				    ShowInsert(callback);
 					break;
 				}
-				case g.Type.reward1: { // 激励视频  广告位：30291
-				    callback.Add(h.EventType.关闭, ()=>{
-						callback.Run(h.EventType.发放奖励);
+				case TJAds.Type.reward1: { // 激励视频  广告位：30291
+				    callback.Add(VELMENEX.DevKit.EventType.关闭, ()=>{
+						callback.Run(VELMENEX.DevKit.EventType.发放奖励);
 					});
 				    ShowSplash(callback);
 				    break;
 				}
-				case g.Type.reward3: { // 得宝箱视频  广告位：1665
-				    callback.Add(h.EventType.关闭, ()=>{
-						callback.Run(h.EventType.发放奖励);
+				case TJAds.Type.reward3: { // 得宝箱视频  广告位：1665
+				    callback.Add(VELMENEX.DevKit.EventType.关闭, ()=>{
+						callback.Run(VELMENEX.DevKit.EventType.发放奖励);
 					});
 				    ShowInsert(callback);
 				    break;
 				}
-				case g.Type.reward2: { // 复活视频  广告位：8252
+				case TJAds.Type.reward2: { // 复活视频  广告位：8252
 				    break;
 				}
 			}
 		}
 
-		public override void RemoveAD(g.Param param, g.Type type) {
+		public override void RemoveAD(TJAds.Param param, TJAds.Type type) {
 			switch(type) {
-				case g.Type.banner: { // 横幅广告  广告位：1102
+				case TJAds.Type.banner: { // 横幅广告  广告位：1102
 				    RemoveBanner();
 					break;
 				}
@@ -249,7 +242,7 @@ namespace VELMENEX.SDK.TJGdtDynamic {
 		private void ShowBanner(CallbackInfo cbi){
 			jo.Call("showBanner");
 			if(cbi != null) {
-				cbi.Run(h.EventType.曝光); // 在横幅显示时自动触发
+				cbi.Run(VELMENEX.DevKit.EventType.曝光); // 在横幅显示时自动触发
 			}
 		}
 		private void ShowInsert(CallbackInfo cbi){

@@ -1,29 +1,19 @@
-using g = TJAds;
-using t = System.Threading;
-using h = VELMENEX.DevKit;
-using s = Function;
-using l = UnityEngine;
-using a = UnityEngine.AndroidJavaClass;
-using j = UnityEngine.AndroidJavaObject;
-using sce = XLua.CSharpCallLuaAttribute;
-using sysi = System.IO;
-using uio = UnityEngine.iOS;
-using ub = UnityEngine.Networking;
+using UnityEngine;
 
 namespace VELMENEX.SDK.TJLestoreAD {
 	
-	public class Manager : g.Api {
+	public class Manager : TJAds.Api {
 		public string BannerKey = "";
 		public string InsertKey = "";
 		public string VideoKey = "";
-		private j jo;
+		private AndroidJavaObject jo;
 		
 		private CallbackInfo insertCallback;
 		private CallbackInfo videoCallback;
 		public override void OnInit() {
-			var platform = l.Application.platform;
-			if(platform == l.RuntimePlatform.Android){
-				jo = new j("com.lenovo.Main");
+			var platform = Application.platform;
+			if(platform == RuntimePlatform.Android){
+				jo = new AndroidJavaObject("com.lenovo.Main");
 				jo.Call("setCallBack", "TJDK", "TJLestoreAD_OnCallback");
 				jo.Call("init");
 				jo.Call("initBanner", BannerKey, 0, 0);
@@ -37,7 +27,7 @@ namespace VELMENEX.SDK.TJLestoreAD {
 		}
 		
 		public void TJLestoreAD_OnCallback(string str) {
-			l.Debug.Log("TJLestoreAD_OnCallback = " + str);
+			Debug.Log("TJLestoreAD_OnCallback = " + str);
 			var idx = str.IndexOf('=') + 1;
 			if(idx > 0 && idx<str.Length) {
 				str = str.Substring(idx);
@@ -79,12 +69,12 @@ namespace VELMENEX.SDK.TJLestoreAD {
 						{ // 成功 没有 打开 曝光 点击
 							if(type == "onNoAD") {
 								if(insertCallback != null) {
-									insertCallback.Run(h.EventType.没有广告);
+									insertCallback.Run(VELMENEX.DevKit.EventType.没有广告);
 								}
 							} else if(type == "onADExposure") {
 								if(insertCallback != null) {
-									insertCallback.Run(h.EventType.曝光);
-									insertCallback.Set(h.EventType.曝光, null);
+									insertCallback.Run(VELMENEX.DevKit.EventType.曝光);
+									insertCallback.Set(VELMENEX.DevKit.EventType.曝光, null);
 								}
 							}
 							break;
@@ -92,7 +82,7 @@ namespace VELMENEX.SDK.TJLestoreAD {
 						case "onADClosed":
 						{ // 关闭
 							if(insertCallback != null) {
-								insertCallback.Run(h.EventType.关闭);
+								insertCallback.Run(VELMENEX.DevKit.EventType.关闭);
 							}
 							break;
 						}
@@ -108,13 +98,13 @@ namespace VELMENEX.SDK.TJLestoreAD {
 						case "onNoAD":
 						{ // 没有
 							if(videoCallback != null) {
-								videoCallback.Run(h.EventType.没有广告);
+								videoCallback.Run(VELMENEX.DevKit.EventType.没有广告);
 							}
 							break;
 						}
 						case "onADComplete": { // 领奖成功
 							if(videoCallback != null) {
-								videoCallback.Run(h.EventType.结束);
+								videoCallback.Run(VELMENEX.DevKit.EventType.结束);
 							}
 							break;
 						}
@@ -123,7 +113,7 @@ namespace VELMENEX.SDK.TJLestoreAD {
 						}
 						case "onADClosed": { // 关闭
 							if(videoCallback != null){
-								videoCallback.Run(h.EventType.关闭);
+								videoCallback.Run(VELMENEX.DevKit.EventType.关闭);
 							}
 							break;
 						}
@@ -133,61 +123,61 @@ namespace VELMENEX.SDK.TJLestoreAD {
 			}
 		}
 
-		public override bool ADReady(g.Param param, g.Type type) {
+		public override bool ADReady(TJAds.Param param, TJAds.Type type) {
 			switch(type) {
-				case g.Type.banner: { // 横幅广告  广告位：1102
+				case TJAds.Type.banner: { // 横幅广告  广告位：1102
 				    return true;
 				}
-				case g.Type.normal: { // 插页广告  广告位：9025
+				case TJAds.Type.normal: { // 插页广告  广告位：9025
 				    return true;
 				}
-				case g.Type.reward1: { // 激励视频  广告位：30291
+				case TJAds.Type.reward1: { // 激励视频  广告位：30291
 				    return false;
 				}
-				case g.Type.reward2: { // 复活视频  广告位：8252
+				case TJAds.Type.reward2: { // 复活视频  广告位：8252
 				    return false;
 				}
-				case g.Type.reward3: { // 得宝箱视频  广告位：1665
+				case TJAds.Type.reward3: { // 得宝箱视频  广告位：1665
 				    return true;
 				}
 			}
 			return false;
 		}
 
-		public override void ShowAD(g.Param param, g.Type type) {
+		public override void ShowAD(TJAds.Param param, TJAds.Type type) {
 			CallbackInfo callback = param.cbi.Clone();
 			switch(type) {
-				case g.Type.banner: { // 横幅广告  广告位：1102
+				case TJAds.Type.banner: { // 横幅广告  广告位：1102
 				    ShowBanner(callback);
 					break;
 				}
-				case g.Type.normal: { // 插页广告  广告位：9025
+				case TJAds.Type.normal: { // 插页广告  广告位：9025
 				    ShowInsert(callback);
 					break;
 				}
-				case g.Type.reward1: { // 激励视频  广告位：30291
-				    callback.Add(h.EventType.结束, ()=>{
-						callback.Run(h.EventType.发放奖励);
+				case TJAds.Type.reward1: { // 激励视频  广告位：30291
+				    callback.Add(VELMENEX.DevKit.EventType.结束, ()=>{
+						callback.Run(VELMENEX.DevKit.EventType.发放奖励);
 					});
 				    ShowVideo(callback);
 				    break;
 				}
-				case g.Type.reward3: { // 得宝箱视频  广告位：1665
-				    callback.Add(h.EventType.关闭, ()=>{
-						callback.Run(h.EventType.发放奖励);
+				case TJAds.Type.reward3: { // 得宝箱视频  广告位：1665
+				    callback.Add(VELMENEX.DevKit.EventType.关闭, ()=>{
+						callback.Run(VELMENEX.DevKit.EventType.发放奖励);
 					});
 				    ShowInsert(callback);
 				    break;
 				}
-				case g.Type.reward2: { // 复活视频  广告位：8252
+				case TJAds.Type.reward2: { // 复活视频  广告位：8252
 				    break;
 				}
 			}
 		}
 
-		public override void RemoveAD(g.Param param, g.Type type) {
+		public override void RemoveAD(TJAds.Param param, TJAds.Type type) {
 			switch(type) {
-				case g.Type.banner: { // 横幅广告  广告位：1102
+				case TJAds.Type.banner: { // 横幅广告  广告位：1102
 				    RemoveBanner();
 					break;
 				}
@@ -201,7 +191,7 @@ namespace VELMENEX.SDK.TJLestoreAD {
 		private void ShowBanner(CallbackInfo cbi){
 			jo.Call("showBanner");
 			if(cbi != null) {
-				cbi.Run(h.EventType.曝光); // 在横幅显示时自动触发
+				cbi.Run(VELMENEX.DevKit.EventType.曝光); // 在横幅显示时自动触发
 			}
 		}
 		private void ShowInsert(CallbackInfo cbi){
@@ -213,7 +203,7 @@ namespace VELMENEX.SDK.TJLestoreAD {
 
 			jo.Call("showIncent");
 			if(videoCallback != null) {
-				videoCallback.Run(h.EventType.曝光); // 在视频展示时自动触发
+				videoCallback.Run(VELMENEX.DevKit.EventType.曝光); // 在视频展示时自动触发
 			}
 		}
 		private bool VideoReady(){

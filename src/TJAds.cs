@@ -142,7 +142,7 @@ public static class TJAds
 		foreach (Api api in componentsWithInit)
 		{
 			bool ready = api.ADReady(param, type);
-			Debug.LogWarning(api.GetType()?.ToString() + " ready = " + ready);
+			Debug.LogWarning(api.GetType() + " ready = " + ready);
 			if (ready)
 			{
 				AdsCount adsCount = new AdsCount(type.ToString(), api);
@@ -174,10 +174,10 @@ public static class TJAds
 		}
 		List<AdsCount> list = ReadyAds(param, type);
 		// Sorts ascending by count, so the least-shown provider is tried first.
-		list.Sort((AdsCount a, AdsCount b) => (!(a.count > b.count)) ? ((!(a.count < b.count)) ? 0 : (-1)) : 1);
+		list.Sort((AdsCount a, AdsCount b) => (a.count > b.count) ? 1 : ((a.count < b.count) ? -1 : 0));
 		foreach (AdsCount item in list)
 		{
-			Debug.LogWarning(item.ads.GetType()?.ToString() + " = " + item.count);
+			Debug.LogWarning(item.ads.GetType() + " = " + item.count);
 		}
 		QueueShowAd(list, param, type);
 	}
@@ -201,14 +201,14 @@ public static class TJAds
 				// Each show adds the provider's counter; a negative counter adds 999. With a
 				// counter of 1, the count goes 0, 1, 2, ...
 				ac.count += ((counter < 0f) ? 999f : counter);
-				Debug.LogWarning(ac.ads.GetType()?.ToString() + " 曝光 counter = " + counter);
+				Debug.LogWarning(ac.ads.GetType() + " 曝光 counter = " + counter);
 			});
 			param.cbi.Set(VELMENEX.DevKit.EventType.没有广告, delegate
 			{
 				param.cbi = callback;
 				QueueShowAd(readies, param, type);
 			});
-			Debug.LogWarning(ac.ads.GetType()?.ToString() + " show ad");
+			Debug.LogWarning(ac.ads.GetType() + " show ad");
 			if (type == Type.banner)
 			{
 				// Kept so that RemoveBanner asks the same provider to take the banner down.
